@@ -1,0 +1,65 @@
+/*
+ * Percent entry box with the shared styles, no decimal places, a % sign and no digit grouping;
+ * Value maps to PercentValue.
+ */
+using Syncfusion.Windows.Forms.Tools;
+using Syncfusion.Windows.Forms.Tools.TextBoxExt;
+
+namespace Core.Controls
+{
+    public class PrimePercentTextBox : PercentTextBox
+    {
+        #region public
+        public PrimePercentTextBox()
+        {
+            InitDisplay();
+        }
+
+        public void InitDisplay()
+        {
+            Font = StyleFactory.FontRegular;
+            ForeColor = StyleFactory.FontColor;
+            BackColor = StyleFactory.BackgroundControl;
+            ReadOnlyBackColor = StyleFactory.BackgroundControl;
+            BackGroundColor = StyleFactory.BackgroundControl;
+            Cursor = System.Windows.Forms.Cursors.IBeam;
+
+            // Zero decimal digits, so no decimal places are displayed.
+            PercentDecimalDigits = 0;
+            // Like the other settings, this runs again from OnCreateControl, so a value set before
+            // the control is created is reset to 0.
+            PercentValue = 0;
+            PercentSymbol = "%";
+
+            Metrocolor = StyleFactory.MetroColor;
+
+            Style = theme.Metro;
+
+            NullString = "";
+            PercentGroupSeparator = "";
+        }
+        #endregion
+
+        /// <summary>
+        /// Reapplies the presets when the control is created.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            InitDisplay();
+            base.OnCreateControl();
+        }
+
+        public double Value
+        {
+            get
+            {
+                return base.PercentValue;
+            }
+            set
+            {
+                base.PercentValue = value;
+            }
+        }
+
+    }
+}
