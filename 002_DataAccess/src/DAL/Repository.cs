@@ -747,12 +747,13 @@ namespace DataAccess.DAL
                 // The trace string of a plain entity set query looks like "SELECT ... FROM
                 // [dbo].[Orders] AS [Extent1]". The group then captures "[dbo].[Orders]", which
                 // becomes "Orders" once the schema prefix and brackets are removed. Only the dbo
-                // schema is stripped, so "[sales].[Orders]" becomes "sales.Orders".
+                // schema is stripped, so "[sales].[Orders]" becomes "sales.Orders". MariaDB quotes
+                // the name with backticks instead, which are removed too.
                 var s = ((IObjectContextAdapter)_context).ObjectContext.CreateObjectSet<T>();
                 var sql = ((ObjectQuery)s).ToTraceString();
                 var r = new Regex("FROM (?<table>.*) AS");
                 var match = r.Match(sql);
-                _tablename = match.Groups["table"].Value.Replace("[dbo].", "").Replace("[", "").Replace("]", "");
+                _tablename = match.Groups["table"].Value.Replace("[dbo].", "").Replace("[", "").Replace("]", "").Replace("`", "");
             }
             return _tablename;
         }

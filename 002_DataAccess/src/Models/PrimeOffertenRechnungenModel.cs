@@ -56,6 +56,8 @@ namespace DataAccess.Models
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
             modelBuilder.Conventions.Add(new DecimalPrecisionAttributeConvention());
+            modelBuilder.Conventions.Remove<System.Data.Entity.ModelConfiguration.Conventions.ColumnAttributeConvention>();
+            modelBuilder.Conventions.Add(new NtextAsLongtextColumnAttributeConvention());
             modelBuilder.Properties<string>().Configure(s => s.HasMaxLength(500).HasColumnType("nvarchar"));
             base.OnModelCreating(modelBuilder);
         }

@@ -1,0 +1,22 @@
+/*
+ * Backup: a single file saved into the Verzeichnis it points at.
+ */
+using DataAccess.DAL;
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace DataAccess.Models
+{
+    [Table("BackupFiles")]
+    public class BackupFile : BaseEntity, IEntity
+    {
+        [Key]
+        [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
+        [Index("IX_OID")]
+        public Guid OID { get; set; }
+
+        public string FromFile { get; set; }
+        public Guid Verzeichnis_OID { get; set; }
+    }
+}

@@ -1,0 +1,45 @@
+// Test set-up shared by all tests: a new, empty MariaDB database per test run, and PrimeConfig.dat
+// next to the test host pointing at it, written with CryptFactory as the program reads it. The
+// first UnitOfWork of the run then creates the schema on its first-instance path.
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DataAccess.DAL;
+using DataAccess.Utilities;
+using MySql.Data.MySqlClient;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public static class Datenbank
+    {
+        public const string Server = "server=127.0.0.1;port=3306;uid=prime;pwd=prime;Character Set=utf8mb4;SslMode=None;Allow User Variables=true";
+        public static readonly string Name = "prime_test";
+        public static string ConnectionString => Server + ";database=" + Name;
+        public static string ConfigFile => Path.Combine(Application.StartupPath, "PrimeConfig.dat");
+
+        private static UnitOfWork _first;
+
+        /// <summary>
+        /// Runs once per test process; later calls return the same first UnitOfWork.
+        /// </summary>
+        public static UnitOfWork Init()
+        {
+            if (_first != null) return _first;
+            using (var conn = new MySqlConnection(Server))
+            {
+                conn.Open();
+                new MySqlCommand("DROP DATABASE IF EXISTS `" + Name + "`; CREATE DATABASE `" + Name + "` CHARACTER SET utf8mb4", conn).ExecuteNonQuery();
+            }
+            WriteConfig(false, ConnectionString);
+            _first = new UnitOfWork();
+            return _first;
+        }
+
+        public static void WriteConfig(bool cloud, string connectionString)
+        {
+            File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, "", "")));
+        }
+    }
+}
