@@ -122,6 +122,8 @@ namespace DataAccess.DAL
             CreateMap<Kontakt, KontaktListDTO>();
             CreateMap<Kontakt, KontaktExportDTO>();
             CreateMap<KontaktExportDTO, Kontakt>();
+            CreateMap<Mitarbeiter, KontaktListDTO>();
+            CreateMap<Mitarbeiter, MitarbeiterSmallDTO>();
 
             // Unlike the invoice maps, this checks for a missing contact or invoice and then
             // yields an empty string instead of a display text; otherwise the texts are built the
@@ -141,6 +143,7 @@ namespace DataAccess.DAL
             CreateMap<Artikel, ArtikelListDTO>();
 
             CreateMap<Setting, SettingDTO>();
+            CreateMap<Counter, CounterDTO>();
             // Copies imported base-data values onto a stored setting by matching property names.
             CreateMap<PrimeDataSetting, Setting>();
 

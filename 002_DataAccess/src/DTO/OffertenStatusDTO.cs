@@ -1,0 +1,15 @@
+/*
+ * OffertenStatus row for selection lists; Status is shown and OID is the value.
+ */
+using System;
+
+namespace DataAccess.DTO
+{
+    public class OffertenStatusDTO
+    {
+        public Guid OID { get; set; }
+        public int Code { get; set; }
+        public string Status { get; set; }
+        public string Beschreibung { get; set; }
+    }
+}
