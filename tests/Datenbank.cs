@@ -27,6 +27,7 @@ namespace Tests
         public static UnitOfWork Init()
         {
             if (_first != null) return _first;
+            MySqlCompat.AddUtf8Mb3Alias();
             using (var conn = new MySqlConnection(Server))
             {
                 conn.Open();
