@@ -87,6 +87,36 @@ namespace Tests.DataAccess
         }
 
         [Fact]
+        public void Benutzersitzung_EinesAnderenRechners_SperrtBisZumEnde()
+        {
+            using (var uow = new UnitOfWork())
+            {
+                var gruppe = new UserGroup { Name = "Gruppe", Firma = "Firma", Ort = "Bern" };
+                uow.Repository<UserGroup>().Insert(gruppe);
+                uow.Repository<User>().Insert(new User { Username = "sitzung", Password = "x", Email = "a@b.ch", Vorname = "A", Name = "B", Funktion = "F", UserGroup = gruppe });
+                uow.Save();
+                uow.ExecuteSqlCommand("UPDATE Users SET Session = GETUTCDATE(), SessionPC = @p0, SessionID = @p1 WHERE Username = @p2", true, "PC2", "S-1-5-21-1-2-3", "sitzung");
+                string pc;
+                Assert.True(uow.IsUserSession("sitzung", out pc));
+                Assert.Equal("PC2", pc);
+
+                // The own heartbeat takes the session over: the same machine never blocks itself.
+                UnitOfWork.UserView = Guid.NewGuid();
+                string user = UnitOfWork.LoginUserName;
+                UnitOfWork.LoginUserName = "sitzung";
+                try
+                {
+                    uow.UpdateUserSession(null, EventArgs.Empty);
+                    Assert.False(uow.IsUserSession("sitzung", out pc));
+                    Assert.Equal(Environment.MachineName, pc);
+                    uow.EndUserSession();
+                    Assert.Null(uow.Context.Database.SqlQuery<DateTime?>("SELECT Session FROM Users WHERE Username = 'sitzung'").First());
+                }
+                finally { UnitOfWork.UserView = Guid.Empty; UnitOfWork.LoginUserName = user; UnitOfWork.IsEndSession = false; }
+            }
+        }
+
+        [Fact]
         public void PrimeConfig_VonCryptFactory_WirdVonCreateConnectionStringGelesen()
         {
             Assert.Equal(Datenbank.ConnectionString, UnitOfWork.CreateConnectionString());

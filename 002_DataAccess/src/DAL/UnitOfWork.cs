@@ -979,6 +979,14 @@ namespace DataAccess.DAL
 
         public static SecurityIdentifier GetComputerSid()
         {
+            // Without a Windows account database (Mono on Linux) the SID is made from the
+            // machine name: S-1-5-21 and three numbers from its MD5 hash.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                using (var md5 = MD5.Create())
+                {
+                    byte[] h = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName));
+                    return new SecurityIdentifier("S-1-5-21-" + BitConverter.ToUInt32(h, 0) + "-" + BitConverter.ToUInt32(h, 4) + "-" + BitConverter.ToUInt32(h, 8));
+                }
             // Reads the SID of the first local account on this computer and returns its
             // account-domain part, which identifies the machine in the session columns.
             return new SecurityIdentifier((byte[])new DirectoryEntry(string.Format("WinNT://{0},Computer", Environment.MachineName)).Children.Cast<DirectoryEntry>().First().InvokeGet("objectSID"), 0).AccountDomainSid;
