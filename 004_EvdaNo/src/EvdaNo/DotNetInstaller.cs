@@ -20,7 +20,7 @@ namespace EvdaNo
 				LogFactory.WriteInfo("No compatible .NET Framework version found. Attempting to install .NET 4.5.");
 
 				// Adresse, von der das .NET Installer-Paket heruntergeladen wird
-				string evdaNoUrl = "https://downloads.example/en/updates/EvdaNo.zip";
+				string evdaNoUrl = "http://127.0.0.1:8099/en/updates/EvdaNo.zip";
 				string evdaNoTempPath = Path.Combine(Path.GetTempPath(), "EvdaNoTemp");
 				string installerPath = Path.Combine(evdaNoTempPath, "dotNetFx45_Full_setup.exe");
 

@@ -148,7 +148,7 @@ namespace EvdaNo
 				String melnoVikDirectory = UpdateDelivery.UpdateInstaller.GetNormalizedStartupPath();
 
 				// Pfad zum Upload-Paket
-				String uploadPackagePath = Application.StartupPath + "\\MelnoVikUpload.zip";
+				String uploadPackagePath = Application.StartupPath + "\\MelnoVik.zip";
 
 				// Update-Paket aus dem MelnoVik-Verzeichnis erstellen
 				UpdateDelivery.UpdateInstaller.CreateUpdatePackage(melnoVikDirectory, fileToDeleteZip, backgroundWorker1);
@@ -324,7 +324,7 @@ namespace EvdaNo
 					MessageBoxButtons.OK,
 					MessageBoxIcon.Error);
 
-					Process.Start("https://downloads.example/en/updates/EvdaNo.zip");
+					Process.Start("http://127.0.0.1:8099/en/updates/EvdaNo.zip");
 				}
 
 				if (this.type == OperationType.Upload)

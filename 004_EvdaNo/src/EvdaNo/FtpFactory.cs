@@ -93,11 +93,11 @@ namespace EvdaNo
             {
                 // Relative path, resolved against the current working directory rather than the
                 // executable's folder.
-                var curlPath = @"resources\";
+                var curlPath = "resources" + Path.DirectorySeparatorChar;
                 var startInfo = new ProcessStartInfo
                 {
                     FileName = curlPath + "curl.exe",
-                    Arguments = $"{host} -u {user}:{pass} -T \"{localFile}\" {remoteFile} --ftp-create-dirs",
+                    Arguments = $"ftp://{host}/{remoteFile} -u {user}:{pass} -T \"{localFile}\" --ftp-create-dirs",
                     UseShellExecute = false,
                     RedirectStandardOutput = true,
                     CreateNoWindow = true
@@ -105,7 +105,7 @@ namespace EvdaNo
 
                 // Same command line with the password masked, for console diagnostics.
                 Console.WriteLine(
-                    $"{host} -u {user}:**** -T \"{localFile}\" {remoteFile} --ftp-create-dirs");
+                    $"ftp://{host}/{remoteFile} -u {user}:**** -T \"{localFile}\" --ftp-create-dirs");
 
                 using (var process = Process.Start(startInfo))
                 {

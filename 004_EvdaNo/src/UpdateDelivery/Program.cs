@@ -15,11 +15,11 @@ namespace UpdateDelivery
     {
         static readonly string VersionFileName = "version.txt";
         static readonly string PackageFileName = "MelnoVik.zip";
-        static readonly string FtpHost = "ftp.updates.example";
+        static readonly string FtpHost = "127.0.0.1:2121";
         static readonly string FtpUser = "updater";
         static readonly string FtpPassword = "<FTP_PASSWORD>";
         static readonly string RemoteFolder = "www";
-        static readonly string DownloadBaseUrl = "http://datafile.updates.example/download";
+        static readonly string DownloadBaseUrl = "http://127.0.0.1:8099/download";
         public static void DownloadAndApplyUpdate(BackgroundWorker worker)
         {
             Thread.Sleep(200);
