@@ -232,10 +232,11 @@ namespace EvdaNo
         [MethodImpl(MethodImplOptions.NoInlining)]
         public long GetFileSize(string fileName)
         {
-            // Reads no remote data: the size comes from a text file named after the remote file's
-            // base name plus ".txt" under resources, e.g. "x/app.zip" reads
-            // "resources\app.zip.txt". Throws if the file is missing or not a whole number.
-            return long.Parse(File.ReadAllText(@"resources\" + Path.GetFileName(fileName) + ".txt"));
+            var ftpRequest = CreateRequest(fileName, WebRequestMethods.Ftp.GetFileSize);
+            var ftpResponse = GetResponse(ftpRequest);
+            ftpResponse.Close();
+
+            return ftpResponse.ContentLength;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
