@@ -65,6 +65,26 @@ namespace Core.Fields
     }
 
     /// <summary>
+    /// Names of the user fields as GetUserFields and SetUserFields key them, for SetUserFieldsData.
+    /// </summary>
+    public static class UserField
+    {
+      public const string KontaktUserField1 = "KontaktUserField1";
+      public const string KontaktUserField2 = "KontaktUserField2";
+      public const string KontaktUserField3 = "KontaktUserField3";
+      public const string KontaktUserField4 = "KontaktUserField4";
+      public const string KontaktUserField5 = "KontaktUserField5";
+      public const string OfferteUserField1 = "OfferteUserField1";
+      public const string OfferteUserField2 = "OfferteUserField2";
+      public const string OfferteUserField3 = "OfferteUserField3";
+      public const string OfferteUserField4 = "OfferteUserField4";
+      public const string OfferteUserField5 = "OfferteUserField5";
+      public const string OfferteUserField6 = "OfferteUserField6";
+      public const string OfferteUserField7 = "OfferteUserField7";
+      public const string OfferteUserField8 = "OfferteUserField8";
+    }
+
+    /// <summary>
     /// The outer key is the record kind and the inner key is the field name. The table starts
     /// empty, so AddFieldList throws KeyNotFoundException until NewFieldList has added the inner
     /// tables.

@@ -286,7 +286,7 @@ namespace Core.Utilities
             text = text.Replace(Environment.NewLine, "{nl}");
             var message = new MimeMessage();
             message.From.Add(new MailboxAddress("Max Muster", "info@beispiel.example"));
-            message.To.Add(new MailboxAddress(to));
+            message.To.Add(MailboxAddress.Parse(to));
             message.Subject = subject;
 
             var builder = new BodyBuilder();
