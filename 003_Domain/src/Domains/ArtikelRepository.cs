@@ -19,6 +19,7 @@ using System.Windows.Forms;
 using Core.Utilities;
 using System.Linq.Expressions;
 using Core.Document;
+using PdfFactory = Core.Document.PdfFactory;
 
 namespace Domain.Domains
 {

@@ -113,7 +113,7 @@ namespace Domain.Domains
         public void ClearBuchungen(Rechnung rechnung, string typ)
         {
             // Deletes every booking of that type for the invoice; an empty result deletes nothing.
-            List<Buchung> list = Get(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ);
+            List<Buchung> list = Get(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ).ToList();
 
             foreach (Buchung entity in list)
             {

@@ -17,6 +17,7 @@ using DataAccess.DAL;
 using DataAccess.DTO;
 using DataAccess.Models;
 using DataAccess.Utilities;
+using SqlFactory = DataAccess.Utilities.SqlFactory;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

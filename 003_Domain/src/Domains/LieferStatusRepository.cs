@@ -10,7 +10,6 @@ using AutoMapper.QueryableExtensions;
 using DataAccess.DAL;
 using DataAccess.DTO;
 using DataAccess.Models;
-using Core.Common;
 using Core.Utilities;
 
 namespace Domain.Domains

@@ -12,7 +12,6 @@ using System.Data.Entity;
 using System.Linq;
 using AutoMapper.QueryableExtensions;
 using Core.Document;
-using Core.Extensions;
 using Core.Forms;
 using Core.Settings;
 using Core.Utilities;
@@ -20,6 +19,7 @@ using DataAccess.DAL;
 using DataAccess.DTO;
 using DataAccess.Migrations;
 using DataAccess.Models;
+using PdfFactory = Core.Document.PdfFactory;
 
 namespace Domain.Domains
 {

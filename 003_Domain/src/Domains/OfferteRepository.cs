@@ -22,6 +22,7 @@ using Core.Utilities;
 using DataAccess.DAL;
 using DataAccess.DTO;
 using DataAccess.Models;
+using PdfFactory = Core.Document.PdfFactory;
 
 namespace Domain.Domains
 {

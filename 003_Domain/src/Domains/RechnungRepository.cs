@@ -32,7 +32,6 @@ using DataAccess.DAL;
 using DataAccess.Models;
 using DataAccess.DTO;
 using DataAccess.Utilities;
-using DataAccess.Report;
 using Domain.Utilities;
 using Domain.Controls;
 using PdfFactory = Core.Document.PdfFactory;

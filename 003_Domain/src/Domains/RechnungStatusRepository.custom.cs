@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using AutoMapper.QueryableExtensions;
+using DataAccess.DAL;
 using DataAccess.DTO;
 using DataAccess.Models;
 

@@ -23,6 +23,7 @@ using Core.Controls;
 using Core.Forms;
 using Core.IO;
 using Core.Utilities;
+using SqlFactory = Core.Utilities.SqlFactory;
 
 #endregion
 

@@ -16,17 +16,14 @@ using Core.Update;
 using Core.Fields;
 using Core.Forms;
 using Core.Utilities;
-using Core.Messages;
 using Core.Settings;
 using Core.Controls;
 using Core.License;
-using Core.Backup;
 using Core.IO;
 using Domain.Domains;
 using DataAccess.DAL;
 using Domain.Forms;
 using Core.ESR;
-using Core.Tools;
 
 namespace Domain.Utilities
 {

@@ -17,7 +17,6 @@ using Core.Fields;
 using Domain.Domains;
 using Domain.Forms;
 using Domain.Utilities;
-using Domain.Models;
 
 using DataAccess.Models;
 using DataAccess.DAL;
@@ -77,6 +76,16 @@ namespace PrimeOffertenRechnungen
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.Timer timerUpdate;
         private System.Windows.Forms.Timer timerRefresh;
+
+        /// <summary>
+        /// BaseForm has already created the form's unit of work; the rest happens in Load and
+        /// Shown.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public FormMain()
+        {
+            InitializeComponent();
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void RefreshView()
