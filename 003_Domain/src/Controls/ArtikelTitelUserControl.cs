@@ -54,9 +54,10 @@ namespace Domain.Controls
         }
 
         /// <summary>
-        /// Shares the width as the table does: the absolute columns keep their size and the
-        /// percent columns split the rest by their percentages. It is computed from the width, so
-        /// it also holds before the table has been laid out.
+        /// Shares the width as the table does: the absolute columns keep their size, the percent
+        /// columns split the rest by their percentages, and the pixels lost by rounding go to the
+        /// last percent column. It is computed from the width, so it also holds before the table
+        /// has been laid out.
         /// </summary>
         private int[] getColumnWidths()
         {
@@ -66,16 +67,23 @@ namespace Domain.Controls
                 if (style.SizeType == SizeType.Absolute) absolut += style.Width;
                 if (style.SizeType == SizeType.Percent) prozent += style.Width;
             }
-            float rest = ClientSize.Width - absolut;
+            int rest = ClientSize.Width - (int)absolut;
             if (rest < 0) rest = 0;
 
             var widths = new int[tableLayoutPanel.ColumnStyles.Count];
+            int verteilt = 0, letzte = -1;
             for (int i = 0; i < widths.Length; i++)
             {
                 ColumnStyle style = tableLayoutPanel.ColumnStyles[i];
                 if (style.SizeType == SizeType.Absolute) widths[i] = (int)style.Width;
-                if (style.SizeType == SizeType.Percent && prozent > 0) widths[i] = (int)(rest * style.Width / prozent);
+                if (style.SizeType == SizeType.Percent && prozent > 0)
+                {
+                    widths[i] = (int)(rest * style.Width / prozent);
+                    verteilt += widths[i];
+                    letzte = i;
+                }
             }
+            if (letzte >= 0) widths[letzte] += rest - verteilt;
             return widths;
         }
 
