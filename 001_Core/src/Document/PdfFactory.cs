@@ -13,9 +13,7 @@ using System;
 using Core.Utilities;
 using System.IO;
 using System.Web;
-using Core.ExportImport;
 using Core.IO;
-using Core.Reports;
 using Core.Settings;
 using System.Linq;
 using iTextSharp.text.pdf.draw;
@@ -1012,7 +1010,6 @@ namespace Core.Document
             Paragraph text = new Paragraph(10, titel, GetFont(15));
             text.SetLeading(10f, 0f);
             text.Alignment = Element.ALIGN_TOP;
-            text.PaddingTop = 0f;
             text.SpacingBefore = 0f;
             text.SpacingAfter = 0f;
 
@@ -1200,7 +1197,7 @@ namespace Core.Document
                 // normal chunk with </B> removed.
                 if (textentrie.StartsWith("<NP>"))
                 {
-                    paragraph.Add(Chunk.NEXTPAGE);
+                    paragraph.Add(Chunk.Nextpage);
                     
                     if (textentrie.Replace("<NP>", "") != "")
                     {
@@ -1209,10 +1206,9 @@ namespace Core.Document
                 }
                 else if (textentrie.StartsWith("<TAB>"))
                 {
-                    // <TAB> sets 60-point tab stops on the whole paragraph and puts a tab before
-                    // the piece's text.
-                    paragraph.TabSettings = new TabSettings(60);
-                    paragraph.Add(Chunk.TABBING);
+                    // <TAB> puts the piece's text at 60 points from the paragraph's left edge, on
+                    // the next line when the line already reaches past that point.
+                    paragraph.Add(new Chunk(new VerticalPositionMark(), 60, true));
                     paragraph.Add(new iTextSharp.text.Chunk(textentrie.Replace("<TAB>", ""), font1));
                 }
                 else if (textentrie.StartsWith("<UI>"))
@@ -1418,7 +1414,8 @@ namespace Core.Document
 
             if (isOcrBFont)
             {
-               p = new Phrase(new iTextSharp.text.Chunk(text, GetFont(fontsize, fontstyle, true)).SetCharacterSpacing(charSpacing));
+               p = new Phrase(new iTextSharp.text.Chunk(text, GetFont(fontsize, fontstyle, true)));
+               ct.Canvas.SetCharacterSpacing(charSpacing);
             }
 
             var xx = GetPixel(x + 0.302 + Convert.ToDouble(_xoffset));
@@ -1428,6 +1425,7 @@ namespace Core.Document
             ct.SetSimpleColumn(p, xx, xy, xx + GetPixel(with), xy - GetPixel(height), leading, align);
             ct.UpdateFilledWidth(400);
             ct.Go();
+            ct.Canvas.SetCharacterSpacing(0);
 
             return textwith;
         }
@@ -1869,10 +1867,9 @@ namespace Core.Document
                 if (isPreis)
                 {
                     // The price and amount headings get a second line from Tabelle1Col8 or
-                    // Tabelle1Col9. It uses a bold font 2 points smaller than the body, with a
-                    // line height one point below the body size.
+                    // Tabelle1Col9. It uses a bold font 2 points smaller than the body.
                     AddCell(table, "<B>" + Data.Texte[0].Tabelle1Col4 + "</B><BR>", fontsize, Element.ALIGN_RIGHT, 0, 0f, 0.25f, 0f, 
-                        new Chunk(Data.Texte[0].Tabelle1Col8, fontsmall).setLineHeight(fontsize-1));   
+                        new Chunk(Data.Texte[0].Tabelle1Col8, fontsmall));   
                 }
 
                 if (isRabatt)
@@ -1888,7 +1885,7 @@ namespace Core.Document
                 if (isBetrag)
                 {
                     AddCell(table, "<B>" + Data.Texte[0].Tabelle1Col7 + "</B><BR>", fontsize, Element.ALIGN_RIGHT, 0, 0f, 0.25f, 0f,
-                        new Chunk(Data.Texte[0].Tabelle1Col9, fontsmall).setLineHeight(fontsize - 1));
+                        new Chunk(Data.Texte[0].Tabelle1Col9, fontsmall));
                 }
     
                 int i = 1;
@@ -2563,7 +2560,7 @@ namespace Core.Document
             cb.LineTo(zxx, zzy);
             // The line width belongs to the graphics state applied at Stroke, so setting it after
             // the path is built still takes effect.
-            cb.SetLineWidth(with);
+            cb.SetLineWidth((float)with);
             cb.Stroke();
         }
 
@@ -2656,7 +2653,7 @@ namespace Core.Document
             document.AddAuthor(SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Firma, ""));
             document.AddCreator("www.hersteller.example");
             document.AddTitle(titel);
-            document.AddLanguage("DE");
+            document.AddHeader("Language", "DE");
             document.AddCreationDate();
             document.AddProducer();
         }

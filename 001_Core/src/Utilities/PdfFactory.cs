@@ -15,7 +15,7 @@ namespace Core.Utilities
     {
         /// <summary>
         /// The target is created or truncated before any input is read, so a failure leaves a
-        /// partial file. The document must be open before AddDocument. Each reader is closed right
+        /// partial file. The document must be open before pages are added. Each reader is closed right
         /// after copying, and the catch closes the last reader opened. Closing the document in
         /// finally finishes the output. The title comes from the first input that has one.
         /// </summary>
@@ -38,7 +38,7 @@ namespace Core.Utilities
                         {
                             title = reader.Info["Title"];
                         }
-                        pdf.AddDocument(reader);
+                        for (int i = 1; i <= reader.NumberOfPages; i++) pdf.AddPage(pdf.GetImportedPage(reader, i));
                         reader.Close();
                     }
                     Core.Document.PdfFactory.SetPdfInfo(title, document);
