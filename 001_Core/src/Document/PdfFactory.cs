@@ -1505,11 +1505,12 @@ namespace Core.Document
             var rows1 = Data.Header.Where(x => x.Spalte == 1).ToList();
             var rows2 = Data.Header.Where(x => x.Spalte == 2).ToList();
 
-            // The loop always runs 100 times. In each pass, spalte 1 entries fill the first two
+            // The loop runs until the longer list ends, at most 100 times (empty rows would take
+            // the cell padding as height). In each pass, spalte 1 entries fill the first two
             // cells and spalte 2 entries the last two, with empty cells where one list is shorter.
             // Every row therefore holds exactly four cells, and entries past the hundredth in
             // either list are not shown.
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < 100 && (i < rows1.Count || i < rows2.Count); i++)
             {
                 if (rows1.Count > i)
                 {

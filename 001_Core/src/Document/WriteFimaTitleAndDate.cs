@@ -2,7 +2,8 @@
  * Writes the company name, date and page number on every page of a PDF, and the title on every
  * page except the first. The font and a shared footer template are created when the document
  * opens. Each page places the template beside its page number, and the template receives the
- * writer's page number only at close, so all pages show the same value there.
+ * page count only at close (the writer's page number less one: closing has already begun the
+ * next page), so all pages show the same value there.
  */
 using System;
 using Core.Settings;
@@ -43,7 +44,7 @@ namespace Core.Document
         {
             base.OnCloseDocument(writer, document);
 
-            PdfFactory.WritePageTemplate(_footerTemplate, _bfont, writer.PageNumber.ToString());
+            PdfFactory.WritePageTemplate(_footerTemplate, _bfont, (writer.PageNumber - 1).ToString());
         }
     }
 

@@ -2,8 +2,9 @@
  * Adds a footer with the date and page number to every page of a PDF, without logo or letterhead.
  * The font is loaded once on open from the file named in the Schrift settings (arial.ttf if unset)
  * inside the Windows fonts folder, and a footer template is created at the same time. Every page
- * places that same template next to its number, and the template is filled with the writer's page
- * number only when the document closes.
+ * places that same template next to its number, and the template is filled with the page count
+ * (the writer's page number less one: closing has already begun the next page) only when the
+ * document closes.
  */
 using Core.Settings;
 using iTextSharp.text;
@@ -39,7 +40,7 @@ namespace Core.Document
         {
             base.OnCloseDocument(writer, document);
 
-            PdfFactory.WritePageTemplate(_footerTemplate, _bfont, writer.PageNumber.ToString());
+            PdfFactory.WritePageTemplate(_footerTemplate, _bfont, (writer.PageNumber - 1).ToString());
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Core.Document
         {
             base.OnCloseDocument(writer, document);
 
-            PdfFactory.WritePageTemplate(_footerTemplate, _bfont, writer.PageNumber.ToString());
+            PdfFactory.WritePageTemplate(_footerTemplate, _bfont, (writer.PageNumber - 1).ToString());
         }
     }
 }
