@@ -16,6 +16,7 @@ using Core.Document;
 using Core.Fields;
 using Core.IO;
 using Core.Utilities;
+using PdfFactory = Core.Document.PdfFactory;
 
 using Syncfusion.GridHelperClasses;
 using Syncfusion.Grouping;
@@ -219,13 +220,14 @@ namespace Core.Controls
         }
 
         /// <summary>
-        /// Decimals shown in a summary: one for Sum1, two for Sum2, three for Sum3.
+        /// Decimals shown in a summary: one for Sum1, two for Sum2 and Decimal2, three for Sum3.
         /// </summary>
         public enum SummeryType
         {
             Sum1,
             Sum2,
-            Sum3
+            Sum3,
+            Decimal2
         }
 
         /// <summary>
@@ -247,7 +249,7 @@ namespace Core.Controls
                             kp.Key, "{Sum:N1}");
                 }
 
-                if (kp.Value == SummeryType.Sum2)
+                if (kp.Value == SummeryType.Sum2 || kp.Value == SummeryType.Decimal2)
                 {
                     summarycoldescriptor =
                         new GridSummaryColumnDescriptor(Guid.NewGuid().ToString(), SummaryType.DoubleAggregate,

@@ -80,7 +80,46 @@ namespace Core.Controls
             Chart,
             Clouds, 
             Tools, 
-            Facebook
+            Facebook,
+            Blau,
+            Coins,
+            Company,
+            Create,
+            Exit,
+            Export,
+            Gruen,
+            Metro,
+            NotFolder,
+            Oeffnen,
+            Rot,
+            Schliessen,
+            Tax,
+            action,
+            arrow_circle,
+            brick,
+            chart_curve,
+            clipboard_pencil,
+            cog,
+            credit_cards,
+            customer_service,
+            driver,
+            folder,
+            information,
+            lorry,
+            money,
+            offerteArtikel,
+            page,
+            page_white_acrobat,
+            power_btn,
+            suitcase,
+            table,
+            table_export,
+            table_import,
+            telephone,
+            user_silhouette,
+            user_worker,
+            world,
+            xls
         }
         /// <summary>
         /// Chooses which of GetImage's three lookup blocks is used. The layout helpers later tell
@@ -90,7 +129,14 @@ namespace Core.Controls
         {
             Small,
             Normal,
-            Big
+            Big,
+            Image32,
+            Image48,
+            Large,
+            Medium,
+            Middle,
+            x12,
+            x16
         }
         /// <summary>
         /// These properties read the backing fields on every access, so FontBold, FontRegular and
@@ -233,6 +279,30 @@ namespace Core.Controls
             // Starting at null is what makes a missing kind/size combination return null instead
             // of failing.
             Bitmap image = null;
+            // Die weiteren Grössen und Bildnamen der Formulare auf die vorhandenen Bilder legen
+            if (size == ImageSize.x12 || size == ImageSize.x16) size = ImageSize.Small;
+            if (size == ImageSize.Medium || size == ImageSize.Middle || size == ImageSize.Image32) size = ImageSize.Normal;
+            if (size == ImageSize.Large || size == ImageSize.Image48) size = ImageSize.Big;
+            if (typ == ImageTyp.money || typ == ImageTyp.Coins) typ = ImageTyp.Waehrung;
+            if (typ == ImageTyp.Company) typ = ImageTyp.Firma;
+            if (typ == ImageTyp.Create) typ = ImageTyp.New;
+            if (typ == ImageTyp.Exit || typ == ImageTyp.power_btn) typ = ImageTyp.Door;
+            if (typ == ImageTyp.Schliessen) typ = ImageTyp.Close;
+            if (typ == ImageTyp.Export || typ == ImageTyp.table_export) typ = ImageTyp.Out;
+            if (typ == ImageTyp.table_import) typ = ImageTyp.In;
+            if (typ == ImageTyp.Tax) typ = ImageTyp.Mwst;
+            if (typ == ImageTyp.chart_curve) typ = ImageTyp.Chart;
+            if (typ == ImageTyp.credit_cards) typ = ImageTyp.Kreditkarte;
+            if (typ == ImageTyp.lorry) typ = ImageTyp.Lastwagen;
+            if (typ == ImageTyp.information) typ = ImageTyp.Info;
+            if (typ == ImageTyp.page_white_acrobat) typ = ImageTyp.Pdf;
+            if (typ == ImageTyp.world) typ = ImageTyp.Webseite;
+            if (typ == ImageTyp.cog) typ = ImageTyp.Settings;
+            if (typ == ImageTyp.arrow_circle) typ = ImageTyp.Refresh;
+            if (typ == ImageTyp.user_silhouette) typ = ImageTyp.Kontakt;
+            if (typ == ImageTyp.page) typ = ImageTyp.Dokument;
+            if (typ == ImageTyp.table) typ = ImageTyp.Liste;
+            if (typ == ImageTyp.Oeffnen) typ = ImageTyp.folder;
             // The three blocks exclude each other because size holds a single value, and there is
             // no fallback to another size when the kind is missing from this one.
             if (size == ImageSize.Small)
@@ -288,6 +358,7 @@ namespace Core.Controls
                 if (typ == StyleFactory.ImageTyp.Clouds) { image = Core.Properties.Resources.realvista_communications_clouds_16; }
                 if (typ == StyleFactory.ImageTyp.Tools) { image = Core.Properties.Resources.realvista_mobile_tools_16; }
                 if (typ == StyleFactory.ImageTyp.Facebook) { image = Core.Properties.Resources.facebook_16; }
+                if (typ == ImageTyp.folder) { image = Core.Properties.Resources.impressions_general_folder_16; }
             }
             // Esr and Mahnung appear only in this block. Settings, Support, Info, Webseite and
             // Lizenz are absent, so GetImage(ImageTyp.Info) with the default size returns null.
@@ -341,6 +412,7 @@ namespace Core.Controls
                 if (typ == StyleFactory.ImageTyp.Clouds) { image = Core.Properties.Resources.realvista_communications_clouds_24; }
                 if (typ == StyleFactory.ImageTyp.Tools) { image = Core.Properties.Resources.realvista_mobile_tools_24; }
                 if (typ == StyleFactory.ImageTyp.Facebook) { image = Core.Properties.Resources.facebook_24; }
+                if (typ == ImageTyp.folder) { image = Core.Properties.Resources.impressions_general_folder_24; }
 
             }
             // Save, Cancel, Add, Del, Esr and Mahnung have no entry here and return null.
@@ -394,6 +466,7 @@ namespace Core.Controls
                 if (typ == StyleFactory.ImageTyp.Clouds) { image = Core.Properties.Resources.realvista_communications_clouds_48; }
                 if (typ == StyleFactory.ImageTyp.Tools) { image = Core.Properties.Resources.realvista_mobile_tools_48; }
                 if (typ == StyleFactory.ImageTyp.Facebook) { image = Core.Properties.Resources.facebook_48; }
+                if (typ == ImageTyp.folder) { image = Core.Properties.Resources.impressions_general_folder_48; }
             }
             return image;
         }
@@ -585,7 +658,7 @@ namespace Core.Controls
         /// With the flag cleared the button always returns to _backgroundButton, so any background
         /// it had before the error state is not restored.
         /// </summary>
-        public static void SetErrorColor(Button button, bool isError)
+        public static void SetErrorColor(Button button, bool isError = true)
         {
             if (isError)
             {
@@ -600,7 +673,7 @@ namespace Core.Controls
         /// Works the same way for the combo box, restoring _backgroundControl, the colour
         /// SetControlStyles gives to input controls.
         /// </summary>
-        public static void SetErrorColor(PrimeMultiColumnComboBox combobox, bool isError)
+        public static void SetErrorColor(PrimeMultiColumnComboBox combobox, bool isError = true)
         {
             if (isError)
             {

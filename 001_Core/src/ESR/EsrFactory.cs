@@ -25,6 +25,8 @@ namespace Core.ESR
         {
             EsrInChf = 1,
             EsrInEur = 21,
+            // Rechnungen werden als ESR in CHF ausgegeben
+            Rechnung = EsrInChf,
         }
 
         private string _kontoNr;

@@ -14,7 +14,6 @@ using Core.Settings;
 using Core.Utilities;
 using DataAccess.DAL;
 using DataAccess.Models;
-using DataAccess.Resources;
 using System;
 using System.Collections.Generic;
 using System.IO;

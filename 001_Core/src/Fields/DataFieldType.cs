@@ -5,7 +5,7 @@
 namespace Core.Fields
 {
     /// <summary>
-    /// Members take implicit values by position, from Id as 0 up to TextboxFilePdf as 33, so
+    /// Members take implicit values by position, from Id as 0 up to GUID as 34, so
     /// reordering them changes those numbers.
     /// </summary>
     public enum DataFieldType
@@ -43,6 +43,7 @@ namespace Core.Fields
         CheckboxNoSpace,
         Schriften,
         TextboxAutoComplete,
-        TextboxFilePdf
+        TextboxFilePdf,
+        GUID
     }
 }

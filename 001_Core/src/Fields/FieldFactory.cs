@@ -61,7 +61,32 @@ namespace Core.Fields
       OffeneRechnungen,
       Gutschriften,
       AboRechnungen,
-      Mitarbeiter
+      Mitarbeiter,
+
+      // Namen, unter denen die Formulare die obigen Listen lesen
+      Admin_AboRechnung,
+      Admin_Artikel,
+      Admin_BackupDir,
+      Admin_BackupDirRec,
+      Admin_BackupExclude,
+      Admin_BackupFile,
+      Admin_BackupFileMask,
+      Admin_Einheit,
+      Admin_Gutschrift,
+      Admin_Kontakt,
+      Admin_LieferArt,
+      Admin_LieferStatus,
+      Admin_Mitarbeiter,
+      Admin_Mwst,
+      Admin_OffertenStatus,
+      Admin_RechnungStatus,
+      Admin_User,
+      Admin_Verzeichnis,
+      Admin_Waehrung,
+      Admin_ZahlungsArt,
+      BelegView,
+      OffertenForm,
+      RechnungSammelList
     }
 
     /// <summary>
@@ -143,6 +168,14 @@ namespace Core.Fields
       {
         _dicfields.Add( item, new Dictionary<string, IDataField>() );
       }
+    }
+
+    /// <summary>
+    /// Lässt fieldlist dieselben Felder wie source zeigen.
+    /// </summary>
+    public static void SetSameFieldList( FieldList fieldlist, FieldList source )
+    {
+      _dicfields[fieldlist] = _dicfields[source];
     }
 
     public static List<IDataField> GetFieldList( FieldList fieldlist )

@@ -7,8 +7,6 @@
  * field in display order, then attaches help and error texts by field name. The only state held
  * here is UserFields, which the conditional custom-field entries read.
  */
-using Core.Helpers;
-using Core.OffertenAbwicklung;
 using Core.Settings;
 using DataAccess;
 using System;
@@ -828,6 +826,31 @@ namespace Core.Fields
             FieldFactory.AddFieldList(list, 1, "DeaktiviertK", "Deaktiviert", true, "", DataFieldType.Hidden, false, null, "", "");
             // The only YesNo entry in this method, and the last call Load makes.
             FieldFactory.AddFieldList(list, 1, "DeaktiviertKunde", "Deaktiviert", false, "", DataFieldType.YesNo, true, null, "", "");
+
+            // Listen, welche die Formulare unter einem zweiten Namen lesen
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_AboRechnung, FieldFactory.FieldList.AboRechnungen);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Artikel, FieldFactory.FieldList.Artikel);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_BackupDir, FieldFactory.FieldList.BackupDir);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_BackupDirRec, FieldFactory.FieldList.BackupDirRec);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_BackupExclude, FieldFactory.FieldList.BackupExclude);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_BackupFile, FieldFactory.FieldList.BackupFile);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_BackupFileMask, FieldFactory.FieldList.BackupFileMask);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Einheit, FieldFactory.FieldList.Einheit);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Gutschrift, FieldFactory.FieldList.Gutschriften);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Kontakt, FieldFactory.FieldList.Kontakt);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_LieferArt, FieldFactory.FieldList.LieferArt);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_LieferStatus, FieldFactory.FieldList.LieferStatus);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Mitarbeiter, FieldFactory.FieldList.Mitarbeiter);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Mwst, FieldFactory.FieldList.Mwst);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_OffertenStatus, FieldFactory.FieldList.OffertenStatus);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_RechnungStatus, FieldFactory.FieldList.RechnungStatus);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_User, FieldFactory.FieldList.User);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Verzeichnis, FieldFactory.FieldList.Verzeichnis);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_Waehrung, FieldFactory.FieldList.Waehrung);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.Admin_ZahlungsArt, FieldFactory.FieldList.ZahlungsArt);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.BelegView, FieldFactory.FieldList.OffeneRechnungen);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.OffertenForm, FieldFactory.FieldList.Offerte);
+            FieldFactory.SetSameFieldList(FieldFactory.FieldList.RechnungSammelList, FieldFactory.FieldList.Rechnung);
         }
     }
 }

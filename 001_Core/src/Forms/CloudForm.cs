@@ -19,6 +19,7 @@ using DataAccess.DAL;
 using DataAccess.DTO;
 using DataAccess.Models;
 using DataAccess.Utilities;
+using SqlFactory = Core.Utilities.SqlFactory;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -9,7 +9,6 @@
  */
 using DataAccess.DAL;
 using DataAccess.Models;
-using Core.Main;
 using Core.Settings;
 using Core.Utilities;
 using System;
@@ -63,7 +62,7 @@ namespace Core.Forms
             deleteTabelle<RechnungArtikel>();
             deleteTabelle<Rechnung>();
             deleteTabelle<Kontakt>();
-            deleteTabelle<Document>();
+            deleteTabelle<DataAccess.Models.Document>();
 
             saveAll();
 

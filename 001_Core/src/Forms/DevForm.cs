@@ -4,7 +4,7 @@
 using Core.Controls;
 using Core.Document;
 using Core.ESR;
-using Core.ESR.SwissQrCode;
+using static Core.ESR.SwissQrCode;
 using Core.Fields;
 using Core.IO;
 using Core.Settings;
@@ -20,6 +20,8 @@ using System.Linq;
 using System.Windows.Forms;
 using static Core.ESR.EsrFactory;
 using Offerte = DataAccess.Models.Offerte;
+using PdfFactory = Core.Document.PdfFactory;
+using SqlFactory = Core.Utilities.SqlFactory;
 
 #endregion Usings
 

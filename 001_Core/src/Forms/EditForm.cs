@@ -15,7 +15,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Core.Utilities;
 using Newtonsoft.Json;
-using Core.Stammdaten;
 using DataAccess.DAL;
 using System.Threading;
 

@@ -15,7 +15,6 @@ using DataAccess.DAL;
 using Core.Controls;
 using Core.Fields;
 using Core.IO;
-using Core.Reporting;
 using Core.Settings;
 using Core.Utilities;
 

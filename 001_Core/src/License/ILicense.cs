@@ -8,7 +8,6 @@
 using Core.Fields;
 using System.Windows.Forms;
 using Core.Xml;
-using Core.DataHandling;
 
 namespace Core.License
 {
@@ -58,12 +57,12 @@ namespace Core.License
     public static class LicenseTyp
     {
         /// <summary>
-        /// Values rise from Demo as 0 to SuperAdmin as 6, so the order of the names is the order of
+        /// Values rise from Demo as 0 to SuperAdmin as 6 and kein as 7, so the order of the names is the order of
         /// their numbers.
         /// </summary>
         public enum LicTyp
         {
-            Demo, Vollversion, Standard, Professional, Ultimate, Enterprise, SuperAdmin
+            Demo, Vollversion, Standard, Professional, Ultimate, Enterprise, SuperAdmin, kein
         }
 
     }

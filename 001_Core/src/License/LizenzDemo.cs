@@ -1,7 +1,7 @@
 /*
  * Shows the trial period text and lets the user test the demo, buy, activate or quit. Close
  * requests are cancelled unless _closing was set by testing, by an activation that yields a valid
- * non-Free key, or by quitting, which calls the application exit routine. _initDisplay enables
+ * non-Demo key, or by quitting, which calls the application exit routine. _initDisplay enables
  * testing only while the licence is valid and runs on Load and after activation. The buy button
  * and the logo open URLs read from settings with an empty default. After Shown, a 100 ms timer
  * calls Activate until the Activated event switches it off.
@@ -60,9 +60,9 @@ namespace Core.License {
             if (select == DialogResult.OK) {
                 _initDisplay();
 
-                // The key is checked after _initDisplay has refreshed _lic, so a valid Free key
+                // The key is checked after _initDisplay has refreshed _lic, so a valid Demo key
                 // keeps the dialog open with the test button enabled.
-                if (_lic.LicenseKey.Typ != LicenseKey.Type.Free && _lic.IsValid()) {
+                if (_lic.LicenseKey.Typ != LicenseTyp.LicTyp.Demo && _lic.IsValid()) {
                     _closing = true;
                     Close();
                 }

@@ -1,7 +1,7 @@
 /*
  * Shows the licence validity text and cancels every close request unless a handler has set
  * _closing first. The renew button opens a link. Activation runs the Lizenz dialog and closes this
- * form once the key is valid and not Free. The last button closes the form when the licence is
+ * form once the key is valid and not Demo. The last button closes the form when the licence is
  * valid and otherwise exits the application. _initDisplay reloads the licence and relabels that
  * button, and it runs on Load and again after activation.
  */
@@ -62,10 +62,10 @@ namespace Core.License {
 
             if (select == DialogResult.OK) {
                 // The licence is reread first because activation may have changed the key; a valid
-                // Free key still leaves the dialog open.
+                // Demo key still leaves the dialog open.
                 _initDisplay();
 
-                if (_lic.LicenseKey.Typ != LicenseKey.Type.Free && _lic.IsValid()) {
+                if (_lic.LicenseKey.Typ != LicenseTyp.LicTyp.Demo && _lic.IsValid()) {
                     _closing = true;
                     Close();
                 }

@@ -33,7 +33,24 @@ namespace Core.Login
             ListenAdmin,
             FirmaAdmin,
             StatistikAdmin,
-            SammelRechnungAdmin
+            SammelRechnungAdmin,
+            // geprüft von den Domain-Klassen
+            Administrator,
+            Artikel,
+            Bankeinzahlung,
+            Einheiten,
+            FileExport,
+            FileImport,
+            Kontakte,
+            KundenlisteErstellen,
+            RepositoryArtikelChange,
+            RepositoryKontaktChange,
+            Sammelrechnung,
+            Statistik,
+            SuperAdmin,
+            Tools,
+            Verkauf,
+            ViewOnly
         }
 
         private static User _user;
@@ -239,7 +256,7 @@ namespace Core.Login
                     }
 
 
-                    if (_unitOfWork.IsUserSession(user, ref UserSessionPC))
+                    if (_unitOfWork.IsUserSession(user, out UserSessionPC))
                     {
                         IsUserSession = true;
                         return false;

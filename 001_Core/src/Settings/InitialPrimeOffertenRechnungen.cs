@@ -16,6 +16,7 @@ using DataAccess.Models;
 using Core.Login;
 using DataAccess;
 using Core.Utilities;
+using static Core.Settings.SettingsFactory;
 
 namespace Core.Settings
 {

@@ -72,7 +72,7 @@ namespace Core.Settings
             return _data.FirstOrDefault(s => s.Key == key.ToString() && s.SettingMenu_OID == parent && s.User_OID == useroid);
         }
 
-        public void InitSettingMenu(int sort, SettingsFactory.Tops key, string name, Guid? parent)
+        public void InitSettingMenu(int sort, SettingsFactory.Tops key, string name, Guid? parent = null)
         {
             var menu = _settingmenu.GetLocal(o => o.Key == key.ToString() && o.Parent_OID == parent).FirstOrDefault();
             if (menu != null)

@@ -9,7 +9,6 @@
 using Core.Controls;
 using Core.IO;
 using Core.License;
-using Core.Log;
 using Core.Settings;
 using System.Windows.Forms;
 

@@ -14,7 +14,6 @@ using MailKit.Net.Smtp;
 using MailKit.Search;
 using MailKit.Security;
 using MimeKit;
-using SpecialCharConverter;
 
 namespace Core.Utilities
 {

@@ -24,7 +24,7 @@ namespace Core.Utilities
         }
 
         #region Get
-        public static string GetCU(string path, string key, string defaultvalue)
+        public static string GetCU(string path, string key, string defaultvalue = "")
         {
             return Get(Key.CurrentUser, path, key, defaultvalue);
         }
@@ -175,7 +175,7 @@ namespace Core.Utilities
         /// <summary>
         /// Returns null, not the default, when the CurrentVersion key can't be opened.
         /// </summary>
-        public static string GetWindowsCurrentVersion(string key, string defaultvalue)
+        public static string GetWindowsCurrentVersion(string key, string defaultvalue = "")
         {
             var path = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion";
             var environment = Registry.LocalMachine.OpenSubKey(path, false);

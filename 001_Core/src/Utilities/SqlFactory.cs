@@ -106,6 +106,25 @@ namespace Core.Utilities
 
     }
 
+    // Sammelt SQL-Zeilen und führt sie zusammen aus (Import von Kontakten und Artikeln)
+    static string _sql = "";
+
+    public static void InitSql()
+    {
+      _sql = "";
+    }
+
+    public static void AddSql(string sql)
+    {
+      _sql += sql + Environment.NewLine;
+    }
+
+    public static void ExecSql()
+    {
+      if (!string.IsNullOrWhiteSpace(_sql)) { _unitOfWork.ExecuteSqlCommand(_sql, true); }
+      _sql = "";
+    }
+
 
     private static void getDeleteLine<T>() where T : class
     {

@@ -35,7 +35,7 @@ namespace Core.Xml
             return null;
         }
 
-        public string GetNodeValue(string name, int index)
+        public string GetNodeValue(string name, int index = 0)
         {
             var node = GetNode(name, index);
 
