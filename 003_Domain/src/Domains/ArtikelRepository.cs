@@ -169,7 +169,7 @@ namespace Domain.Domains
             // Only a purely numeric article number is handed to the counter's UndoValue; a number
             // such as "A-12" is left alone.
             if (long.TryParse(entity.ArtikelNr, out val))
-                new CounterFactory(_unitOfWork).UndoValue(CounterFactory.Keys.ArtikelNummer, val);
+                new CounterFactory(_unitOfWork).UndoValue(CounterFactory.Keys.Artikel, val);
 
             // Invoice and offer lines lose their reference before the article row is removed, so
             // they stay in place without pointing at a deleted article.
@@ -182,7 +182,7 @@ namespace Domain.Domains
         public string GetNextArtikelNr()
         {
             // Each call advances the shared article number counter.
-            var counter = new CounterFactory(_unitOfWork).GetNext(CounterFactory.Keys.ArtikelNummer);
+            var counter = new CounterFactory(_unitOfWork).GetNext(CounterFactory.Keys.Artikel);
             return counter.ToString();
         }
 

@@ -140,14 +140,14 @@ namespace Domain.Domains
             // counter's UndoValue before the entity is removed.
             if (entity == null) return;
             // letzte Kundennummer wieder zurückholen
-            new CounterFactory(_unitOfWork).UndoValue(CounterFactory.Keys.Kundennummer, entity.KundenNr);
+            new CounterFactory(_unitOfWork).UndoValue(CounterFactory.Keys.Kontakt, entity.KundenNr);
             base.Delete(entity);
         }
         public long GetNextKundenNr()
         {
             // A new CounterFactory is built on every call; each call advances the Kundennummer
             // counter, even if the caller never saves the contact.
-            return new CounterFactory(_unitOfWork).GetNext(CounterFactory.Keys.Kundennummer);
+            return new CounterFactory(_unitOfWork).GetNext(CounterFactory.Keys.Kontakt);
         }
         /// <summary>
         /// Returns true if the contact is used anywhere; the out message starts as a general text

@@ -44,7 +44,7 @@ namespace Domain.Domains
                 mwst = entity.Mwst.Prozent;
 
             // mit MwSt
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwStPflichtig))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwstPflicht))
                 mwst = 0;
 
             //Betrag muss zuerst gerundet werden, da die Rabatte auf diesem Wert gerechnet werden.
@@ -85,7 +85,7 @@ namespace Domain.Domains
                 mwst = entity.Mwst.Prozent;
 
             // mit MwSt
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwStPflichtig))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwstPflicht))
                 mwst = 0;
 
             //Betrag muss vor den Rabatten gerundet werden.
@@ -157,7 +157,7 @@ namespace Domain.Domains
             offertArtikel.Mwst_OID = artikel.Mwst_OID;
             // Without VAT liability, the line takes the first Mwst entry whose Prozent is 0
             // instead of the article's rate.
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwStPflichtig)) // nicht MWST-pflichtig
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwstPflicht)) // nicht MWST-pflichtig
                 offertArtikel.Mwst_OID = new MwstRepository(_unitOfWork).GetFirst(x => x.Prozent == 0).OID;
             offertArtikel.Rabatt = rabatt;
             offertArtikel.Preis = artikel.Preis;

@@ -183,12 +183,12 @@ namespace Domain.Domains
                     else
                     {
                         entity.EinleitungsText =
-                            SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.EinleitungsText);
+                            SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.EinleitungsText);
                         entity.AbschlussText =
-                            SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.AbschlussText);
-                        entity.AufBestEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest,
+                            SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.AbschlussText);
+                        entity.AufBestEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung,
                             SettingsFactory.Keys.EinleitungsText);
-                        entity.AufBestAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest,
+                        entity.AufBestAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung,
                             SettingsFactory.Keys.AbschlussText);
                     }
                 }
@@ -224,15 +224,15 @@ namespace Domain.Domains
             ds.Ort = SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.Ort);
             ds.Version = 1.0m;
             ds.Wahrscheinlichkeit = 0;
-            ds.Zahlungsbedingungen = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.Zahlungsbedingungen);
-            ds.AbsenderName = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.AbsenderName);
-            ds.AbsenderFunktion = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.AbsenderFunktion);
-            ds.AbsenderUnterschrift = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.AbsenderUnterschrift);
-            ds.EinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.EinleitungsText);
-            ds.AbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.AbschlussText);
-            ds.AufBestEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest, SettingsFactory.Keys.EinleitungsText);
-            ds.AufBestAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest, SettingsFactory.Keys.AbschlussText);
-            ds.UnsereReferenz = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.UnsereReferenz);
+            ds.Zahlungsbedingungen = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.Zahlungsbedingungen);
+            ds.AbsenderName = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.AbsenderName);
+            ds.AbsenderFunktion = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.AbsenderFunktion);
+            ds.AbsenderUnterschrift = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.AbsenderUnterschrift);
+            ds.EinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.EinleitungsText);
+            ds.AbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.AbschlussText);
+            ds.AufBestEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung, SettingsFactory.Keys.EinleitungsText);
+            ds.AufBestAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung, SettingsFactory.Keys.AbschlussText);
+            ds.UnsereReferenz = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.UnsereReferenz);
 
             // The number is reserved at creation time, so a new quote shows its number before it
             // is first saved.
@@ -250,7 +250,7 @@ namespace Domain.Domains
         {
             if (entity == null)
                 return;
-            new CounterFactory(_unitOfWork).UndoValue(CounterFactory.Keys.Offers, entity.OffertenNr);
+            new CounterFactory(_unitOfWork).UndoValue(CounterFactory.Keys.Offerten, entity.OffertenNr);
             base.Delete(entity);
         }
 
@@ -344,7 +344,7 @@ namespace Domain.Domains
         /// </summary>
         public long GetNextOffertenNr()
         {
-            return new CounterFactory(_unitOfWork).GetNext(CounterFactory.Keys.Offers);
+            return new CounterFactory(_unitOfWork).GetNext(CounterFactory.Keys.Offerten);
         }
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace Domain.Domains
             // The validity period defaults to 30 days when the setting is missing; a non-numeric
             // setting makes int.Parse throw. A quote dated day D with 30 days is valid until D
             // plus 30 days.
-            var gueltigTage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.GueltigTage, "30"));
+            var gueltigTage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.GueltigTage, "30"));
             var gueltigBis = data.Datum.AddDays(gueltigTage).ToShortDateString();
             var unsereReferenz = data.UnsereReferenz;
             SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.AbsenderKTreditor, "");
@@ -416,14 +416,14 @@ namespace Domain.Domains
             // Each header row is only added when its setting is on or its value is not blank. The
             // last argument, 1 or 2, is passed through as shown; "Gültig bis" appears on quotes
             // only.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offert, SettingsFactory.Keys.VersionAnzeigen))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.VersionAnzeigen))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Version", sprache), version, 1);
             if (!string.IsNullOrWhiteSpace(kundenNummer))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Ihre Kunden Nr.", sprache), kundenNummer, 2);
             if (!string.IsNullOrWhiteSpace(ihreReferenz))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Ihre Referenz", sprache), ihreReferenz, 2);
             if (typ == OffertTyp.Offerte && SettingsFactory.IsTrue(
-                    SettingsFactory.Tops.Offert, SettingsFactory.Keys.GueltigAnzeigen))
+                    SettingsFactory.Tops.Offerten, SettingsFactory.Keys.GueltigAnzeigen))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Gültig bis", sprache), gueltigBis, 1);
             if (!string.IsNullOrWhiteSpace(data.Bestellvorgang))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Bestellvorgang", sprache), data.Bestellvorgang, 2);
@@ -499,7 +499,7 @@ namespace Domain.Domains
             {
                 //Zwei Unterschriften für Offert dazu
                 var un = dsRep.Unterschrift.NewUnterschriftRow();
-                un.Text = SprachFactory.Get(SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.Unterschrift), sprache);
+                un.Text = SprachFactory.Get(SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.Unterschrift), sprache);
                 un.Name = (data.Unterschrift1Name + Environment.NewLine + data.Unterschrift1Funktion).Trim();
                 dsRep.Unterschrift.AddUnterschriftRow(un);
 
@@ -866,9 +866,9 @@ namespace Domain.Domains
 
             // Order confirmations use their own email text. Both texts go through ReplaceTextVars
             // with the quote's data.
-            msg = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.EmailText);
+            msg = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.EmailText);
             if (typ == OffertTyp.Auftragsbestatigung)
-                msg = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest, SettingsFactory.Keys.EmailText);
+                msg = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung, SettingsFactory.Keys.EmailText);
             mail.SendMailPopup(subject, ReplaceTextVars(msg, typ, data));
         }
 
@@ -981,9 +981,9 @@ namespace Domain.Domains
         /// </summary>
         public void SetTabellenSpalten(OffertTyp typ, ReportingDataSet ds)
         {
-            var tops = SettingsFactory.Tops.Offert;
+            var tops = SettingsFactory.Tops.Offerten;
             if (typ == OffertTyp.Auftragsbestatigung)
-                tops = SettingsFactory.Tops.AuftragsBest;
+                tops = SettingsFactory.Tops.Auftragsbestatigung;
 
             ds.Dokument[0].ShowColPosition = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColPosition, "true"));
             ds.Dokument[0].ShowColPreis = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColPreis, "true"));
@@ -1015,11 +1015,11 @@ namespace Domain.Domains
         /// </summary>
         public string GetTitel(OffertTyp typ, Offerte data)
         {
-            var titel = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.Titel);
+            var titel = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.Titel);
             if (!string.IsNullOrWhiteSpace(data.Titel))
                 titel = data.Titel;
             if (typ == OffertTyp.Auftragsbestatigung)
-                titel = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest, SettingsFactory.Keys.Titel);
+                titel = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung, SettingsFactory.Keys.Titel);
             titel = SprachFactory.Get(titel, data.Sprache);
             return titel;
         }
@@ -1029,9 +1029,9 @@ namespace Domain.Domains
         /// </summary>
         public string GetTemplate(OffertTyp typ)
         {
-            var template = SettingsFactory.Get(SettingsFactory.Tops.Offert, SettingsFactory.Keys.Template);
+            var template = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.Template);
             if (typ == OffertTyp.Auftragsbestatigung)
-                template = SettingsFactory.Get(SettingsFactory.Tops.AuftragsBest, SettingsFactory.Keys.Template);
+                template = SettingsFactory.Get(SettingsFactory.Tops.Auftragsbestatigung, SettingsFactory.Keys.Template);
             return template;
         }
 

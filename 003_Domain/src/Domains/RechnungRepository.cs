@@ -213,7 +213,7 @@ namespace Domain.Domains
                         entity.LiefEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.EinleitungsText);
                         entity.LiefAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.AbschlussText);
 
-                        entity.EsrAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.AbschlussText);
+                        entity.EsrAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.AbschlussText);
                     }
                 }
                 else
@@ -268,7 +268,7 @@ namespace Domain.Domains
 
             item.LiefEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.EinleitungsText);
             item.LiefAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.AbschlussText);
-            item.EsrAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.AbschlussText);
+            item.EsrAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.AbschlussText);
             item.UnsereReferenz = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.UnsereReferenz);
             // Must come after Datum, ZahlungsTage and RechnungStatus are set, because GetFrist
             // derives the due date from exactly these.
@@ -288,7 +288,7 @@ namespace Domain.Domains
             if (entity == null) return;
             CounterFactory cf = new CounterFactory(_unitOfWork);
             // UndoValue receives the number being removed, so the counter can reuse it.
-            cf.UndoValue(CounterFactory.Keys.Rechnung, entity.RechnungsNr);
+            cf.UndoValue(CounterFactory.Keys.Rechnungen, entity.RechnungsNr);
             base.Delete(entity);
         }
 
@@ -849,7 +849,7 @@ namespace Domain.Domains
         public long GetNextRechnungsNr()
         {
             CounterFactory cf = new CounterFactory(_unitOfWork);
-            return cf.GetNext(CounterFactory.Keys.Rechnung);
+            return cf.GetNext(CounterFactory.Keys.Rechnungen);
         }
         #endregion
 
@@ -1273,13 +1273,13 @@ namespace Domain.Domains
             string text_sprachs = r.Sprache;
             // When the configured account number equals this fixed value, the user is told to set
             // up the payment slip; generation carries on anyway.
-            if (SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.Kontonummer).Trim() == "987654") PrimeMsgBox.Show("Bitte konfigurieren Sie den Einzahlungsschein zuerst, bevor Sie diesen an Kunden senden. Eine Anleitung dazu finden Sie unter dem Knopf 'Hilfe'.", "Einzahlungschein", MessageBoxButtons.OK, MessageBoxIcon.Hand, SettingsFactory.Keys.EsrIban);
+            if (SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Kontonummer).Trim() == "987654") PrimeMsgBox.Show("Bitte konfigurieren Sie den Einzahlungsschein zuerst, bevor Sie diesen an Kunden senden. Eine Anleitung dazu finden Sie unter dem Knopf 'Hilfe'.", "Einzahlungschein", MessageBoxButtons.OK, MessageBoxIcon.Hand, SettingsFactory.Keys.EsrIban);
             PdfFactory pdf = new PdfFactory(r.Sprache);
             // The slip is placed without offset.
             pdf.SetOffset(0, 0);
             ReportingDataSet ds = pdf.NewDataSet();
             ReportingDataSet.DokumentRow doku = pdf.GetDocumentRow();
-            string titelEsr = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.DokumentTitel).Trim();
+            string titelEsr = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.DokumentTitel).Trim();
             doku.Titel = titelEsr + " " + SprachFactory.Get("Nr.", text_sprachs) + " " + r.RechnungsNr;
             if (string.IsNullOrWhiteSpace(titelEsr)) doku.Titel = "";
             doku.DocID = "";
@@ -1313,13 +1313,13 @@ namespace Domain.Domains
             // Parsed from the short-date text of GetZahlbarBis. For type Esr that date is counted
             // from today.
             row.DatumBis = DateTime.Parse(GetZahlbarBis(typ, r));
-            row.Iban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Iban), " ", 4);
-            row.QrIban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.QrIban), " ", 4);
+            row.Iban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.IBAN), " ", 4);
+            row.QrIban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.QrIBAN), " ", 4);
             row.ReferenzNr = esrfac.ReferenzBig;
-            row.EmpfName = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.Firmenname);
-            row.EmpfStrasse = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.Strasse);
-            row.EmpfPlz = StringFactory.GetOnlyNumbers(SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.PLZ));
-            row.EmpfOrt = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.Ort);
+            row.EmpfName = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Firmenname);
+            row.EmpfStrasse = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Strasse);
+            row.EmpfPlz = StringFactory.GetOnlyNumbers(SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Plz));
+            row.EmpfOrt = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Ort);
             row.EmpfLand = AdressFactory.GetIsoLandbyName(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Land), "CH");
             row.PflichtName = AdressFactory.GetNameOderFirma(r.Kontakt);
             row.PflichtStrasse = r.Kontakt.Adresse;
@@ -1333,7 +1333,7 @@ namespace Domain.Domains
             ds.QrEsr.AddQrEsrRow(row);
             esrfac.SetEsrDataSet(ds);
 
-            string outpath = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.Template);
+            string outpath = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Template);
             // The template setting serves as both layout arguments, and "ESR" as folder, title and
             // type.
             string docpath = pdf.Save("ESR", "ESR", "ESR", outpath, outpath, r.RechnungsNr, 0);
@@ -1362,7 +1362,7 @@ namespace Domain.Domains
             PdfFactory pdf = new PdfFactory(r.Sprache);
             ReportingDataSet ds = pdf.NewDataSet();
             ReportingDataSet.DokumentRow doku = pdf.GetDocumentRow();
-            string rüstseintitel = SettingsFactory.Get(SettingsFactory.Tops.Rüstschein, SettingsFactory.Keys.DokumentTitel).Trim();
+            string rüstseintitel = SettingsFactory.Get(SettingsFactory.Tops.Ruestschein, SettingsFactory.Keys.DokumentTitel).Trim();
             doku.Titel = rüstseintitel + " " + SprachFactory.Get("Nr.", text_sprachs) + " " + r.RechnungsNr;
             // Uses the delivery-note date rule, which for that type is the invoice date.
             doku.Datum = this.GetDatum(RechnungTyp.Lieferschein, r).ToShortDateString();
@@ -1454,12 +1454,12 @@ namespace Domain.Domains
                 // The invoice body is the default; each other type takes its own body from the
                 // settings, and Esr uses the payment-slip body.
                 mmail = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.Quittung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Quittungen, SettingsFactory.Keys.Mailbody);
+                if (typ == RechnungTyp.Quittung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.Mailbody);
                 if (typ == RechnungTyp.Lieferschein) mmail = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.ErsteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.ZweiteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.DritteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.Esr) mmail = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.Mailbody);
+                if (typ == RechnungTyp.ErsteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Mailbody);
+                if (typ == RechnungTyp.ZweiteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Mailbody);
+                if (typ == RechnungTyp.DritteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Mailbody);
+                if (typ == RechnungTyp.Esr) mmail = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Mailbody);
 
                 // Placeholders in the body are resolved with the same data as in the printed
                 // texts.
@@ -1524,11 +1524,11 @@ namespace Domain.Domains
         public string GetTemplate(RechnungTyp typ)
         {
             string template = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Template);
-            if (typ == RechnungTyp.Quittung) template = SettingsFactory.Get(SettingsFactory.Tops.Quittungen, SettingsFactory.Keys.Template);
+            if (typ == RechnungTyp.Quittung) template = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.Template);
             if (typ == RechnungTyp.Lieferschein) template = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.Template);
-            if (typ == RechnungTyp.ErsteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.Template);
-            if (typ == RechnungTyp.ZweiteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.Template);
-            if (typ == RechnungTyp.DritteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.Template);
+            if (typ == RechnungTyp.ErsteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Template);
+            if (typ == RechnungTyp.ZweiteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Template);
+            if (typ == RechnungTyp.DritteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Template);
             return template;
         }
 
@@ -1559,23 +1559,23 @@ namespace Domain.Domains
             if (!string.IsNullOrWhiteSpace(data.Titel)) dokumenttitel = data.Titel;
             // Esr, receipt and delivery-note titles come only from their own settings; an invoice
             // Titel never reaches them.
-            if (typ == RechnungTyp.Esr) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Einzahlungsschein, SettingsFactory.Keys.DokumentTitel);
-            if (typ == RechnungTyp.Quittung) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Quittungen, SettingsFactory.Keys.DokumentTitel);
+            if (typ == RechnungTyp.Esr) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.DokumentTitel);
+            if (typ == RechnungTyp.Quittung) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.DokumentTitel);
             if (typ == RechnungTyp.Lieferschein) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.DokumentTitel);
             if (typ == RechnungTyp.ErsteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") dokumenttitel = SprachFactory.GetNoDefault("ErsteMahnungTitel", data.Sprache);
-                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.DokumentTitel);
+                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.DokumentTitel);
             }
             if (typ == RechnungTyp.ZweiteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") dokumenttitel = SprachFactory.GetNoDefault("ZweiteMahnungTitel", data.Sprache);
-                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.DokumentTitel);
+                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.DokumentTitel);
             }
             if (typ == RechnungTyp.DritteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") dokumenttitel = SprachFactory.GetNoDefault("DritteMahnungTitel", data.Sprache);
-                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.DokumentTitel);
+                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.DokumentTitel);
             }
             // The chosen title is finally passed through SprachFactory.Get in the document's
             // language.
@@ -1595,7 +1595,7 @@ namespace Domain.Domains
             // invoice with a contact.
             text = text.Replace("{AnredeKontakt}", AdressFactory.GetAnrede(data.Kontakt.Anrede, data.Kontakt.Vorname, data.Kontakt.Name, data.Sprache));
             text = text.Replace("{Firmenname}", SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Firmenname).Replace("{nl}", "<BR>"));
-            text = text.Replace("{IBAN}", StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Iban), " ", 4));
+            text = text.Replace("{IBAN}", StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.IBAN), " ", 4));
             text = text.Replace("{TageZahlbar}", this.GetTageZahlbar(typ, data).ToString());
             text = text.Replace("{ZahlbarBis}", this.GetZahlbarBis(typ, data));
             text = text.Replace("{RechNr}", data.RechnungsNr.ToString());
@@ -1650,10 +1650,10 @@ namespace Domain.Domains
         {
             SettingsFactory.Tops menue = SettingsFactory.Tops.Einstellungen;
             if (typ == RechnungTyp.Lieferschein) menue = SettingsFactory.Tops.Lieferscheine;
-            if (typ == RechnungTyp.Quittung) menue = SettingsFactory.Tops.Quittungen;
-            if (typ == RechnungTyp.ErsteMahnung) menue = SettingsFactory.Tops.Erstemahnung;
-            if (typ == RechnungTyp.ZweiteMahnung) menue = SettingsFactory.Tops.Zweitemahnung;
-            if (typ == RechnungTyp.DritteMahnung) menue = SettingsFactory.Tops.Drittemahnung;
+            if (typ == RechnungTyp.Quittung) menue = SettingsFactory.Tops.Quittung;
+            if (typ == RechnungTyp.ErsteMahnung) menue = SettingsFactory.Tops.ErsteMahnung;
+            if (typ == RechnungTyp.ZweiteMahnung) menue = SettingsFactory.Tops.ZweiteMahnung;
+            if (typ == RechnungTyp.DritteMahnung) menue = SettingsFactory.Tops.DritteMahnung;
             ds.Dokument[0].ShowColPosition = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColPosition, "true"));
             ds.Dokument[0].ShowColPreis = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColPreis, "true"));
             ds.Dokument[0].ShowColMwst = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColMwst, "false"));
@@ -1675,22 +1675,22 @@ namespace Domain.Domains
             if (typ == RechnungTyp.Quittung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("QuittungEinleitungsText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Quittungen, SettingsFactory.Keys.EinleitungsText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.EinleitungsText);
             }
             if (typ == RechnungTyp.ErsteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("ErsteMahnungEinleitungsText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.EinleitungsText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.EinleitungsText);
             }
             if (typ == RechnungTyp.ZweiteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("ZweiteMahnungEinleitungsText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.EinleitungsText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.EinleitungsText);
             }
             if (typ == RechnungTyp.DritteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("DritteMahnungEinleitungsText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.EinleitungsText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.EinleitungsText);
             }
             return this.ReplaceTextVars(temp, typ, data);
         }
@@ -1707,22 +1707,22 @@ namespace Domain.Domains
             if (typ == RechnungTyp.Quittung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("QuittungAbschlussText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Quittungen, SettingsFactory.Keys.AbschlussText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.AbschlussText);
             }
             if (typ == RechnungTyp.ErsteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("ErsteMahnungAbschlussText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.AbschlussText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.AbschlussText);
             }
             if (typ == RechnungTyp.ZweiteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("ZweiteMahnungAbschlussText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.AbschlussText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.AbschlussText);
             }
             if (typ == RechnungTyp.DritteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") temp = SprachFactory.GetNoDefault("DritteMahnungAbschlussText", data.Sprache);
-                else temp = SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.AbschlussText);
+                else temp = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.AbschlussText);
             }
             // This check comes last, so for Esr the text stored on the invoice wins over the
             // branches above.
@@ -1742,14 +1742,14 @@ namespace Domain.Domains
             {
                 int tage = data.ZahlungsTage;
                 if (tage == 0) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Zahlungsziel));
-                if (typ == RechnungTyp.ErsteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.Zahlungsziel));
-                if (typ == RechnungTyp.ZweiteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.Zahlungsziel));
-                if (typ == RechnungTyp.DritteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.Zahlungsziel));
+                if (typ == RechnungTyp.ErsteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Zahlungsziel));
+                if (typ == RechnungTyp.ZweiteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Zahlungsziel));
+                if (typ == RechnungTyp.DritteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Zahlungsziel));
                 if (typ == RechnungTyp.Esr)
                 {
-                    if (data.RechnungStatus.Code == 500) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Erstemahnung, SettingsFactory.Keys.Zahlungsziel));
-                    if (data.RechnungStatus.Code == 600) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Zweitemahnung, SettingsFactory.Keys.Zahlungsziel));
-                    if (data.RechnungStatus.Code == 700) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Drittemahnung, SettingsFactory.Keys.Zahlungsziel));
+                    if (data.RechnungStatus.Code == 500) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Zahlungsziel));
+                    if (data.RechnungStatus.Code == 600) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Zahlungsziel));
+                    if (data.RechnungStatus.Code == 700) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Zahlungsziel));
                 }
                 return tage;
             }

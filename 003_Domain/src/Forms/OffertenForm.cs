@@ -78,11 +78,11 @@ namespace Domain.Forms
             StyleFactory.SetButtonStyles(buttonCancel, StyleFactory.ImageTyp.Close);
             StyleFactory.SetButtonStyles(buttonSaveExit, StyleFactory.ImageTyp.Save);
             StyleFactory.SetButtonStyles(buttonArtikelAdd, StyleFactory.ImageTyp.Add, StyleFactory.ImageSize.x12);
-            StyleFactory.SetButtonStyles(buttonOfferteCreate, StyleFactory.ImageTyp.offerte);
-            StyleFactory.SetButtonStyles(buttonAuftragsbestaetigung, StyleFactory.ImageTyp.offerte);
-            StyleFactory.SetButtonStyles(buttonRechnungCreate, StyleFactory.ImageTyp.rechnung);
+            StyleFactory.SetButtonStyles(buttonOfferteCreate, StyleFactory.ImageTyp.Offerte);
+            StyleFactory.SetButtonStyles(buttonAuftragsbestaetigung, StyleFactory.ImageTyp.Offerte);
+            StyleFactory.SetButtonStyles(buttonRechnungCreate, StyleFactory.ImageTyp.Rechnung);
 
-            StyleFactory.SetGroupBoxStyles(this, groupBoxOfferte, StyleFactory.ImageTyp.offerte, "Offerte bearbeiten");
+            StyleFactory.SetGroupBoxStyles(this, groupBoxOfferte, StyleFactory.ImageTyp.Offerte, "Offerte bearbeiten");
             StyleFactory.SetGroupBoxStyles(groupBoxOfferte, groupBoxOffertArtikel, StyleFactory.ImageTyp.offerteArtikel, "Artikel dieser Offerte bearbeiten", StyleFactory.ImageSize.x16);
 
             StyleFactory.SetWindowHelpLinkPos(linkLabelAnleitung, groupBoxOfferte, this);
@@ -230,7 +230,7 @@ namespace Domain.Forms
 
             // Ticking the box raises CheckBoxSubTotal_CheckedChanged, which finds the setting
             // already true and writes nothing.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerte, SettingsFactory.Keys.OfferteSubTotal))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal))
             {
                 checkBoxSubTotal.Checked = true;
             }
@@ -487,7 +487,7 @@ namespace Domain.Forms
             PrimeMsgBox.Show("Bitte beachten Sie, dass die Texte nur für diese Offerte angepasst werden. Sollten Sie die Texte für neue Offerten anpassen wollen, passen Sie bitte die Texte unter den Einstellungen an.{nl}Hauptmenü->Verwalten->Einstellungen->Offerten", "Globale Texte", MessageBoxButtons.OK, MessageBoxIcon.Information, "TexteBearbeitenInfo", false);
 
             //EditForm zeigen
-            Core.Forms.FormFactory.ShowEditForm(true, false, _oid, this, "Offertentexte bearbeiten", StyleFactory.ImageTyp.offerte, FieldFactory.FieldList.Offerte, _rep, false);
+            Core.Forms.FormFactory.ShowEditForm(true, false, _oid, this, "Offertentexte bearbeiten", StyleFactory.ImageTyp.Offerte, FieldFactory.FieldList.Offerte, _rep, false);
         }
 
         /// <summary>
@@ -500,7 +500,7 @@ namespace Domain.Forms
             StyleFactory.SetErrorColor(buttonAddKontakt, false);
 
             var list = FieldFactory.FieldList.Kontakt;
-            var oid = Core.Forms.FormFactory.ShowEditForm(false, false, _oid, this, "Empfänger erstellen", StyleFactory.ImageTyp.kontakt, list, new KontaktRepository(_unitOfWork), true);
+            var oid = Core.Forms.FormFactory.ShowEditForm(false, false, _oid, this, "Empfänger erstellen", StyleFactory.ImageTyp.Kontakt, list, new KontaktRepository(_unitOfWork), true);
             _initDisplay();
             if (new KontaktRepository(_unitOfWork).GetByID(oid) != null)
             {
@@ -626,7 +626,7 @@ namespace Domain.Forms
             {
                 var oid = (Guid)((Offerte)editControl.Data).Kontakt_OID;
                 var list = FieldFactory.FieldList.Kontakt;
-                var guid = Core.Forms.FormFactory.ShowEditForm(true, false, oid, this, "Empfänger bearbeiten", StyleFactory.ImageTyp.kontakt, list, new KontaktRepository(_unitOfWork), true);
+                var guid = Core.Forms.FormFactory.ShowEditForm(true, false, oid, this, "Empfänger bearbeiten", StyleFactory.ImageTyp.Kontakt, list, new KontaktRepository(_unitOfWork), true);
                 _initDisplay();
                 if (new KontaktRepository(_unitOfWork).GetByID(guid) != null)
                 {
@@ -679,16 +679,16 @@ namespace Domain.Forms
             //Speichern
             if (checkBoxSubTotal.Checked)
             {
-                if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Offerte, SettingsFactory.Keys.OfferteSubTotal))
+                if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal))
                 {
-                    SettingsFactory.Set(SettingsFactory.Tops.Offerte, SettingsFactory.Keys.OfferteSubTotal, true.ToString());
+                    SettingsFactory.Set(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal, true.ToString());
                 }
             }
             else
             {
-                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerte, SettingsFactory.Keys.OfferteSubTotal))
+                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal))
                 {
-                    SettingsFactory.Set(SettingsFactory.Tops.Offerte, SettingsFactory.Keys.OfferteSubTotal, false.ToString());
+                    SettingsFactory.Set(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal, false.ToString());
                 }
             }
         }

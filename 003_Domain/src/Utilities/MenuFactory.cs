@@ -73,7 +73,7 @@ namespace Domain.Utilities
             // They sit at the top of Datei, before any product-specific items.
             if (isSuperAdmin)
             {
-                miDatei.DropDownItems.Add(new ToolStripMenuItem("Cloudverwaltung", GetImage(StyleFactory.ImageTyp.cloud), CloudClick));
+                miDatei.DropDownItems.Add(new ToolStripMenuItem("Cloudverwaltung", GetImage(StyleFactory.ImageTyp.Clouds), CloudClick));
                 miDatei.DropDownItems.Add(new ToolStripMenuItem("Entwicklung", GetImage(StyleFactory.ImageTyp.cog), EntwicklungClick));
                 miDatei.DropDownItems.Add(new ToolStripMenuItem("MakeLizenzen", GetImage(StyleFactory.ImageTyp.money), LizenzCreateClick));
                 miDatei.DropDownItems.Add(new ToolStripMenuItem("MailParse", GetImage(StyleFactory.ImageTyp.table_import), MailParseClick));
@@ -156,7 +156,7 @@ namespace Domain.Utilities
                 }
                 if (LoginFactory.IsUserRole(LoginFactory.Roles.Statistik))
                 {
-                    miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Statistik", GetImage(StyleFactory.ImageTyp.chart), StatistikClick));
+                    miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Statistik", GetImage(StyleFactory.ImageTyp.Chart), StatistikClick));
                 }
                 if (LoginFactory.IsUserRole(LoginFactory.Roles.Einheiten))
                 {
@@ -277,7 +277,7 @@ namespace Domain.Utilities
         {
             // Every menu icon goes through here, so all of them use the small size. Changing the
             // size here changes it for the whole menu.
-            return StyleFactory.GetImage(typ, StyleFactory.ImageSize.small);
+            return StyleFactory.GetImage(typ, StyleFactory.ImageSize.Small);
         }
 
         /// <summary>
