@@ -93,11 +93,11 @@ namespace EvdaNo
             {
                 // Relative path, resolved against the current working directory rather than the
                 // executable's folder.
-                var curlPath = @"resources\";
+                var curlPath = "resources" + Path.DirectorySeparatorChar;
                 var startInfo = new ProcessStartInfo
                 {
                     FileName = curlPath + "curl.exe",
-                    Arguments = $"{host} -u {user}:{pass} -T \"{localFile}\" {remoteFile} --ftp-create-dirs",
+                    Arguments = $"ftp://{host}/{remoteFile} -u {user}:{pass} -T \"{localFile}\" --ftp-create-dirs",
                     UseShellExecute = false,
                     RedirectStandardOutput = true,
                     CreateNoWindow = true
@@ -105,7 +105,7 @@ namespace EvdaNo
 
                 // Same command line with the password masked, for console diagnostics.
                 Console.WriteLine(
-                    $"{host} -u {user}:**** -T \"{localFile}\" {remoteFile} --ftp-create-dirs");
+                    $"ftp://{host}/{remoteFile} -u {user}:**** -T \"{localFile}\" --ftp-create-dirs");
 
                 using (var process = Process.Start(startInfo))
                 {
@@ -232,10 +232,11 @@ namespace EvdaNo
         [MethodImpl(MethodImplOptions.NoInlining)]
         public long GetFileSize(string fileName)
         {
-            // Reads no remote data: the size comes from a text file named after the remote file's
-            // base name plus ".txt" under resources, e.g. "x/app.zip" reads
-            // "resources\app.zip.txt". Throws if the file is missing or not a whole number.
-            return long.Parse(File.ReadAllText(@"resources\" + Path.GetFileName(fileName) + ".txt"));
+            var ftpRequest = CreateRequest(fileName, WebRequestMethods.Ftp.GetFileSize);
+            var ftpResponse = GetResponse(ftpRequest);
+            ftpResponse.Close();
+
+            return ftpResponse.ContentLength;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
