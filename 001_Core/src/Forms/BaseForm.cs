@@ -309,6 +309,15 @@ namespace Core.Forms
         }
 
         /// <summary>
+        /// Shown is raised after Load has finished, as Windows does; Mono raises it as soon as a
+        /// Load handler makes the form visible.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            BeginInvoke(new Action(() => base.OnShown(e)));
+        }
+
+        /// <summary>
         /// Disposed before base.OnClosed raises Closed, so Closed handlers of an owning form must
         /// not use the unit of work.
         /// </summary>

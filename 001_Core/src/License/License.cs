@@ -128,7 +128,7 @@ namespace Core.License
                 return false;
             }
 
-            string url = _checklizurl + "?key="+this._licensekey.KeyID + "&id=" + Core.Utilities.MachineFactory.GetComputerSid() + "&app=" + HttpUtility.UrlEncode(Application.ProductName)+ "&version=" + HttpUtility.UrlEncode(Application.ProductVersion)+ "&pc=" + HttpUtility.UrlEncode(Environment.MachineName);
+            string url = _checklizurl + "?key="+this._licensekey.KeyID + "&id=" + DataAccess.DAL.UnitOfWork.GetComputerSid() + "&app=" + HttpUtility.UrlEncode(Application.ProductName)+ "&version=" + HttpUtility.UrlEncode(Application.ProductVersion)+ "&pc=" + HttpUtility.UrlEncode(Environment.MachineName);
             string s = Core.IO.WebClient.Get(url, 5000);
 
             if (s != "")
@@ -539,7 +539,7 @@ namespace Core.License
             _licensekey.SubscriptionEnd = now.AddYears(50);
             _licensekey.SupportEnd = now.AddYears(50);
             _licensekey.SupportID = Guid.NewGuid().ToString();
-            _licensekey.MaschineID = Core.Utilities.MachineFactory.GetComputerSid().ToString();
+            _licensekey.MaschineID = DataAccess.DAL.UnitOfWork.GetComputerSid().ToString();
             _licensekey.KeyID = Guid.NewGuid().ToString();
             _licensekey.AppName = Application.ProductName;
             _licensekey.AppVersion = System.Version.Parse(Application.ProductVersion);
@@ -600,7 +600,7 @@ namespace Core.License
             _licensekey.SubscriptionEnd = now.AddYears(50);
             _licensekey.SupportEnd = now.AddYears(50);
             _licensekey.SupportID = Guid.NewGuid().ToString();
-            _licensekey.MaschineID = Core.Utilities.MachineFactory.GetComputerSid().ToString();
+            _licensekey.MaschineID = DataAccess.DAL.UnitOfWork.GetComputerSid().ToString();
             _licensekey.KeyID = Guid.NewGuid().ToString();
             _licensekey.AppName = Application.ProductName;
             _licensekey.AppVersion = GetVersion();

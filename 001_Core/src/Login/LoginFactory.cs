@@ -278,7 +278,7 @@ namespace Core.Login
                         login.CountLogin += 1;
                         login.Session = _unitOfWork.GetDatabaseUtcDateTime();
                         login.SessionPC = Environment.MachineName;
-                        login.SessionID = MachineFactory.GetComputerSid().ToString();
+                        login.SessionID = UnitOfWork.GetComputerSid().ToString();
                         _unitOfWork.Repository<User>().Update(login);
                         _unitOfWork.Repository<User>().Save();
 

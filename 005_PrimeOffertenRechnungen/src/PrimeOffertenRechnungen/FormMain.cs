@@ -82,9 +82,45 @@ namespace PrimeOffertenRechnungen
         /// Shown.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// Builds the window and styles it as the other forms do; texts, menu and data follow in
+        /// the Load event. The three group boxes get their icon and title here, which the topic
+        /// buttons show and hide.
+        /// </summary>
         public FormMain()
         {
+            logKonstruktor();
             InitializeComponent();
+
+            StyleFactory.SetWindowStyles(this);
+            SuspendLayout();
+            StyleFactory.SetControlStyles(Controls);
+            StyleFactory.SetButtonStyles(tsButtonKontakte, StyleFactory.ImageTyp.Kontakt);
+            StyleFactory.SetButtonStyles(tsButtonArtikel, StyleFactory.ImageTyp.Artikel);
+            StyleFactory.SetButtonStyles(btnOffers, StyleFactory.ImageTyp.Offerte);
+            StyleFactory.SetButtonStyles(btnRech, StyleFactory.ImageTyp.Rechnung);
+            StyleFactory.SetButtonStyles(btnEinzahlungImport, StyleFactory.ImageTyp.Esr);
+            StyleFactory.SetButtonStyles(btnDocTopic, StyleFactory.ImageTyp.Dokument);
+            StyleFactory.SetButtonStyles(btnStatistik, StyleFactory.ImageTyp.Chart);
+            StyleFactory.SetButtonStyles(btnOffersNeu, StyleFactory.ImageTyp.New);
+            StyleFactory.SetButtonStyles(btnOffersOpen, StyleFactory.ImageTyp.Edit);
+            StyleFactory.SetButtonStyles(btnOffersCopy, StyleFactory.ImageTyp.Copy);
+            StyleFactory.SetButtonStyles(btnOffersVersion, StyleFactory.ImageTyp.Version);
+            StyleFactory.SetButtonStyles(btnOffersDel, StyleFactory.ImageTyp.Del);
+            StyleFactory.SetButtonStyles(btnRechNeu, StyleFactory.ImageTyp.New);
+            StyleFactory.SetButtonStyles(btnRechOpen, StyleFactory.ImageTyp.Edit);
+            StyleFactory.SetButtonStyles(btnRechCopy, StyleFactory.ImageTyp.Copy);
+            StyleFactory.SetButtonStyles(btnRechDel, StyleFactory.ImageTyp.Del);
+            StyleFactory.SetButtonStyles(btnOffeneRech, StyleFactory.ImageTyp.ListeMitUhr);
+            StyleFactory.SetButtonStyles(btnDocDefault, StyleFactory.ImageTyp.Edit);
+            StyleFactory.SetButtonStyles(btnDocMail, StyleFactory.ImageTyp.Mail);
+            StyleFactory.SetButtonStyles(btnDocExport, StyleFactory.ImageTyp.Out);
+            StyleFactory.SetButtonStyles(btnDocDel, StyleFactory.ImageTyp.Del);
+
+            StyleFactory.SetGroupBoxStyles(this, grpOffers, StyleFactory.ImageTyp.Offerte, "Offerten");
+            StyleFactory.SetGroupBoxStyles(this, grpRechnungen, StyleFactory.ImageTyp.Rechnung, "Rechnungen");
+            StyleFactory.SetGroupBoxStyles(this, grpDocs, StyleFactory.ImageTyp.Dokument, "Dokumente");
+            ResumeLayout();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
