@@ -1731,6 +1731,9 @@ namespace Core.Controls
                 AutoCompleteSource = AutoCompleteSource.ListItems
             };
 
+            // Mono binds a data source only when the combo already has a binding context; it
+            // does not bind later when the combo is added to this control.
+            cb.BindingContext = BindingContext;
             var da = _getDataField(name);
             if (da.Data != null)
             {
