@@ -38,6 +38,17 @@ namespace Tests
             return _first;
         }
 
+        /// <summary>
+        /// Removes a stored licence (the registry value License writes), as on a new machine.
+        /// </summary>
+        public static void LizenzLoeschen()
+        {
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Notepad", true))
+                if (key != null)
+                    foreach (var name in key.GetValueNames())
+                        if (name.StartsWith("iWindowPosZ_")) key.DeleteValue(name);
+        }
+
         public static void WriteConfig(bool cloud, string connectionString)
         {
             File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, "", "")));

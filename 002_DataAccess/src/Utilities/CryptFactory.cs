@@ -1,8 +1,8 @@
 /*
  * Encrypts and decrypts the program's own files and stored secrets: PrimeConfig.dat, mail.dat,
- * url.dat, ExtraHeaderFields.conf, licence keys and passwords. AES-256 (CBC, PKCS7) with a key
- * derived from the program's pass phrase; the output is Base64 of a random IV followed by the
- * cipher text, so the same text encrypts differently each time.
+ * url.dat, ExtraHeaderFields.conf, licence keys and passwords. AES-256 (CBC, PKCS7) with key and
+ * IV derived from the program's pass phrase; the output is Base64. The same text always gives the
+ * same cipher text: the callers compare encrypted values (passwords, the licence's registry name).
  */
 using System;
 using System.Collections.Generic;
@@ -16,29 +16,25 @@ namespace DataAccess.Utilities
     public class CryptFactory
     {
         private static readonly byte[] _salt = Encoding.UTF8.GetBytes("PrimeOffertenRechnungen.CryptFactory");
-        private readonly byte[] _key;
+        private static readonly byte[] _key;
+        private static readonly byte[] _iv;
 
-        public CryptFactory()
+        static CryptFactory()
         {
             using (var derive = new Rfc2898DeriveBytes("Pr1me-Offerten+Rechnungen#Schluessel", _salt, 10000))
+            {
                 _key = derive.GetBytes(32);
+                _iv = derive.GetBytes(16);
+            }
         }
 
         public string Encrypt(string text)
         {
             using (var aes = Aes.Create())
+            using (var encryptor = aes.CreateEncryptor(_key, _iv))
             {
-                aes.Key = _key;
-                aes.GenerateIV();
-                using (var encryptor = aes.CreateEncryptor())
-                {
-                    byte[] plain = Encoding.UTF8.GetBytes(text ?? "");
-                    byte[] cipher = encryptor.TransformFinalBlock(plain, 0, plain.Length);
-                    byte[] result = new byte[aes.IV.Length + cipher.Length];
-                    Buffer.BlockCopy(aes.IV, 0, result, 0, aes.IV.Length);
-                    Buffer.BlockCopy(cipher, 0, result, aes.IV.Length, cipher.Length);
-                    return Convert.ToBase64String(result);
-                }
+                byte[] plain = Encoding.UTF8.GetBytes(text ?? "");
+                return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
             }
         }
 
@@ -50,14 +46,8 @@ namespace DataAccess.Utilities
         {
             byte[] data = Convert.FromBase64String(text.Trim());
             using (var aes = Aes.Create())
-            {
-                aes.Key = _key;
-                byte[] iv = new byte[aes.BlockSize / 8];
-                Buffer.BlockCopy(data, 0, iv, 0, iv.Length);
-                aes.IV = iv;
-                using (var decryptor = aes.CreateDecryptor())
-                    return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, iv.Length, data.Length - iv.Length));
-            }
+            using (var decryptor = aes.CreateDecryptor(_key, _iv))
+                return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, 0, data.Length));
         }
 
         /// <summary>
