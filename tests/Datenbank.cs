@@ -15,7 +15,7 @@ namespace Tests
     public static class Datenbank
     {
         public const string Server = "server=127.0.0.1;port=3306;uid=prime;pwd=prime;Character Set=utf8mb4;SslMode=None;Allow User Variables=true";
-        public static readonly string Name = "prime_test";
+        public static readonly string Name = Environment.GetEnvironmentVariable("PRIME_TEST_DB") ?? "prime_test";
         public static string ConnectionString => Server + ";database=" + Name;
         public static string ConfigFile => Path.Combine(Application.StartupPath, "PrimeConfig.dat");
 
