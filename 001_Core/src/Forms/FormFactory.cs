@@ -19,6 +19,7 @@ using Form = System.Windows.Forms.Form;
 namespace Core.Forms {
 	public static class FormFactory {
 		public static bool DoCloseSplashScreen = false;
+		private static System.Threading.Thread _splashThread;
 		private static DateTime _startDateTime = DateTime.Now;
 
 		/// <summary>
@@ -81,16 +82,22 @@ namespace Core.Forms {
 			// ShowDialog runs the splash's own message loop on this separate thread, so it keeps
 			// animating while the calling thread loads. WinForms needs this thread to be STA, so
 			// the apartment state must be set before Start.
-			var thread = new System.Threading.Thread(() => {
+			var thread = _splashThread = new System.Threading.Thread(() => {
 				new SplashScreenForm().ShowDialog();
 			});
 			thread.SetApartmentState(System.Threading.ApartmentState.STA);
 			thread.Start();
 		}
 		public static void CloseSplashScreen() {
-			// Only sets the flag; the splash's close timer sees it on its next tick and starts
+			// Sets the flag; the splash's close timer sees it on its next tick and starts
 			// fading out.
 			DoCloseSplashScreen = true;
+			// Mono: a splash closed while this thread shows a modal dialog (the cloud Login) keeps its
+			// own dialog loop running, and the two threads then paint at once; so wait until it has closed.
+			while (_splashThread != null && _splashThread.IsAlive && _splashThread != System.Threading.Thread.CurrentThread) {
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
 		}
 		public static void MainFormActivate() {
 			// Brings the first open form to the front. It goes through Invoke when called from
