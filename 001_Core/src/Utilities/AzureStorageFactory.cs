@@ -25,7 +25,8 @@ namespace Core.Utilities
         public AzureStorageFactory()
         {            
             StorageCredentials credentials = new StorageCredentials(UnitOfWork.CloudStorageUser, UnitOfWork.CloudStorageKey);
-            CloudStorageAccount storageAccount = new CloudStorageAccount(credentials, true);
+            // azurite on 127.0.0.1 stands in for Azure's blob endpoint; the account is the path's first part there.
+            CloudStorageAccount storageAccount = new CloudStorageAccount(credentials, new Uri("http://127.0.0.1:10000/" + credentials.AccountName), null, null, null);
             _blobClient = storageAccount.CreateCloudBlobClient();
         }
         public AzureStorageFactory(string user, string key)

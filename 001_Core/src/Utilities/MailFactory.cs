@@ -123,9 +123,11 @@ namespace Core.Utilities
                 mapi.SendMailPopup(subject, body);
             }
         }
+        // The web-mail address is CryptFactory's cipher text of the stand-in's (stubs/WebService, 127.0.0.1:8099/webmail.php):
+        // the original's key is lost, so its cipher text could not be read.
         public bool WebMailFileUpload(string file)
         {
-            string url = new CryptFactory().Decrypt("8AVkwKO55urAmMqXrG0MRcwitE1emWIeTyPXDZAGv6nWx8/gTrSUIw==");
+            string url = new CryptFactory().Decrypt("n292IvT+vcLTa+LzDx+RnpleD0Z76PhNRDi86xwgzUlJPWAjims94s07x7d16/7+");
             if (File.Exists(file))
             {
                 return WebClient.UploadFile(url, file, 5000);
@@ -134,7 +136,7 @@ namespace Core.Utilities
         }
         public bool SendWebMail(string email, string name, string subject, string text, string file = "", string from = "")
         {
-            string url = new CryptFactory().Decrypt("8AVkwKO55urAmMqXrG0MRcwitE1emWIeTyPXDZAGv6nWx8/gTrSUIw==");
+            string url = new CryptFactory().Decrypt("n292IvT+vcLTa+LzDx+RnpleD0Z76PhNRDi86xwgzUlJPWAjims94s07x7d16/7+");
             string param = "id={id}&email={email}&name={name}&subject={subject}&text={text}&from={from}";
             if (File.Exists(file))
             {
