@@ -22,7 +22,7 @@ namespace Domain.Controls
       // --------------------------------
       // Setze Texte in Sprache
       // --------------------------------
-      if (!SettingsFactory.IsTrue(SettingsFactory.Tops.System, SettingsFactory.Keys.MwstBeitragAusweisen))
+      if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
       {
         labelTotalBetrag.Text = SprachFactory.Get("Total Betrag exkl. MWST");
       }
@@ -67,7 +67,7 @@ namespace Domain.Controls
       // Margin is total minus cost minus VAT. For example, 1100 − 800 − 100 = 200.
       decimal db = total - ektotal - mwst;
       // Under inclusive VAT calculation the VAT is added back, giving 300.
-      if (SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.MwstBerechnung, SettingsFactory.ConstInklusiveMWST)) db += mwst; // im tidb wird kein mwst DB berechnet können aber auch danach.
+      if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstInklusiveMWST)) db += mwst; // im tidb wird kein mwst DB berechnet können aber auch danach.
       var dbek = 0.0m;
       // The percentage is relative to cost. With zero cost it stays 0 instead of dividing by zero.
       if (ektotal != 0) dbek = db/ektotal*100;

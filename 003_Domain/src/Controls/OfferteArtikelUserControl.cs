@@ -52,7 +52,7 @@ namespace Domain.Controls
             _leinheit = new EinheitRepository(_unitOfWork).GetComboView().ToArray();
             // The panel never reads this setting itself; it only passes it on to each row it
             // creates.
-            _betragExklMwst = Core.Settings.SettingsFactory.IsValue(Core.Settings.SettingsFactory.Tops.ApplicationData, Core.Settings.SettingsFactory.Keys.ofb, Core.Settings.SettingsFactory.ConstExklusiveMWST);
+            _betragExklMwst = Core.Settings.SettingsFactory.IsValue(Core.Settings.SettingsFactory.Tops.Allgemein, Core.Settings.SettingsFactory.Keys.BetragTyp, Core.Settings.SettingsFactory.ConstExklusiveMWST);
             _artikelRep = new OffertArtikelRepository(_unitOfWork);
         }
         /// <summary>

@@ -18,9 +18,9 @@ namespace Domain.Controls
         public RechnungArtikelTotalUserControl()
         {
             InitializeComponent();
-            // When the GutschriftMWST setting is off, the total is labelled as net instead of
+            // When the MwstPflicht setting is off, the total is labelled as net instead of
             // gross.
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Standard, SettingsFactory.Keys.GutschriftMWST))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
             {
                 labelTotalBetrag.Text = SprachFactory.Get("Total Betrag exkl. MWST", "");
             }
@@ -91,7 +91,7 @@ namespace Domain.Controls
             // inclusive-price setting: total 1200, cost 800, VAT 100 gives 300, or 400 if
             // inclusive.
             var total1 = total - ektotal - mwst;
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Standard, SettingsFactory.Keys.MwstPreisInkl, SettingsFactory.ConstInklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstInklusiveMWST))
             {
                 total1 += mwst;
             }

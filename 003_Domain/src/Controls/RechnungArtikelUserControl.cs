@@ -49,7 +49,7 @@ namespace Domain.Controls
             _lmwst = new MwstRepository(_unitOfWork).GetComboView().ToArray();
             _lwaehrung = new WaehrungRepository(_unitOfWork).GetComboView().ToArray();
             _leinheit = new EinheitRepository(_unitOfWork).GetComboView().ToArray();
-            _betragExklMwst = Core.Settings.SettingsFactory.IsValue(Core.Settings.SettingsFactory.Tops.ApplicationData, Core.Settings.SettingsFactory.Keys.ofb, Core.Settings.SettingsFactory.ConstExklusiveMWST);
+            _betragExklMwst = Core.Settings.SettingsFactory.IsValue(Core.Settings.SettingsFactory.Tops.Allgemein, Core.Settings.SettingsFactory.Keys.BetragTyp, Core.Settings.SettingsFactory.ConstExklusiveMWST);
             _artikelRep = new RechnungArtikelRepository(_unitOfWork);
         }
         /// <summary>

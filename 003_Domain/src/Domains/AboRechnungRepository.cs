@@ -423,7 +423,7 @@ namespace Domain.Domains
                         // Concatenation treats a null name part as empty, and Trim removes the
                         // space left by a missing first or last name.
                         rechnung.IhreReferenz = (aboRechnung.Kontakt.Vorname + " " + aboRechnung.Kontakt.Name).Trim();
-                        rechnung.UnsereReferenz = Core.Settings.SettingsFactory.Get(Core.Settings.SettingsFactory.Tops.RECHNUNG, Core.Settings.SettingsFactory.Keys.RECHNUNG_UNSERE_REFERENZ);
+                        rechnung.UnsereReferenz = Core.Settings.SettingsFactory.Get(Core.Settings.SettingsFactory.Tops.Rechnungen, Core.Settings.SettingsFactory.Keys.UnsereReferenz);
                         // Placeholders are replaced before Update and Save, so the stored invoice
                         // already holds the month names.
                         ReplaceMonth(ref rechnung);

@@ -34,7 +34,7 @@ namespace Domain.Domains
         public override List<Artikel> GetAll()
         {
             // ArtikelNr is a string, so the non-Name branch sorts as text: "10" comes before "9".
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name")
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name")
               ?     _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.Name).ToList()
               :     _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.ArtikelNr).ToList();
         }
@@ -43,7 +43,7 @@ namespace Domain.Domains
         {
             // AsNoTracking returns detached entities, so edits to them are not picked up by the
             // context's change tracking.
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name") 
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name") 
                 ?     _dbSet.AsNoTracking().Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.Name).ToList()
                 :     _dbSet.AsNoTracking().Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.ArtikelNr).ToList();
         }
@@ -52,7 +52,7 @@ namespace Domain.Domains
         {
             // Local reads only entities the context already tracks, including added but unsaved
             // ones, without a database query.
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name") 
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name") 
                 ?    _dbSet.Local.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.Name).ToList()
                 :    _dbSet.Local.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.ArtikelNr).ToList();
         }
@@ -60,21 +60,21 @@ namespace Domain.Domains
         public override object GetLocalListView()
         {
             // It projects every locally tracked article, with no UserView filter.
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name")
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name")
               ?      _dbSet.Local.AsQueryable().OrderBy(o => o.Name).ProjectTo<ArtikelListDTO>().ToList()
               :      _dbSet.Local.AsQueryable().OrderBy(o => o.ArtikelNr).ProjectTo<ArtikelListDTO>().ToList();
         }
 
         public override object GetListView()
         {
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name")
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name")
               ? _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.Name).ProjectTo<ArtikelDTO>().ToList()
               : _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.ArtikelNr).ProjectTo<ArtikelDTO>().ToList();
         }
 
         public List<ArtikelDTO> GetComboView()
         {
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name")
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name")
               ? _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.Name).ProjectTo<ArtikelDTO>().ToList()
               : _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.ArtikelNr).ProjectTo<ArtikelDTO>().ToList();
         }
@@ -84,7 +84,7 @@ namespace Domain.Domains
         /// </summary>
         public List<ArtikelExportDTO> Export()
         {
-            return SettingsFactory.IsValue(SettingsFactory.Tops.System, SettingsFactory.Keys.Sortierung, "Name")
+            return SettingsFactory.IsValue(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.ArtikelSort, "Name")
               ? _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.Name).ProjectTo<ArtikelExportDTO>().ToList()
               : _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderBy(o => o.ArtikelNr).ProjectTo<ArtikelExportDTO>().ToList();
         }
@@ -331,7 +331,7 @@ namespace Domain.Domains
         {
             // The setting gives the decimal count with any minus sign stripped. If it is empty,
             // two places are used.
-            var nachkomma = SettingsFactory.Get(SettingsFactory.Tops.System, SettingsFactory.Keys.MengenFormat, "").Replace("-", "");
+            var nachkomma = SettingsFactory.Get(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.MengeKommastellen, "").Replace("-", "");
             if (string.IsNullOrWhiteSpace(nachkomma))
                 nachkomma = "2";
 
@@ -351,7 +351,7 @@ namespace Domain.Domains
         public static string GetPreis(decimal preis)
         {
             // The same rules as GetMenge apply, using the price format setting.
-            var nachkomma = SettingsFactory.Get(SettingsFactory.Tops.System, SettingsFactory.Keys.PreisFormat, "").Replace("-", "");
+            var nachkomma = SettingsFactory.Get(SettingsFactory.Tops.Artikel, SettingsFactory.Keys.PreisKommastellen, "").Replace("-", "");
             if (string.IsNullOrWhiteSpace(nachkomma))
                 nachkomma = "2";
 
@@ -433,25 +433,25 @@ namespace Domain.Domains
             // null.
             if (code == 500)
             {
-                var artikelnr = SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_1, SettingsFactory.Keys.Artikel_Nr, "Mahn1");
-                var text = SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_1, SettingsFactory.Keys.Artikel_Bezeichnung, "Mahngebühren erste Mahnung");
+                var artikelnr = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.MahnArtikelNr, "Mahn1");
+                var text = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.MahnArtikelText, "Mahngebühren erste Mahnung");
                 // decimal.Parse uses the current culture and throws FormatException when the
                 // setting is not a number.
-                var preis = decimal.Parse(SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_1, SettingsFactory.Keys.Artikel_Preis, "0"));
+                var preis = decimal.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Mahngebuhren, "0"));
                 return InsertOrUpdateMahnungsArtikel(artikelnr, text, preis);
             }
             if (code == 600)
             {
-                var artikelnr = SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_2, SettingsFactory.Keys.Artikel_Nr, "Mahn2");
-                var text = SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_2, SettingsFactory.Keys.Artikel_Bezeichnung, "Mahngebühren zweite Mahnung");
-                var preis = decimal.Parse(SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_2, SettingsFactory.Keys.Artikel_Preis, "0"));
+                var artikelnr = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.MahnArtikelNr, "Mahn2");
+                var text = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.MahnArtikelText, "Mahngebühren zweite Mahnung");
+                var preis = decimal.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Mahngebuhren, "0"));
                 return InsertOrUpdateMahnungsArtikel(artikelnr, text, preis);
             }
             if (code == 700)
             {
-                var artikelnr = SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_3, SettingsFactory.Keys.Artikel_Nr, "Mahn3");
-                var text = SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_3, SettingsFactory.Keys.Artikel_Bezeichnung, "Mahngebühren dritte Mahnung");
-                var preis = decimal.Parse(SettingsFactory.Get(SettingsFactory.Tops.Mahnstufe_3, SettingsFactory.Keys.Artikel_Preis, "0"));
+                var artikelnr = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.MahnArtikelNr, "Mahn3");
+                var text = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.MahnArtikelText, "Mahngebühren dritte Mahnung");
+                var preis = decimal.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Mahngebuhren, "0"));
                 return InsertOrUpdateMahnungsArtikel(artikelnr, text, preis);
             }
             return null;

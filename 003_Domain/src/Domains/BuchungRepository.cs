@@ -131,7 +131,7 @@ namespace Domain.Domains
             // The VAT setting decides whether every row, the header included, gets a seventh
             // VatCode column. Rows without a VAT code still get the tab, so the columns stay
             // aligned.
-            bool useVat = SettingsFactory.IsTrue(SettingsFactory.Tops.Germany, SettingsFactory.Keys.UseVat);
+            bool useVat = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
 
             string dataString = "Date\tDoc\tDocLink\tDescription\tAccountDebit\tAccountCredit\tAmount";
@@ -142,14 +142,14 @@ namespace Domain.Domains
             // The import file is always buchungen.txt in the application's startup folder, and
             // each export overwrites it.
             string dataPath = Application.StartupPath + "\\" + "buchungen.txt";
-            string exeString = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.ExecutablePath, "");
-            string filePath = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.FilePath, "");
-            string vatCode = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.VatCode, "");
-            string debitAckRef = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.DebitAccountRef, "");
-            string debitAck = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.DebitAccount, "");
-            string creditAck = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.CreditAccount, "");
-            string debitAckAbg = SettingsFactory.Get(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.DebitAccountDiscount, "");
-            bool gtwEnabled = SettingsFactory.IsTrue(SettingsFactory.Tops.BuchhaltungsProgramm, SettingsFactory.Keys.IssueCreditEnabled);
+            string exeString = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.Programm, "");
+            string filePath = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.File, "");
+            string vatCode = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.MWST, "");
+            string debitAckRef = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.KontoDebitorenVerluste, "");
+            string debitAck = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.KontoDebitoren, "");
+            string creditAck = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.KontoErlöse, "");
+            string debitAckAbg = SettingsFactory.Get(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.KontoBank, "");
+            bool gtwEnabled = SettingsFactory.IsTrue(SettingsFactory.Tops.Buchhaltung, SettingsFactory.Keys.Vereinnahmt);
 
 
             // Both the program and its accounting file must exist. Otherwise an error box is shown
@@ -173,8 +173,8 @@ namespace Domain.Domains
                 // the debit account, the credit account and Betrag, all separated by tabs.
                 string datum = buchung.Datum.ToString("yyyy-MM-dd");
 
-                // With IssueCreditEnabled set, only Gutschrift rows are exported, debiting
-                // DebitAccountDiscount and crediting CreditAccount; every other type is skipped.
+                // With Vereinnahmt set, only Gutschrift rows are exported, debiting
+                // KontoBank and crediting KontoErlöse; every other type is skipped.
                 if (gtwEnabled)
                 {
                     if (buchung.Typ == "Gutschrift")
@@ -186,10 +186,10 @@ namespace Domain.Domains
                 }
                 else
                 {
-                    // Otherwise each type has its own account pair. Rechnung debits DebitAccount
-                    // and credits CreditAccount; Gutschrift debits DebitAccountDiscount against
-                    // DebitAccount; Storno reverses the Rechnung pair; Abschreibung debits
-                    // DebitAccountRef against DebitAccount. Any other type writes no row.
+                    // Otherwise each type has its own account pair. Rechnung debits KontoDebitoren
+                    // and credits KontoErlöse; Gutschrift debits KontoBank against
+                    // KontoDebitoren; Storno reverses the Rechnung pair; Abschreibung debits
+                    // KontoDebitorenVerluste against KontoDebitoren. Any other type writes no row.
                     if (buchung.Typ == "Rechnung")
                     {
                         dataString += datum + "\t\t\t" + buchung.Text + "\t" + debitAck + "\t" + creditAck + "\t" + buchung.Betrag;

@@ -244,9 +244,9 @@ namespace Domain.Domains
             if (kontakt.Vorname == null) kontakt.Vorname = "";
             if (kontakt.Name == null) kontakt.Name = "";
             string vornameName = (kontakt.Vorname.Trim() + " " + kontakt.Name.Trim()).Trim() + Environment.NewLine;
-            // With multi-language documents switched on, the person line comes from
+            // With the salutation in the recipient address switched on, the person line comes from
             // AdressFactory.GetPostAnrede in the given language instead of "Vorname Name".
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.UseMultiLanguageDocuments))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Kontakte, SettingsFactory.Keys.AdresseAnrede))
             {
                 vornameName = (AdressFactory.GetPostAnrede(kontakt.Anrede, kontakt.Vorname, kontakt.Name, kontakt.Firmenname, sprache)).Trim() + Environment.NewLine;
             }
@@ -312,7 +312,7 @@ namespace Domain.Domains
             return block.Trim();
         }
         /// <summary>
-        /// True only when both the contact's country and the configured Country setting are filled
+        /// True only when both the contact's country and the configured Land setting are filled
         /// in and they differ.
         /// </summary>
         public bool IsAusland(Kontakt kontakt)
@@ -320,7 +320,7 @@ namespace Domain.Domains
             if (kontakt == null) throw new ArgumentNullException(typeof(Kontakt).Name);
             if (!String.IsNullOrWhiteSpace(kontakt.Land))
             {
-                string setlang = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Country, "").Trim();
+                string setlang = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Land, "").Trim();
                 if (!String.IsNullOrWhiteSpace(setlang))
                 {
                     // "CH" on either side is normalised to "Schweiz" before comparing; this also

@@ -185,12 +185,12 @@ namespace Domain.Domains
         }
 
         /// <summary>
-        /// The General SwissRappenRundung setting chooses RoundFactory.SwissFrankNormal; otherwise
+        /// The Allgemein ChfRunden setting chooses RoundFactory.SwissFrankNormal; otherwise
         /// RoundFactory.Decimal2 is used.
         /// </summary>
         public static decimal RoundBySettings(decimal zahl)
         {
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.General, SettingsFactory.Keys.SwissRappenRundung))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.ChfRunden))
             {
                 return RoundFactory.SwissFrankNormal(zahl);
             }
@@ -222,17 +222,17 @@ namespace Domain.Domains
                 mwst = entity.Mwst.Prozent;
             }
 
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.General, SettingsFactory.Keys.UseMWST))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
             {
                 mwst = 0;
             }
 
             // Takes the tax out of a gross price: 108.10 at 8.1 gives 100. A missing rate or
-            // UseMWST switched off gives a rate of 0, which leaves the price as it is.
+            // MwstPflicht switched off gives a rate of 0, which leaves the price as it is.
             decimal inkl = entity.Preis / (100 + mwst) * 100;
             // When articles are shown exclusive of tax, the price is already net and is used
             // directly.
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.General, SettingsFactory.Keys.ArtikelAnzeige, SettingsFactory.ConstExklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST))
             {
                 inkl = entity.Preis;
             }
@@ -277,13 +277,13 @@ namespace Domain.Domains
                 mwst = entity.Mwst.Prozent;
             }
 
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.General, SettingsFactory.Keys.UseMWST))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
             {
                 mwst = 0;
             }
 
             decimal inkl = entity.Preis / (100 + mwst) * 100;
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.General, SettingsFactory.Keys.ArtikelAnzeige, SettingsFactory.ConstExklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST))
             {
                 inkl = entity.Preis;
             }
@@ -404,7 +404,7 @@ namespace Domain.Domains
             decimal rabatt, decimal bauabzug, out decimal totalInklMwst)
         {
             decimal total = 0;
-            var showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.General, SettingsFactory.Keys.UseMWST);
+            var showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
             // Same grouping as GetTotalMwstOfferte, so the rows and the total tax agree.
             foreach (var itemMwst in _unitOfWork.Repository<OffertArtikel>().GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst.Prozent).GroupBy(o => o.Mwst_OID))
@@ -441,7 +441,7 @@ namespace Domain.Domains
                     mwst.Betrag = PdfFactory.DeviStr;
                 }
 
-                // A row is added only for groups with a label, a non-zero net amount and UseMWST
+                // A row is added only for groups with a label, a non-zero net amount and MwstPflicht
                 // switched on.
                 if (mwst.Mwst != "" && total2 != 0 && showmwst)
                 {
@@ -464,7 +464,7 @@ namespace Domain.Domains
             decimal rabatt, decimal bauabzug, out decimal totalInklMwst)
         {
             decimal total = 0;
-            var showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.General, SettingsFactory.Keys.UseMWST);
+            var showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
             foreach (var itemMwst in _unitOfWork.Repository<RechnungArtikel>().GetLocal(o => o.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst.Prozent).GroupBy(o => o.Mwst_OID))
             {

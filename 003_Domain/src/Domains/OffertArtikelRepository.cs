@@ -44,14 +44,14 @@ namespace Domain.Domains
                 mwst = entity.Mwst.Prozent;
 
             // mit MwSt
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwstPflicht))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
                 mwst = 0;
 
             //Betrag muss zuerst gerundet werden, da die Rabatte auf diesem Wert gerechnet werden.
             var betrag = entity.Preis / (100 + mwst) * 100 * entity.Menge;
             // Prices entered net need no VAT removed. Otherwise, with Preis 108, 8 % VAT and Menge
             // 2, the net base is 108 / 108 * 100 * 2 = 200.
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Common, SettingsFactory.Keys.PreisAuf, SettingsFactory.ConstExklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST))
                 betrag = entity.Preis * entity.Menge;
             betrag = betrag.Decimal2();
 
@@ -85,14 +85,14 @@ namespace Domain.Domains
                 mwst = entity.Mwst.Prozent;
 
             // mit MwSt
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwstPflicht))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
                 mwst = 0;
 
             //Betrag muss vor den Rabatten gerundet werden.
             var betrag = entity.Preis * entity.Menge;
             // Prices entered net get VAT added. With Preis 100, 8 % and Menge 2, that is 100 / 100
             // * 108 * 2 = 216. Otherwise Preis times Menge is already gross.
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Common, SettingsFactory.Keys.PreisAuf, SettingsFactory.ConstExklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST))
                 betrag = entity.Preis / 100 * (100 + mwst) * entity.Menge;
             betrag = betrag.Decimal2();
 
@@ -157,7 +157,7 @@ namespace Domain.Domains
             offertArtikel.Mwst_OID = artikel.Mwst_OID;
             // Without VAT liability, the line takes the first Mwst entry whose Prozent is 0
             // instead of the article's rate.
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Common, SettingsFactory.Keys.MwstPflicht)) // nicht MWST-pflichtig
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht)) // nicht MWST-pflichtig
                 offertArtikel.Mwst_OID = new MwstRepository(_unitOfWork).GetFirst(x => x.Prozent == 0).OID;
             offertArtikel.Rabatt = rabatt;
             offertArtikel.Preis = artikel.Preis;

@@ -222,7 +222,7 @@ namespace Domain.Domains
             // GetFirst ordered by Code picks the status with the lowest code as the starting
             // status.
             ds.OffertenStatus = new OffertenStatusRepository(_unitOfWork).GetFirst(null, o => o.OrderBy(x => x.Code), "");
-            ds.Ort = SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.Ort);
+            ds.Ort = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Ort);
             ds.Version = 1.0m;
             ds.Wahrscheinlichkeit = 0;
             ds.Zahlungsbedingungen = SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.Zahlungsbedingungen);
@@ -374,7 +374,7 @@ namespace Domain.Domains
             var pdfFactory = new PdfFactory(data.Sprache);
             var dsRep = pdfFactory.NewDataSet();
             var sprache = data.Sprache;
-            var showCol9 = SettingsFactory.IsTrue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.MWSTOfferteAuftrag);
+            var showCol9 = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
             // The contact is reloaded before its data is copied, so the recipient block and the
             // customer number reflect the stored contact.
@@ -387,7 +387,7 @@ namespace Domain.Domains
             // The original DocID is kept for registering the document, even when it is cleared on
             // the printed document row just below.
             var docId = doc.DocID;
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.DWExportUmsOffertObjekt))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.DocID))
                 doc.DocID = "";
             doc.Ort = data.Ort;
             doc.Sprache = data.Sprache;
@@ -409,7 +409,7 @@ namespace Domain.Domains
             // The validity period defaults to 30 days when the setting is missing; a non-numeric
             // setting makes int.Parse throw. A quote dated day D with 30 days is valid until D
             // plus 30 days.
-            var gueltigTage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.GueltigTage, "30"));
+            var gueltigTage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.TageGueltig, "30"));
             var gueltigBis = data.Datum.AddDays(gueltigTage).ToShortDateString();
             var unsereReferenz = data.UnsereReferenz;
             SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.AbsenderKTreditor, "");
@@ -417,14 +417,14 @@ namespace Domain.Domains
             // Each header row is only added when its setting is on or its value is not blank. The
             // last argument, 1 or 2, is passed through as shown; "Gültig bis" appears on quotes
             // only.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.VersionAnzeigen))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.ShowVersion))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Version", sprache), version, 1);
             if (!string.IsNullOrWhiteSpace(kundenNummer))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Ihre Kunden Nr.", sprache), kundenNummer, 2);
             if (!string.IsNullOrWhiteSpace(ihreReferenz))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Ihre Referenz", sprache), ihreReferenz, 2);
             if (typ == OffertTyp.Offerte && SettingsFactory.IsTrue(
-                    SettingsFactory.Tops.Offerten, SettingsFactory.Keys.GueltigAnzeigen))
+                    SettingsFactory.Tops.Offerten, SettingsFactory.Keys.ShowGueltigBis))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Gültig bis", sprache), gueltigBis, 1);
             if (!string.IsNullOrWhiteSpace(data.Bestellvorgang))
                 pdfFactory.AddHeaderRow(SprachFactory.Get("Bestellvorgang", sprache), data.Bestellvorgang, 2);
@@ -500,7 +500,7 @@ namespace Domain.Domains
             {
                 //Zwei Unterschriften für Offert dazu
                 var un = dsRep.Unterschrift.NewUnterschriftRow();
-                un.Text = SprachFactory.Get(SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.Unterschrift), sprache);
+                un.Text = SprachFactory.Get(SettingsFactory.Get(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.UnterschriftsText), sprache);
                 un.Name = (data.Unterschrift1Name + Environment.NewLine + data.Unterschrift1Funktion).Trim();
                 dsRep.Unterschrift.AddUnterschriftRow(un);
 
@@ -509,9 +509,9 @@ namespace Domain.Domains
                 un.Name = (data.Unterschrift2Name + Environment.NewLine + data.Unterschrift2Funktion).Trim();
                 dsRep.Unterschrift.AddUnterschriftRow(un);
             }
-            // Column 1 shows the running position unless the AnzeigeInOfferte setting is exactly
+            // Column 1 shows the running position unless the ArtikelOrPos setting is exactly
             // "Artikel-Nr.", in which case it shows the article number.
-            var showArtNr = SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.AnzeigeInOfferte, "") !=
+            var showArtNr = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.ArtikelOrPos, "") !=
                             "Artikel-Nr.";
 
             var text = dsRep.Texte.NewTexteRow();
@@ -538,11 +538,11 @@ namespace Domain.Domains
             text.TextVon = SprachFactory.Get("von", sprache);
 
             //MWST Settings also to be used for offer/Auftrag
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.MWSTZeigeSpezialFlag, 
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, 
                                                                   SettingsFactory.ConstExklusiveMWST))
                 text.Tabelle1Col8 = SprachFactory.Get("exkl. MWST", sprache);
             text.Tabelle1Col9 = SprachFactory.Get("inkl. MWST", sprache);
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.MWSTOfferteAuftrag,
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.BetragTyp,
                                   SettingsFactory.ConstExklusiveMWST))
                 text.Tabelle1Col9 = SprachFactory.Get("exkl. MWST", sprache);
 
@@ -571,7 +571,7 @@ namespace Domain.Domains
             var hasGruppen = offArtikelRep.AnyLocal(o => o.Offerte_OID == oid && o.Gruppe);
             var offArtikel = offArtikelRep.GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort));
 
-            var showColExklMWST = SettingsFactory.IsValue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.MWSTOfferteAuftrag,
+            var showColExklMWST = SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.BetragTyp,
                 SettingsFactory.ConstExklusiveMWST);
 
             // artCount detects the last line, so no extra spacing is added after it.
@@ -583,7 +583,7 @@ namespace Domain.Domains
                 artCount = artCount + 1;
                 var dsArtikel = dsRep.Artikel.NewArtikelRow();
                 // The displayed line amount is taken before discounts, net or gross according to
-                // the MWSTOfferteAuftrag setting. The same amount is added to the running group
+                // the BetragTyp setting. The same amount is added to the running group
                 // subtotal.
                 if (showColExklMWST)
                 {
@@ -657,7 +657,7 @@ namespace Domain.Domains
                 // Line breaks become <BR> for the report's text rendering. With the "big" spacing
                 // setting, every line but the last gets one extra break.
                 dsArtikel.Text = art.Text.Replace(Environment.NewLine, "<BR>");
-                if (SettingsFactory.IsValue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.AbstandInOfferte,
+                if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.ArtikelSpace,
                                                                           SettingsFactory.ConstBig) &&
                     offArtikel.Count() != artCount)
                     dsArtikel.Text += "<BR>";
@@ -667,7 +667,7 @@ namespace Domain.Domains
                 // inserted before the heading, and the sum restarts at zero.
                 if (art.Gruppe)
                 {
-                    if (artPos != 1 && SettingsFactory.IsTrue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.ZeigeOffertSubtotal))
+                    if (artPos != 1 && SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
                     { 
                         var sArtikel = dsRep.Artikel.NewArtikelRow();
                         sArtikel.Nummer = "";
@@ -732,7 +732,7 @@ namespace Domain.Domains
 
             // Closes the last group: when any line is a group heading and subtotals are on, one
             // more subtotal row is added after the last line.
-            if (offArtikel.Any(g => g.Gruppe) && SettingsFactory.IsTrue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.ZeigeOffertSubtotal))
+            if (offArtikel.Any(g => g.Gruppe) && SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
             {
                 var sArtikel = dsRep.Artikel.NewArtikelRow();
                 sArtikel.Nummer = "";
@@ -885,7 +885,7 @@ namespace Domain.Domains
                 OpenMail(oid, pdfDoc, typ);
                 return;
             }
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.PostPrintSend, SettingsFactory.Keys.PostPrintSend))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.SeitenEinrichten, SettingsFactory.Keys.PostPrintSend))
             {
 
                 PrimeMsgBox.Show(
@@ -914,13 +914,13 @@ namespace Domain.Domains
                 AdressFactory.GetAnrede(data.Kontakt.Anrede, data.Kontakt.Vorname, data.Kontakt.Name, data.Sprache));
             // The firm name setting uses {nl} for line breaks, which are turned into <BR> here.
             text = text.Replace("{Firmenname}",
-                SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.Firma).Replace("{nl}", "<BR>"));
+                SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Firma).Replace("{nl}", "<BR>"));
             // The IBAN is printed in groups of four characters separated by spaces.
             text = text.Replace("{IBAN}",
-                StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Basis, SettingsFactory.Keys.IBAN), " ", 4));
+                StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.IBAN), " ", 4));
             text = text.Replace("{OffertNr}", data.OffertenNr.ToString());
             text = text.Replace("{TageZahlbar}",
-                SettingsFactory.Get(SettingsFactory.Tops.ZVProvision, SettingsFactory.Keys.TageZahlbar));
+                SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.ZahlbarBis));
             text = text.Replace("{UnsereReferenz}", data.UnsereReferenz);
             text = text.Replace("{IhreReferenz}", data.IhreReferenz);
             text = text.Replace("{Zahlungsbedingungen}", data.Zahlungsbedingungen);
@@ -986,15 +986,15 @@ namespace Domain.Domains
             if (typ == OffertTyp.Auftragsbestatigung)
                 tops = SettingsFactory.Tops.Auftragsbestatigung;
 
-            ds.Dokument[0].ShowColPosition = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColPosition, "true"));
-            ds.Dokument[0].ShowColPreis = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColPreis, "true"));
-            ds.Dokument[0].ShowColMwst = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColMwst, "false"));
-            // The VAT column can only be shown when the MWSTOfferteAuftrag setting is on, whatever
+            ds.Dokument[0].ShowColPosition = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowPosition, "true"));
+            ds.Dokument[0].ShowColPreis = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowPreis, "true"));
+            ds.Dokument[0].ShowColMwst = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowMwst, "false"));
+            // The VAT column can only be shown when the MwstPflicht setting is on, whatever
             // the type's own flag says.
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Basis, SettingsFactory.Keys.MWSTOfferteAuftrag))
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht))
                 ds.Dokument[0].ShowColMwst = false;
-            ds.Dokument[0].ShowColRabatt = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColRabatt, "true"));
-            ds.Dokument[0].ShowColBetrag = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowColBetrag, "true"));
+            ds.Dokument[0].ShowColRabatt = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowRabatt, "true"));
+            ds.Dokument[0].ShowColBetrag = bool.Parse(SettingsFactory.Get(tops, SettingsFactory.Keys.ShowBetrag, "true"));
         }
 
         /// <summary>

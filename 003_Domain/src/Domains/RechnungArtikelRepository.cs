@@ -46,13 +46,13 @@ namespace Domain.Domains
 
             // With VAT switched off globally, the rate is treated as 0 %, so the net and gross
             // results match.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Globals, SettingsFactory.Keys.RechnungMitMwst) == false)
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht) == false)
                 jewmwstprozent = 0;
 
             // Default: Preis includes VAT, so the VAT share is taken out; in exclusive mode the
             // price is already net.
             var basisbetrag = (entity.Preis / (100 + jewmwstprozent)) * 100 * entity.Menge;
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Globals, SettingsFactory.Keys.MwstArt, SettingsFactory.ConstExklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST))
                 basisbetrag = entity.Preis * entity.Menge;
 
             basisbetrag = RoundFactory.Decimal2(basisbetrag);
@@ -84,13 +84,13 @@ namespace Domain.Domains
             if (entity.Mwst != null)
                 jewmwstprozent = entity.Mwst.Prozent;
 
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Globals, SettingsFactory.Keys.RechnungMitMwst) == false)
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht) == false)
                 jewmwstprozent = 0;
 
             var basispreis = entity.Preis * entity.Menge;
             // In exclusive mode VAT is added, e.g. Preis 100 at 19 % with Menge 2 gives 238;
             // otherwise Preis already includes it.
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Globals, SettingsFactory.Keys.MwstArt, SettingsFactory.ConstExklusiveMWST))
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST))
                 basispreis = (entity.Preis / 100) * (100 + jewmwstprozent) * entity.Menge;
 
             basispreis = RoundFactory.Decimal2(basispreis);
@@ -148,7 +148,7 @@ namespace Domain.Domains
             newrechnungartikel.Mwst_OID = artikel.Mwst_OID;
 
             // Invoices without VAT get the first 0 % rate instead of the article's rate.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Globals, SettingsFactory.Keys.RechnungMitMwst) == false)
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht) == false)
                 newrechnungartikel.Mwst_OID = new MwstRepository(_unitOfWork).GetFirst(x => x.Prozent == 0, null, "").OID;
 
             newrechnungartikel.Rabatt = rabatt;

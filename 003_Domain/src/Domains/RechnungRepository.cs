@@ -206,8 +206,8 @@ namespace Domain.Domains
                     }
                     else
                     {
-                        entity.EinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.EinleitungsText);
-                        entity.AbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.AbschlussText);
+                        entity.EinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.EinleitungsText);
+                        entity.AbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.AbschlussText);
 
                         entity.LiefEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.EinleitungsText);
                         entity.LiefAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.AbschlussText);
@@ -247,8 +247,8 @@ namespace Domain.Domains
             item.KeinPreisMenge = false;
             // Uses "30" only when the setting is absent. A non-numeric stored value makes
             // int.Parse throw, and creation fails.
-            item.ZahlungsTage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Zahlungsziel, "30"));
-            item.Titel = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.DokumentTitel);
+            item.ZahlungsTage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.ZahlbarBis, "30"));
+            item.Titel = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.Titel);
 
             // The status, delivery status and payment type with the lowest Code are taken as the
             // defaults for a new invoice.
@@ -257,18 +257,18 @@ namespace Domain.Domains
             item.LieferArt = new InitialPrimeOffertenRechnungen(_unitOfWork).GetLieferArt(800);
             item.ZahlungsArt = new ZahlungsArtRepository(_unitOfWork).GetFirst(null, o => o.OrderBy(x => x.Code));
 
-            item.Ort = SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Ort);
-            item.AbsenderName = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.AbsenderName);
-            item.AbsenderFunktion = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.AbsenderFunktion);
-            item.AbsenderUnterschrift = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.AbsenderUnterschrift);
+            item.Ort = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Ort);
+            item.AbsenderName = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.AbsenderName);
+            item.AbsenderFunktion = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.AbsenderFunktion);
+            item.AbsenderUnterschrift = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.AbsenderUnterschrift);
 
-            item.EinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.EinleitungsText);
-            item.AbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.AbschlussText);
+            item.EinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.EinleitungsText);
+            item.AbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.AbschlussText);
 
             item.LiefEinleitungsText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.EinleitungsText);
             item.LiefAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.AbschlussText);
             item.EsrAbschlussText = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.AbschlussText);
-            item.UnsereReferenz = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.UnsereReferenz);
+            item.UnsereReferenz = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.UnsereReferenz);
             // Must come after Datum, ZahlungsTage and RechnungStatus are set, because GetFrist
             // derives the due date from exactly these.
             item.Frist = this.GetFrist(item);
@@ -870,7 +870,7 @@ namespace Domain.Domains
             // The document ID is taken now, before it may be blanked for printing below, so the
             // document is still registered with its ID.
             string docid = doku.DocID;
-            bool showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.MwstEinzeln);
+            bool showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
             new KontaktRepository(_unitOfWork).Reload(r.Lieferung);
             new KontaktRepository(_unitOfWork).Reload(r.Kontakt);
@@ -890,7 +890,7 @@ namespace Domain.Domains
             // recipient row for the template to show.
             if (r.Lieferung != null)
             {
-                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.LieferscheinLieferadresse))
+                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.Lieferadresse))
                 {
                     ds.Empfänger[0].AdressBlockRechnung = new KontaktRepository(_unitOfWork).GetKontaktAdressBlock(r.Kontakt, text_sprachs);
                     ds.Empfänger[0].AdressBlockLieferung = new KontaktRepository(_unitOfWork).GetKontaktAdressBlock(r.Lieferung, text_sprachs);
@@ -898,7 +898,7 @@ namespace Domain.Domains
             }
 
             // With the info line turned off, the ID is only removed from the printed page.
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.InfoZeile)) doku.DocID = "";
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.DocID)) doku.DocID = "";
             doku.Ort = r.Ort;
             doku.Sprache = r.Sprache;
             doku.Datum = this.GetDatum(typ, r).ToShortDateString();
@@ -911,7 +911,7 @@ namespace Domain.Domains
             // For status 200 the due-date row shows the translated "Bezahlt" instead of a date.
             if (r.RechnungStatus.Code == 200) zahlbarbis = SprachFactory.Get("Bezahlt", text_sprachs);
             string unserereferenz = r.UnsereReferenz;
-            string mwstnummer = SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Mwstnummer);
+            string mwstnummer = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MWST);
 
             // Receipts get no payment rows. Delivery notes show payment type and due date only
             // when the delivery-note settings allow it. The other types always show the payment
@@ -924,13 +924,13 @@ namespace Domain.Domains
                     pdf.AddHeaderRow(SprachFactory.Get("Zahlungsart", text_sprachs), SprachFactory.Get(r.ZahlungsArtD, text_sprachs), 1);
                     if (r.ZahlungsArt.Code != 800)
                     {
-                        if (SettingsFactory.IsTrue(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.LieferscheinZahlbarbis)) pdf.AddHeaderRow(SprachFactory.Get("Zahlbar bis", text_sprachs), zahlbarbis, 1);
+                        if (SettingsFactory.IsTrue(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.ShowZahlbarBis)) pdf.AddHeaderRow(SprachFactory.Get("Zahlbar bis", text_sprachs), zahlbarbis, 1);
                     }
                 }
                 else
                 {
-                    if (SettingsFactory.IsTrue(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.LieferscheinZahlungsart)) pdf.AddHeaderRow(SprachFactory.Get("Zahlungsart", text_sprachs), SprachFactory.Get(r.ZahlungsArtD, text_sprachs), 1);
-                    if (SettingsFactory.IsTrue(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.LieferscheinZahlbarbis)) pdf.AddHeaderRow(SprachFactory.Get("Zahlbar bis", text_sprachs), zahlbarbis, 1);
+                    if (SettingsFactory.IsTrue(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.ShowZahlungsArt)) pdf.AddHeaderRow(SprachFactory.Get("Zahlungsart", text_sprachs), SprachFactory.Get(r.ZahlungsArtD, text_sprachs), 1);
+                    if (SettingsFactory.IsTrue(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.ShowZahlbarBis)) pdf.AddHeaderRow(SprachFactory.Get("Zahlbar bis", text_sprachs), zahlbarbis, 1);
                 }
             }
             // The last argument of AddHeaderRow is 1 or 2 for each row, and the rows are added in
@@ -942,7 +942,7 @@ namespace Domain.Domains
             if (!string.IsNullOrWhiteSpace(r.Bestellvorgang)) pdf.AddHeaderRow(SprachFactory.Get("Bestellvorgang", text_sprachs), r.Bestellvorgang, 2);
             if (r.LieferArtD.Trim().ToLower() != "keine") pdf.AddHeaderRow(SprachFactory.Get("Lieferart", text_sprachs), SprachFactory.Get(r.LieferArtD, text_sprachs), 2);
             if (!string.IsNullOrWhiteSpace(r.LieferDatum)) pdf.AddHeaderRow(SprachFactory.Get("Lieferdatum", text_sprachs), r.LieferDatum, 2);
-            if (typ == RechnungTyp.Lieferschein && SettingsFactory.IsTrue(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.LieferscheinKontakttelefon))
+            if (typ == RechnungTyp.Lieferschein && SettingsFactory.IsTrue(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.ShowTelefon))
             {
                 if (!string.IsNullOrWhiteSpace(ds.Empfänger[0].Telefon)) pdf.AddHeaderRow(SprachFactory.Get("Kontakt Telefon", text_sprachs), ds.Empfänger[0].Telefon.Trim(), 2);
                 if (!string.IsNullOrWhiteSpace(ds.Empfänger[0].Mobile)) pdf.AddHeaderRow(SprachFactory.Get("Kontakt Mobile", text_sprachs), ds.Empfänger[0].Mobile.Trim(), 2);
@@ -990,7 +990,7 @@ namespace Domain.Domains
 
             // Any column setting other than "Artikel-Nr." numbers the rows by position;
             // "Artikel-Nr." prints each line's own article number.
-            bool showindexnr = SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.ArtikelColumn) != "Artikel-Nr.";
+            bool showindexnr = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.ArtikelOrPos) != "Artikel-Nr.";
 
             ReportingDataSet.TexteRow texte1 = ds.Texte.NewTexteRow();
 
@@ -1011,12 +1011,12 @@ namespace Domain.Domains
             texte1.TextSeite = SprachFactory.Get("Seite", text_sprachs);
             texte1.TextVon = SprachFactory.Get("von", text_sprachs);
 
-            // The line-amount column is labelled by the Mwst setting and the footer total by
-            // FussMwst. When VAT is not shown per line, both labels and the net total label are
+            // The price heading is labelled by the PreisTyp setting and the amount heading by
+            // BetragTyp. When VAT is not shown per line, both labels and the net total label are
             // cleared and the total reads "Total in".
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Mwst, SettingsFactory.ConstExklusiveMWST)) texte1.Tabelle1Col8 = SprachFactory.Get("exkl. MWST", text_sprachs);
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.PreisTyp, SettingsFactory.ConstExklusiveMWST)) texte1.Tabelle1Col8 = SprachFactory.Get("exkl. MWST", text_sprachs);
             texte1.Tabelle1Col9 = SprachFactory.Get("inkl. MWST", text_sprachs);
-            if (SettingsFactory.IsValue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.FussMwst, SettingsFactory.ConstExklusiveMWST)) texte1.Tabelle1Col9 = SprachFactory.Get("exkl. MWST", text_sprachs);
+            if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.BetragTyp, SettingsFactory.ConstExklusiveMWST)) texte1.Tabelle1Col9 = SprachFactory.Get("exkl. MWST", text_sprachs);
             if (!showmwst)
             {
                 texte1.Tabelle1Col8 = "";
@@ -1034,9 +1034,9 @@ namespace Domain.Domains
             // heading count up in hundredths instead of whole numbers.
             bool isuser = rea.AnyLocal(o => o.Rechnung_OID == oid && o.Gruppe);
             var ra = rea.GetLocal(o => o.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort));
-            // FussMwst decides whether line amounts and group subtotals are shown excluding or
+            // BetragTyp decides whether line amounts and group subtotals are shown excluding or
             // including VAT. Document discounts are never applied to these line figures.
-            bool exklmwst = SettingsFactory.IsValue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.FussMwst, SettingsFactory.ConstExklusiveMWST);
+            bool exklmwst = SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.BetragTyp, SettingsFactory.ConstExklusiveMWST);
 
             int icount = 0;
             decimal zwischentotal = 0;
@@ -1100,7 +1100,7 @@ namespace Domain.Domains
 
                 // With the big display setting, every row except the last gets an extra line break
                 // as spacing.
-                if (SettingsFactory.IsValue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.VereinfachteAnzeige, SettingsFactory.ConstBig))
+                if (SettingsFactory.IsValue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.ArtikelSpace, SettingsFactory.ConstBig))
                 {
                     if (ra.Count() != icount) artikel.Text += "<BR>";
                 }
@@ -1112,7 +1112,7 @@ namespace Domain.Domains
                     // Before each heading a bold subtotal row closes the previous group and the
                     // subtotal restarts. The check on sortnr skips this only while sortnr is still
                     // 1, that is, when the heading is the very first row.
-                    if (sortnr != 1 && SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal))
+                    if (sortnr != 1 && SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
                     {
                         ReportingDataSet.ArtikelRow artZwi = ds.Artikel.NewArtikelRow();
                         artZwi.Nummer = "";
@@ -1155,7 +1155,7 @@ namespace Domain.Domains
             if (!showrabatt) ds.Texte[0].Tabelle1Col5 = "";
 
             // When the document has any heading, the final subtotal row closes the last group.
-            if (ra.Any(g => g.Gruppe) && SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal))
+            if (ra.Any(g => g.Gruppe) && SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
             {
                 ReportingDataSet.ArtikelRow artZwi = ds.Artikel.NewArtikelRow();
                 artZwi.Nummer = "";
@@ -1272,13 +1272,13 @@ namespace Domain.Domains
             string text_sprachs = r.Sprache;
             // When the configured account number equals this fixed value, the user is told to set
             // up the payment slip; generation carries on anyway.
-            if (SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Kontonummer).Trim() == "987654") PrimeMsgBox.Show("Bitte konfigurieren Sie den Einzahlungsschein zuerst, bevor Sie diesen an Kunden senden. Eine Anleitung dazu finden Sie unter dem Knopf 'Hilfe'.", "Einzahlungschein", MessageBoxButtons.OK, MessageBoxIcon.Hand, SettingsFactory.Keys.EsrIban);
+            if (SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Bankreferenz).Trim() == "987654") PrimeMsgBox.Show("Bitte konfigurieren Sie den Einzahlungsschein zuerst, bevor Sie diesen an Kunden senden. Eine Anleitung dazu finden Sie unter dem Knopf 'Hilfe'.", "Einzahlungschein", MessageBoxButtons.OK, MessageBoxIcon.Hand, SettingsFactory.Keys.EsrIban);
             PdfFactory pdf = new PdfFactory(r.Sprache);
             // The slip is placed without offset.
             pdf.SetOffset(0, 0);
             ReportingDataSet ds = pdf.NewDataSet();
             ReportingDataSet.DokumentRow doku = pdf.GetDocumentRow();
-            string titelEsr = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.DokumentTitel).Trim();
+            string titelEsr = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Titel).Trim();
             doku.Titel = titelEsr + " " + SprachFactory.Get("Nr.", text_sprachs) + " " + r.RechnungsNr;
             if (string.IsNullOrWhiteSpace(titelEsr)) doku.Titel = "";
             doku.DocID = "";
@@ -1312,14 +1312,14 @@ namespace Domain.Domains
             // Parsed from the short-date text of GetZahlbarBis. For type Esr that date is counted
             // from today.
             row.DatumBis = DateTime.Parse(GetZahlbarBis(typ, r));
-            row.Iban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.IBAN), " ", 4);
+            row.Iban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.IBAN), " ", 4);
             row.QrIban = StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.QrIBAN), " ", 4);
             row.ReferenzNr = esrfac.ReferenzBig;
-            row.EmpfName = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Firmenname);
-            row.EmpfStrasse = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Strasse);
+            row.EmpfName = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Firma);
+            row.EmpfStrasse = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Adresse);
             row.EmpfPlz = StringFactory.GetOnlyNumbers(SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Plz));
             row.EmpfOrt = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Ort);
-            row.EmpfLand = AdressFactory.GetIsoLandbyName(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Land), "CH");
+            row.EmpfLand = AdressFactory.GetIsoLandbyName(SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Land), "CH");
             row.PflichtName = AdressFactory.GetNameOderFirma(r.Kontakt);
             row.PflichtStrasse = r.Kontakt.Adresse;
             row.PflichtPlz = StringFactory.GetOnlyNumbers(r.Kontakt.Plz);
@@ -1344,7 +1344,7 @@ namespace Domain.Domains
 
             // With the print-and-send setting on, the slip is not opened here even when open is
             // true.
-            if (open && !SettingsFactory.IsTrue(SettingsFactory.Tops.PostPrintSend, SettingsFactory.Keys.PPSDrucken)) PdfFactory.OpenFile(docpath);
+            if (open && !SettingsFactory.IsTrue(SettingsFactory.Tops.SeitenEinrichten, SettingsFactory.Keys.PostPrintSend)) PdfFactory.OpenFile(docpath);
 
             return docpath;
         }
@@ -1361,7 +1361,7 @@ namespace Domain.Domains
             PdfFactory pdf = new PdfFactory(r.Sprache);
             ReportingDataSet ds = pdf.NewDataSet();
             ReportingDataSet.DokumentRow doku = pdf.GetDocumentRow();
-            string rüstseintitel = SettingsFactory.Get(SettingsFactory.Tops.Ruestschein, SettingsFactory.Keys.DokumentTitel).Trim();
+            string rüstseintitel = SettingsFactory.Get(SettingsFactory.Tops.Ruestschein, SettingsFactory.Keys.Titel).Trim();
             doku.Titel = rüstseintitel + " " + SprachFactory.Get("Nr.", text_sprachs) + " " + r.RechnungsNr;
             // Uses the delivery-note date rule, which for that type is the invoice date.
             doku.Datum = this.GetDatum(RechnungTyp.Lieferschein, r).ToShortDateString();
@@ -1452,13 +1452,13 @@ namespace Domain.Domains
 
                 // The invoice body is the default; each other type takes its own body from the
                 // settings, and Esr uses the payment-slip body.
-                mmail = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.Quittung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.Lieferschein) mmail = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.ErsteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.ZweiteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.DritteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Mailbody);
-                if (typ == RechnungTyp.Esr) mmail = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Mailbody);
+                mmail = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.EmailText);
+                if (typ == RechnungTyp.Quittung) mmail = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.EmailText);
+                if (typ == RechnungTyp.Lieferschein) mmail = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.EmailText);
+                if (typ == RechnungTyp.ErsteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.EmailText);
+                if (typ == RechnungTyp.ZweiteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.EmailText);
+                if (typ == RechnungTyp.DritteMahnung) mmail = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.EmailText);
+                if (typ == RechnungTyp.Esr) mmail = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.EmailText);
 
                 // Placeholders in the body are resolved with the same data as in the printed
                 // texts.
@@ -1504,7 +1504,7 @@ namespace Domain.Domains
                 }
                 // With the print-and-send setting, the user is first told which printer to use; in
                 // both branches the same file is opened.
-                if (SettingsFactory.IsTrue(SettingsFactory.Tops.PostPrintSend, SettingsFactory.Keys.PPSDrucken))
+                if (SettingsFactory.IsTrue(SettingsFactory.Tops.SeitenEinrichten, SettingsFactory.Keys.PostPrintSend))
                 {
                     PrimeMsgBox.Show("Bitte drucken Sie das PDF, welches sich gleich öffnet{nl}über den Drucker 'ePost Print&Send'", "Post Print&Send", MessageBoxButtons.OK, MessageBoxIcon.Hand, "SettingsPostPrintSend");
                     PdfFactory.OpenFile(pdfDoc);
@@ -1522,7 +1522,7 @@ namespace Domain.Domains
         /// </summary>
         public string GetTemplate(RechnungTyp typ)
         {
-            string template = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Template);
+            string template = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.Template);
             if (typ == RechnungTyp.Quittung) template = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.Template);
             if (typ == RechnungTyp.Lieferschein) template = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.Template);
             if (typ == RechnungTyp.ErsteMahnung) template = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Template);
@@ -1553,28 +1553,28 @@ namespace Domain.Domains
         /// </summary>
         public string GetTitel(RechnungTyp typ, Rechnung data)
         {
-            string dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.DokumentTitel);
+            string dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.Titel);
             if (data.ZahlungsArt.Code == 800) dokumenttitel = SprachFactory.Get("Proformarechnung", data.Sprache);
             if (!string.IsNullOrWhiteSpace(data.Titel)) dokumenttitel = data.Titel;
             // Esr, receipt and delivery-note titles come only from their own settings; an invoice
             // Titel never reaches them.
-            if (typ == RechnungTyp.Esr) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.DokumentTitel);
-            if (typ == RechnungTyp.Quittung) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.DokumentTitel);
-            if (typ == RechnungTyp.Lieferschein) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.DokumentTitel);
+            if (typ == RechnungTyp.Esr) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Esr, SettingsFactory.Keys.Titel);
+            if (typ == RechnungTyp.Quittung) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Quittung, SettingsFactory.Keys.Titel);
+            if (typ == RechnungTyp.Lieferschein) dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.Lieferscheine, SettingsFactory.Keys.Titel);
             if (typ == RechnungTyp.ErsteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") dokumenttitel = SprachFactory.GetNoDefault("ErsteMahnungTitel", data.Sprache);
-                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.DokumentTitel);
+                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Titel);
             }
             if (typ == RechnungTyp.ZweiteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") dokumenttitel = SprachFactory.GetNoDefault("ZweiteMahnungTitel", data.Sprache);
-                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.DokumentTitel);
+                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Titel);
             }
             if (typ == RechnungTyp.DritteMahnung)
             {
                 if (data.Sprache == "EN" || data.Sprache == "FR" || data.Sprache == "IT") dokumenttitel = SprachFactory.GetNoDefault("DritteMahnungTitel", data.Sprache);
-                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.DokumentTitel);
+                else dokumenttitel = SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Titel);
             }
             // The chosen title is finally passed through SprachFactory.Get in the document's
             // language.
@@ -1593,8 +1593,8 @@ namespace Domain.Domains
             // The contact is dereferenced here without a null check, so this method needs an
             // invoice with a contact.
             text = text.Replace("{AnredeKontakt}", AdressFactory.GetAnrede(data.Kontakt.Anrede, data.Kontakt.Vorname, data.Kontakt.Name, data.Sprache));
-            text = text.Replace("{Firmenname}", SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.Firmenname).Replace("{nl}", "<BR>"));
-            text = text.Replace("{IBAN}", StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.IBAN), " ", 4));
+            text = text.Replace("{Firmenname}", SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Firma).Replace("{nl}", "<BR>"));
+            text = text.Replace("{IBAN}", StringFactory.SplitInGroups(SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.IBAN), " ", 4));
             text = text.Replace("{TageZahlbar}", this.GetTageZahlbar(typ, data).ToString());
             text = text.Replace("{ZahlbarBis}", this.GetZahlbarBis(typ, data));
             text = text.Replace("{RechNr}", data.RechnungsNr.ToString());
@@ -1647,18 +1647,18 @@ namespace Domain.Domains
         /// </summary>
         public void SetTabellenSpalten(RechnungTyp typ, ReportingDataSet ds)
         {
-            SettingsFactory.Tops menue = SettingsFactory.Tops.Einstellungen;
+            SettingsFactory.Tops menue = SettingsFactory.Tops.Rechnungen;
             if (typ == RechnungTyp.Lieferschein) menue = SettingsFactory.Tops.Lieferscheine;
             if (typ == RechnungTyp.Quittung) menue = SettingsFactory.Tops.Quittung;
             if (typ == RechnungTyp.ErsteMahnung) menue = SettingsFactory.Tops.ErsteMahnung;
             if (typ == RechnungTyp.ZweiteMahnung) menue = SettingsFactory.Tops.ZweiteMahnung;
             if (typ == RechnungTyp.DritteMahnung) menue = SettingsFactory.Tops.DritteMahnung;
-            ds.Dokument[0].ShowColPosition = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColPosition, "true"));
-            ds.Dokument[0].ShowColPreis = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColPreis, "true"));
-            ds.Dokument[0].ShowColMwst = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColMwst, "false"));
-            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.MwstEinzeln)) ds.Dokument[0].ShowColMwst = false;
-            ds.Dokument[0].ShowColRabatt = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColRabatt, "true"));
-            ds.Dokument[0].ShowColBetrag = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowColBetrag, "true"));
+            ds.Dokument[0].ShowColPosition = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowPosition, "true"));
+            ds.Dokument[0].ShowColPreis = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowPreis, "true"));
+            ds.Dokument[0].ShowColMwst = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowMwst, "false"));
+            if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht)) ds.Dokument[0].ShowColMwst = false;
+            ds.Dokument[0].ShowColRabatt = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowRabatt, "true"));
+            ds.Dokument[0].ShowColBetrag = bool.Parse(SettingsFactory.Get(menue, SettingsFactory.Keys.ShowBetrag, "true"));
         }
 
         /// <summary>
@@ -1740,15 +1740,15 @@ namespace Domain.Domains
             try
             {
                 int tage = data.ZahlungsTage;
-                if (tage == 0) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Einstellungen, SettingsFactory.Keys.Zahlungsziel));
-                if (typ == RechnungTyp.ErsteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Zahlungsziel));
-                if (typ == RechnungTyp.ZweiteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Zahlungsziel));
-                if (typ == RechnungTyp.DritteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Zahlungsziel));
+                if (tage == 0) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.ZahlbarBis));
+                if (typ == RechnungTyp.ErsteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.ZahlbarBis));
+                if (typ == RechnungTyp.ZweiteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.ZahlbarBis));
+                if (typ == RechnungTyp.DritteMahnung) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.ZahlbarBis));
                 if (typ == RechnungTyp.Esr)
                 {
-                    if (data.RechnungStatus.Code == 500) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.Zahlungsziel));
-                    if (data.RechnungStatus.Code == 600) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.Zahlungsziel));
-                    if (data.RechnungStatus.Code == 700) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.Zahlungsziel));
+                    if (data.RechnungStatus.Code == 500) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ErsteMahnung, SettingsFactory.Keys.ZahlbarBis));
+                    if (data.RechnungStatus.Code == 600) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.ZweiteMahnung, SettingsFactory.Keys.ZahlbarBis));
+                    if (data.RechnungStatus.Code == 700) tage = int.Parse(SettingsFactory.Get(SettingsFactory.Tops.DritteMahnung, SettingsFactory.Keys.ZahlbarBis));
                 }
                 return tage;
             }

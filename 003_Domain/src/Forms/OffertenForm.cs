@@ -223,14 +223,14 @@ namespace Domain.Forms
             // The mail checkbox starts unticked, so ticking it here raises
             // checkBoxSendMail_CheckedChanged; because Data is already set, that handler may tick
             // the signature box as well.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.OfferteRechnung, SettingsFactory.Keys.OfferteSendeMail))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.SendPerMail))
             {
                 checkBoxSendMail.Checked = true;
             }
 
             // Ticking the box raises CheckBoxSubTotal_CheckedChanged, which finds the setting
             // already true and writes nothing.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
             {
                 checkBoxSubTotal.Checked = true;
             }
@@ -652,8 +652,8 @@ namespace Domain.Forms
 
         private void linkLabelAnleitung_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // Starts the help file or address stored under the general settings.
-            FileStart.Start(SettingsFactory.Get(SettingsFactory.Tops.General, SettingsFactory.Keys.HilfeAnleitung));
+            // Starts the help file or address stored under the SuperAdmin settings.
+            FileStart.Start(SettingsFactory.Get(SettingsFactory.Tops.SuperAdmin, SettingsFactory.Keys.UrlAnleitung));
         }
 
         /// <summary>
@@ -679,16 +679,16 @@ namespace Domain.Forms
             //Speichern
             if (checkBoxSubTotal.Checked)
             {
-                if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal))
+                if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
                 {
-                    SettingsFactory.Set(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal, true.ToString());
+                    SettingsFactory.Set(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal, true.ToString());
                 }
             }
             else
             {
-                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal))
+                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
                 {
-                    SettingsFactory.Set(SettingsFactory.Tops.Offerten, SettingsFactory.Keys.OfferteSubTotal, false.ToString());
+                    SettingsFactory.Set(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal, false.ToString());
                 }
             }
         }

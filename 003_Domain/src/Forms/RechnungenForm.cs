@@ -235,7 +235,7 @@ namespace Domain.Forms
             // The mail checkbox starts unticked, so ticking it here raises
             // checkBoxSendMail_CheckedChanged; because Data is already set, that handler may tick
             // the signature box as well.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.OfferteRechnung, SettingsFactory.Keys.OfferteSendeMail))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Rechnungen, SettingsFactory.Keys.SendPerMail))
             {
                 checkBoxSendMail.Checked = true;
             }
@@ -243,7 +243,7 @@ namespace Domain.Forms
             // The invoice report reads this setting for its subtotals after group rows; ticking
             // the box raises CheckBoxSubTotal_CheckedChanged, which finds the setting already true
             // and writes nothing.
-            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal))
+            if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
             {
                 checkBoxSubTotal.Checked = true;
             }
@@ -693,8 +693,8 @@ namespace Domain.Forms
 
         private void linkLabelAnleitung_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // Starts the help file or address stored under the general settings.
-            FileStart.Start(SettingsFactory.Get(SettingsFactory.Tops.General, SettingsFactory.Keys.HilfeAnleitung));
+            // Starts the help file or address stored under the SuperAdmin settings.
+            FileStart.Start(SettingsFactory.Get(SettingsFactory.Tops.SuperAdmin, SettingsFactory.Keys.UrlAnleitung));
         }
 
         /// <summary>
@@ -720,16 +720,16 @@ namespace Domain.Forms
             //Speichern
             if (checkBoxSubTotal.Checked)
             {
-                if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal))
+                if (!SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
                 {
-                    SettingsFactory.Set(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal, true.ToString());
+                    SettingsFactory.Set(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal, true.ToString());
                 }
             }
             else
             {
-                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal))
+                if (SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal))
                 {
-                    SettingsFactory.Set(SettingsFactory.Tops.Firmendaten, SettingsFactory.Keys.DokumentZwischentotal, false.ToString());
+                    SettingsFactory.Set(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.SubTotal, false.ToString());
                 }
             }
         }

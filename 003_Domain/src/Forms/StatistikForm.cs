@@ -106,8 +106,8 @@ namespace Domain.Forms
                     var repository = new RechnungRepository(_unitOfWork);
                     DateTime dateStart = primeDateTimePickerStart.Value;
                     DateTime dateEnd = primeDateTimePickerEnd.Value;
-                    var cname = SettingsFactory.Get(SettingsFactory.Tops.Mandant, SettingsFactory.Keys.CompanyName);
-                    // For example, "Umsatz pro Kunde von " plus the company name from the Mandant
+                    var cname = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Firma);
+                    // For example, "Umsatz pro Kunde von " plus the company name from the Allgemein
                     // settings. The date line joins both short dates with " - " in the current
                     // culture's format.
                     var kopfZeile = comboBoxStatistikArt.Text + " von " + cname;
