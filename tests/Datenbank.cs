@@ -38,6 +38,25 @@ namespace Tests
             return _first;
         }
 
+        private static bool _gestartet;
+
+        /// <summary>
+        /// What FormMain_Load does before the main window shows (once per run): the first
+        /// UnitOfWork, SprachFactory.Load (which gives SettingsFactory its unit of work), the
+        /// initial settings and demo data, the field lists.
+        /// </summary>
+        public static UnitOfWork Programmstart()
+        {
+            var uow = Init();
+            if (_gestartet) return uow;
+            Core.Utilities.SprachFactory.Load();
+            new Core.Settings.InitialPrimeOffertenRechnungen(uow).InitSettings();
+            Core.Settings.SettingsFactory.Reload();
+            Core.Fields.InitFieldLists.Load();
+            _gestartet = true;
+            return uow;
+        }
+
         /// <summary>
         /// Removes a stored licence (the registry value License writes), as on a new machine.
         /// </summary>

@@ -21,11 +21,7 @@ namespace Tests.Start
         [Fact]
         public void ErsterStart_SeedetEinstellungen_und_LaedtDieDreiListen()
         {
-            var uow = Datenbank.Init();
-            SprachFactory.Load();
-            new InitialPrimeOffertenRechnungen(uow).InitSettings();
-            SettingsFactory.Reload();
-            InitFieldLists.Load();
+            var uow = Datenbank.Programmstart();
 
             Assert.True(SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht));
             Assert.NotEmpty(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung));

@@ -80,7 +80,8 @@ namespace DataAccess.DAL
         }
     }
 
-    /// <summary>Rewrites two pieces of SQL that MySql.Data.Entity 6.9.5 generates for SaveChanges:
+    /// <summary>Rewrites two pieces of SQL that MySql.Data.Entity 6.9.5 generates for SaveChanges
+    /// (and quotes the reserved word MaxValue in the code's own statements):
     /// 1. INSERTs that read values back start with SET SESSION sql_mode='ANSI'; which replaces
     ///    the session's sql_mode for the rest of the pooled connection's life. Removed.
     /// 2. After an UPDATE, computed columns are read back with the old concurrency token in the
@@ -90,6 +91,15 @@ namespace DataAccess.DAL
     {
         const string AnsiPrefix = "SET SESSION sql_mode='ANSI';";
         static readonly Regex TokenPredicate = new Regex(@"\s+AND\s+\(`RowVersion`\s*=\s*@\w+\)", RegexOptions.IgnoreCase);
+        // The code's T-SQL names the column MaxValue unquoted (CounterFactory), a reserved word
+        // in MariaDB: it is quoted as [MaxValue], which sql_mode MSSQL reads as an identifier.
+        static readonly Regex ReservedMaxValue = new Regex(@"(?<![\[`'\w])MaxValue(?![\]`'\w])");
+
+        public void NonQueryExecuting(DbCommand command, DbCommandInterceptionContext<int> ctx)
+        {
+            if (command.CommandText != null && command.CommandText.IndexOf("MaxValue", StringComparison.Ordinal) >= 0)
+                command.CommandText = ReservedMaxValue.Replace(command.CommandText, "[MaxValue]");
+        }
 
         public void ReaderExecuting(DbCommand command, DbCommandInterceptionContext<DbDataReader> ctx)
         {
@@ -102,7 +112,6 @@ namespace DataAccess.DAL
             if (i >= 0) command.CommandText = sql.Substring(0, i) + TokenPredicate.Replace(sql.Substring(i), "");
         }
         public void ReaderExecuted(DbCommand c, DbCommandInterceptionContext<DbDataReader> x) { }
-        public void NonQueryExecuting(DbCommand c, DbCommandInterceptionContext<int> x) { }
         public void NonQueryExecuted(DbCommand c, DbCommandInterceptionContext<int> x) { }
         public void ScalarExecuting(DbCommand c, DbCommandInterceptionContext<object> x) { }
         public void ScalarExecuted(DbCommand c, DbCommandInterceptionContext<object> x) { }
