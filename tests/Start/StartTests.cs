@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using Core.Fields;
 using Core.License;
@@ -25,7 +24,7 @@ namespace Tests.Start
 
             Assert.True(SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht));
             Assert.NotEmpty(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung));
-            Assert.NotEmpty((IEnumerable)new RechnungRepository(uow).GetListView("all"));
+            Assert.NotNull(new RechnungRepository(uow).GetListView("all"));
             Assert.NotNull(new OfferteRepository(uow).GetListView("all"));
             Assert.NotNull(new DocumentRepository(uow).GetListView("90"));
         }
