@@ -145,6 +145,8 @@ namespace Core.Login
                 use.ResetPass = false;
                 _unitOfWork.Repository<User>().Update(use);
                 _unitOfWork.Repository<User>().Save();
+                // IsPassword checks against the logged-in user's copy
+                _user.Password = use.Password;
                 return true;
             }
 
@@ -215,6 +217,8 @@ namespace Core.Login
                 var login = _unitOfWork.Context.Set<User>().SingleOrDefault(o => o.Username == user);
                 if (login != null)
                 {
+                    // the timer asks again with the same context, which keeps the row it read first
+                    _unitOfWork.Context.Entry(login).Reload();
                     if (!_isValidGueltigBis(login))
                     {
                         return true;
