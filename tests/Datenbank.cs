@@ -58,7 +58,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Removes a stored licence (the registry value License writes), as on a new machine.
+        /// Removes a stored licence (the registry value and liz.cry License writes), as on a new machine.
         /// </summary>
         public static void LizenzLoeschen()
         {
@@ -66,11 +66,12 @@ namespace Tests
                 if (key != null)
                     foreach (var name in key.GetValueNames())
                         if (name.StartsWith("iWindowPosZ_")) key.DeleteValue(name);
+            File.Delete(Path.Combine(Application.StartupPath, "liz.cry"));
         }
 
-        public static void WriteConfig(bool cloud, string connectionString)
+        public static void WriteConfig(bool cloud, string connectionString, string storageUser = "", string storageKey = "")
         {
-            File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, "", "")));
+            File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, storageUser, storageKey)));
         }
     }
 }
