@@ -348,7 +348,7 @@ namespace Core.Forms
                 json = _removeUnusedText(json).Replace(Environment.NewLine, @"\r\n");
 
                 // Built-in default endpoint, kept when reading the configured error URL throws.
-                var url = "http://errors.example/produkte-error.php";
+                var url = "http://127.0.0.1:8099/produkte-error.php";
                 try
                 {
                     url = SettingsFactory.Get(SettingsFactory.Tops.SuperAdmin, SettingsFactory.Keys.UrlError);

@@ -83,7 +83,7 @@ namespace Core.Forms
             // The download runs on every click. After a one-second pause, pending window messages
             // are processed; the program is then started only if the file exists at that path.
             var file = FileFactory.GetTempPathWithFile("Fernwartung.exe", false);
-            IO.WebClient.DownloadFile("https://remote.supportvendor.example/", file, 5000);
+            IO.WebClient.DownloadFile("http://127.0.0.1:8099/Fernwartung.exe", file, 5000);
             Thread.Sleep(1000);
             Application.DoEvents();
 

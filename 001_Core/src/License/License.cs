@@ -19,7 +19,7 @@ namespace Core.License
         private readonly string _lizfile = "liz.cry";
         private readonly string _regname = "iWindowPosZ";
         private readonly string _regpath = @"Software\Microsoft\Notepad";
-        private readonly string _checklizurl = "http://app.vendor.example/checklizenz.php";
+        private readonly string _checklizurl = "http://127.0.0.1:8099/checklizenz.php";
 
         private string _regkey = "";
 

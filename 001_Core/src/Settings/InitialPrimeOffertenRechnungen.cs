@@ -1098,13 +1098,13 @@ namespace Core.Settings
             DefaultSetting(Tops.SuperAdmin, Keys.ProduktSeite, "https://www.pritaren.ch/rechnungsprogramm/", true);
             DefaultSetting(Tops.SuperAdmin, Keys.AGB, "https://www.pritaren.ch/allgemeine-geschaeftsbedingungen/", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlSupport, "https://www.pritaren.ch/support/", true);
-            DefaultSetting(Tops.SuperAdmin, Keys.UrlError, "http://app.pritaren.ch/errorsend.php", true);
+            DefaultSetting(Tops.SuperAdmin, Keys.UrlError, "http://127.0.0.1:8099/errorsend.php", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlUpdate, "http://app.pritaren.ch/checkupdate.php?id=", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlDownload, "http://download.pritaren.ch/download.php?update=1&id=", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlKauf, "http://www.pritaren.ch/prime-offerten-rechnungen-lizenz-kaufen/", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlKaufVerlaengern, "http://app.pritaren.ch/lizenzverlangern.php", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlWartungVerlaengern, "http://app.pritaren.ch/wartungkaufen.php", true);
-            DefaultSetting(Tops.SuperAdmin, Keys.UrlAktivierung, "http://app.pritaren.ch/aktivierung.php", true);
+            DefaultSetting(Tops.SuperAdmin, Keys.UrlAktivierung, "http://127.0.0.1:8099/aktivierung.php", true);
             DefaultSetting(Tops.SuperAdmin, Keys.Email, "info@pritaren.ch", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlEsr, "https://www.brack.ch/elco-rechnungsformular-fuer-qr-rechnungen-1058387", true);
             DefaultSetting(Tops.SuperAdmin, Keys.UrlBetreibung, "https://www.betreibungsschalter.ch/de/startseite/", true);

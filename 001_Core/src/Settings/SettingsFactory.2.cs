@@ -666,7 +666,7 @@ namespace Core.Settings
         public static void SetExportiertAndMigriert()
         {
             var token = LicenseFactory.GetInstance().LicenseKey.KeyID;
-            var url = "http://app.example/setcloudmigriert.php?key=" + token;
+            var url = "http://127.0.0.1:8099/setcloudmigriert.php?key=" + token;
             var response = WebClient.Get(url, 5000);
         }
 

@@ -17,7 +17,7 @@ namespace Core.Update
         private static BaseForm _mainForm = null;
 
         private static readonly LogFactory _log = new LogFactory(MethodBase.GetCurrentMethod()?.DeclaringType);
-        private static readonly string _updateurl = "http://app.updates.example/checkupdate.php?id=";
+        private static readonly string _updateurl = "http://127.0.0.1:8099/checkupdate.php?id=";
         private static readonly string _updateapp = Application.StartupPath + "\\EvdaNo.exe";
 
         public static bool ShowUpdate(bool isProgrammStart = false, bool onlyCloudCheck = false, bool cloudForce = false)
