@@ -19,6 +19,7 @@ using Form = System.Windows.Forms.Form;
 namespace Core.Forms {
 	public static class FormFactory {
 		public static bool DoCloseSplashScreen = false;
+		private static System.Threading.Thread _splashThread;
 		private static DateTime _startDateTime = DateTime.Now;
 
 		/// <summary>
@@ -86,11 +87,16 @@ namespace Core.Forms {
 			});
 			thread.SetApartmentState(System.Threading.ApartmentState.STA);
 			thread.Start();
+			_splashThread = thread;
 		}
 		public static void CloseSplashScreen() {
 			// Only sets the flag; the splash's close timer sees it on its next tick and starts
 			// fading out.
 			DoCloseSplashScreen = true;
+			// Mono's X11 driver shares window state between threads: a window the caller opens while
+			// the splash still runs on its thread races with it (hangs or breaks), so wait until it closed.
+			if (Type.GetType("Mono.Runtime") != null && _splashThread != null && _splashThread != System.Threading.Thread.CurrentThread)
+				_splashThread.Join(2000);
 		}
 		public static void MainFormActivate() {
 			// Brings the first open form to the front. It goes through Invoke when called from

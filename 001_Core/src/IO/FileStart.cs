@@ -31,7 +31,12 @@ namespace Core.IO
       {
         // On .NET Framework, Process.Start with a bare string uses shell execution, so a document
         // opens in the program associated with its extension.
-        Process.Start( str );
+        // Mono on Linux starts only programs so, no web address, document or folder: those go to the
+        // desktop's opener xdg-open, with the Windows path separators the code writes made '/'.
+        if ( Environment.OSVersion.Platform == PlatformID.Unix && !str.EndsWith( ".exe", StringComparison.OrdinalIgnoreCase ) )
+          Process.Start( "xdg-open", "\"" + ( str.Contains( "://" ) ? str : str.Replace( '\\', '/' ) ) + "\"" );
+        else
+          Process.Start( str );
       }
       catch ( Win32Exception ex )
       {
@@ -51,7 +56,9 @@ namespace Core.IO
     {
       try
       {
-        Process.Start( str, arr );
+        // Mono finds a started program's .config only by a path with '/' (MONO_IOMAP maps '\' for
+        // file access alone), so the Windows separators the code writes are made '/' there.
+        Process.Start( Environment.OSVersion.Platform == PlatformID.Unix ? str.Replace( '\\', '/' ) : str, arr );
       }
       catch ( Win32Exception ex )
       {

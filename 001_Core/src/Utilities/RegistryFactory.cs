@@ -179,7 +179,8 @@ namespace Core.Utilities
         {
             var path = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion";
             var environment = Registry.LocalMachine.OpenSubKey(path, false);
-            var retval = environment?.GetValue(key, defaultvalue).ToString();
+            // Mono has no such key (Windows always has): then the default, as for a missing value.
+            var retval = environment?.GetValue(key, defaultvalue).ToString() ?? defaultvalue;
             environment?.Close();
             return retval;
         }
