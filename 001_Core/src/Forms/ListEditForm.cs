@@ -167,6 +167,9 @@ namespace Core.Forms
         /// </summary>
         private void _initDisplay()
         {
+            // An EditForm gives the repository its own unit of work and disposes it on closing,
+            // so the repository goes back to this form's one before it is read again.
+            _repository.SetUnitOfWork(_unitOfWork);
             listControl.Data = _repository.GetListView();
             labelCount.Text = SprachFactory.Get("Anzahl") + ": " + listControl.CountOfRows().ToString("N0");
         }

@@ -85,9 +85,12 @@ namespace DataAccess.DAL
     ///    the session's sql_mode for the rest of the pooled connection's life. Removed.
     /// 2. After an UPDATE, computed columns are read back with the old concurrency token in the
     ///    WHERE; after the trigger changed RowVersion that finds no row and EF reports a false
-    ///    conflict. The token predicate is dropped from that read-back SELECT only.</summary>
+    ///    conflict. The token predicate is dropped from that read-back SELECT only.
+    /// 3. CounterFactory's raw INSERT names the column MaxValue unquoted, a reserved word in
+    ///    MariaDB (syntax error): a column name MaxValue in a column list is bracketed.</summary>
     public class MySqlEfSqlFix : IDbCommandInterceptor
     {
+        static readonly Regex MaxValueColumn = new Regex(@"(?<=[\s,(])MaxValue(?=\s*[,)])");
         const string AnsiPrefix = "SET SESSION sql_mode='ANSI';";
         static readonly Regex TokenPredicate = new Regex(@"\s+AND\s+\(`RowVersion`\s*=\s*@\w+\)", RegexOptions.IgnoreCase);
 
@@ -102,7 +105,10 @@ namespace DataAccess.DAL
             if (i >= 0) command.CommandText = sql.Substring(0, i) + TokenPredicate.Replace(sql.Substring(i), "");
         }
         public void ReaderExecuted(DbCommand c, DbCommandInterceptionContext<DbDataReader> x) { }
-        public void NonQueryExecuting(DbCommand c, DbCommandInterceptionContext<int> x) { }
+        public void NonQueryExecuting(DbCommand c, DbCommandInterceptionContext<int> x)
+        {
+            if (c.CommandText != null) c.CommandText = MaxValueColumn.Replace(c.CommandText, "[MaxValue]");
+        }
         public void NonQueryExecuted(DbCommand c, DbCommandInterceptionContext<int> x) { }
         public void ScalarExecuting(DbCommand c, DbCommandInterceptionContext<object> x) { }
         public void ScalarExecuted(DbCommand c, DbCommandInterceptionContext<object> x) { }
