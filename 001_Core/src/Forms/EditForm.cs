@@ -35,6 +35,9 @@ namespace Core.Forms
 		{
 			logKonstruktor();
 			InitializeComponent();
+			// Mono closes a modal form (FormClosing) as soon as a button's DialogResult is set, before
+			// the button's Click handler has run; buttonCancel_Click closes the form itself.
+			buttonCancel.DialogResult = DialogResult.None;
 			Text = windowTitle;
 			_oid = oid;
 			_edit = edit;
