@@ -131,6 +131,9 @@ namespace Syncfusion.GridHelperClasses
                     list.Items.Clear();
                     foreach (var v in values.Where(v => Shown(v.Key, search.Text))) list.Items.Add(v.Key, state[v.Key]);
                     all.Checked = list.Items.Count > 0 && list.CheckedItems.Count == list.Items.Count;
+                    // Mono repaints only the rows it drew before; after a search a row can show
+                    // the check state of the row that was there.
+                    list.Invalidate();
                     filling = false;
                 };
                 list.ItemCheck += (s, e) =>
