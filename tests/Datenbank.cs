@@ -58,10 +58,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Removes a stored licence (the registry value License writes), as on a new machine.
+        /// Removes a stored licence (the registry value and the liz.cry file License writes), as on
+        /// a new machine.
         /// </summary>
         public static void LizenzLoeschen()
         {
+            File.Delete(Path.Combine(Application.StartupPath, "liz.cry"));
             using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Notepad", true))
                 if (key != null)
                     foreach (var name in key.GetValueNames())
