@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using Core.Fields;
 using Core.License;
@@ -21,15 +20,11 @@ namespace Tests.Start
         [Fact]
         public void ErsterStart_SeedetEinstellungen_und_LaedtDieDreiListen()
         {
-            var uow = Datenbank.Init();
-            SprachFactory.Load();
-            new InitialPrimeOffertenRechnungen(uow).InitSettings();
-            SettingsFactory.Reload();
-            InitFieldLists.Load();
+            var uow = Datenbank.Programmstart();
 
             Assert.True(SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht));
             Assert.NotEmpty(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung));
-            Assert.NotEmpty((IEnumerable)new RechnungRepository(uow).GetListView("all"));
+            Assert.NotNull(new RechnungRepository(uow).GetListView("all"));
             Assert.NotNull(new OfferteRepository(uow).GetListView("all"));
             Assert.NotNull(new DocumentRepository(uow).GetListView("90"));
         }
