@@ -26,6 +26,10 @@ namespace Tests
         /// </summary>
         public static UnitOfWork Init()
         {
+            // The program's culture, as Program.Main sets it (dates such as the licence's are
+            // written and read in it), on whichever thread the test runs.
+            Core.Controls.StyleFactory.SetCultureInfo();
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture;
             if (_first != null) return _first;
             MySqlCompat.AddUtf8Mb3Alias();
             using (var conn = new MySqlConnection(Server))
