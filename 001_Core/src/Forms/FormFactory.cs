@@ -82,22 +82,21 @@ namespace Core.Forms {
 			// ShowDialog runs the splash's own message loop on this separate thread, so it keeps
 			// animating while the calling thread loads. WinForms needs this thread to be STA, so
 			// the apartment state must be set before Start.
-			var thread = _splashThread = new System.Threading.Thread(() => {
+			var thread = new System.Threading.Thread(() => {
 				new SplashScreenForm().ShowDialog();
 			});
 			thread.SetApartmentState(System.Threading.ApartmentState.STA);
 			thread.Start();
+			_splashThread = thread;
 		}
 		public static void CloseSplashScreen() {
-			// Sets the flag; the splash's close timer sees it on its next tick and starts
+			// Only sets the flag; the splash's close timer sees it on its next tick and starts
 			// fading out.
 			DoCloseSplashScreen = true;
-			// Mono: a splash closed while this thread shows a modal dialog (the cloud Login) keeps its
-			// own dialog loop running, and the two threads then paint at once; so wait until it has closed.
-			while (_splashThread != null && _splashThread.IsAlive && _splashThread != System.Threading.Thread.CurrentThread) {
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(10);
-			}
+			// Mono's X11 driver shares window state between threads: a window the caller opens while
+			// the splash still runs on its thread races with it (hangs or breaks), so wait until it closed.
+			if (Type.GetType("Mono.Runtime") != null && _splashThread != null && _splashThread != System.Threading.Thread.CurrentThread)
+				_splashThread.Join(2000);
 		}
 		public static void MainFormActivate() {
 			// Brings the first open form to the front. It goes through Invoke when called from
