@@ -1,6 +1,7 @@
 /*
  * One row of the quote list. OffertenStatusD, KundenNr, Firma and Name are filled by MappingDTO
- * from the linked status and contact.
+ * from the linked status and contact; KundenNr stays empty while a quote has no contact (a new
+ * quote is stored before its recipient is chosen).
  */
 using System;
 
@@ -15,7 +16,7 @@ namespace DataAccess.DTO
         public string OffertenStatusD { get; set; }
         public decimal Betrag { get; set; }
         public string Waehrung { get; set; }
-        public long KundenNr { get; set; }
+        public long? KundenNr { get; set; }
         public string Firma { get; set; }
         public string Name { get; set; }
         public string UnsereReferenz { get; set; }
