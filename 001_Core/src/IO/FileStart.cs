@@ -29,6 +29,14 @@ namespace Core.IO
     {
       try
       {
+        // Mono: its shell execution opens no document or web address here (Win32Exception "Access
+        // denied"); xdg-open, the desktop's opener, does what the Windows shell does. The code's
+        // backslash paths get the system's separator.
+        if ( Type.GetType( "Mono.Runtime" ) != null )
+        {
+          Process.Start( "xdg-open", "\"" + str.Replace( '\\', Path.DirectorySeparatorChar ) + "\"" );
+          return;
+        }
         // On .NET Framework, Process.Start with a bare string uses shell execution, so a document
         // opens in the program associated with its extension.
         Process.Start( str );
