@@ -1577,9 +1577,9 @@ namespace Core.Document
 
         /// <summary>
         /// Adds the closing greeting and the sender's signature, indented by the recipient x so
-        /// they line up with the address. The greeting paragraph is kept together. It contains, in
-        /// order, a line break and the signature image if its file exists, then the contact name
-        /// and function. Nothing is added when the end text size is zero.
+        /// they line up with the address. The greeting paragraph is kept together; it holds a line
+        /// break and the signature image if its file exists. The contact name and function follow
+        /// in a paragraph of their own. Nothing is added when the end text size is zero.
         /// </summary>
         public void AddUnterschrift(double empaengerPos)
         {
@@ -1636,11 +1636,11 @@ namespace Core.Document
                             "Bild Pfad");
                 }
 
-                // The contact paragraph is nested inside the greeting, so KeepTogether keeps
-                // greeting, signature and name on one page.
-                p1.Add(p2);
-                
+                // iTextSharp 4 (LGPL) runs a nested paragraph on in the greeting's line and drops
+                // its spacing (iText 5 started it on a line of its own), so the contact paragraph
+                // follows the greeting.
                 _pdf.Add(p1);
+                _pdf.Add(p2);
             }
         }
 
