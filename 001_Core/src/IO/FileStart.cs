@@ -29,17 +29,14 @@ namespace Core.IO
     {
       try
       {
-        // Mono: its shell execution opens no document or web address here (Win32Exception "Access
-        // denied"); xdg-open, the desktop's opener, does what the Windows shell does. The code's
-        // backslash paths get the system's separator.
-        if ( Type.GetType( "Mono.Runtime" ) != null )
-        {
-          Process.Start( "xdg-open", "\"" + str.Replace( '\\', Path.DirectorySeparatorChar ) + "\"" );
-          return;
-        }
         // On .NET Framework, Process.Start with a bare string uses shell execution, so a document
         // opens in the program associated with its extension.
-        Process.Start( str );
+        // Mono on Linux starts only programs so, no web address, document or folder: those go to the
+        // desktop's opener xdg-open, with the Windows path separators the code writes made '/'.
+        if ( Environment.OSVersion.Platform == PlatformID.Unix && !str.EndsWith( ".exe", StringComparison.OrdinalIgnoreCase ) )
+          Process.Start( "xdg-open", "\"" + ( str.Contains( "://" ) ? str : str.Replace( '\\', '/' ) ) + "\"" );
+        else
+          Process.Start( str );
       }
       catch ( Win32Exception ex )
       {
@@ -59,7 +56,9 @@ namespace Core.IO
     {
       try
       {
-        Process.Start( str, arr );
+        // Mono finds a started program's .config only by a path with '/' (MONO_IOMAP maps '\' for
+        // file access alone), so the Windows separators the code writes are made '/' there.
+        Process.Start( Environment.OSVersion.Platform == PlatformID.Unix ? str.Replace( '\\', '/' ) : str, arr );
       }
       catch ( Win32Exception ex )
       {
