@@ -127,10 +127,12 @@ namespace Tests.Hilfe
         [Fact]
         public void Lizenzschluessel_ein_falscher_Schluessel_wird_abgelehnt_und_die_Demo_bleibt()
         {
-            var lizenz = LicenseFactory.GetInstance();
-            var keyId = lizenz.LicenseKey.KeyID;
-            var typ = lizenz.LicenseKey.Typ;
-            var ende = lizenz.LicenseKey.End;
+            // The stored licence before the try (another test may have made a new trial since
+            // the program's licence instance was read).
+            var vorher = new License();
+            var keyId = vorher.LicenseKey.KeyID;
+            var typ = vorher.LicenseKey.Typ;
+            var ende = vorher.LicenseKey.End;
 
             var dialoge = MitDialogen(DialogResult.OK, () =>
             {
@@ -148,7 +150,6 @@ namespace Tests.Hilfe
             Assert.Equal(keyId, gespeichert.LicenseKey.KeyID);
             Assert.Equal(typ, gespeichert.LicenseKey.Typ);
             Assert.Equal(ende, gespeichert.LicenseKey.End);
-            Assert.Equal(keyId, lizenz.LicenseKey.KeyID);
         }
 
         [Fact]
