@@ -5,6 +5,7 @@ using Core.License;
 using Core.Settings;
 using Core.Utilities;
 using DataAccess.DAL;
+using DataAccess.Models;
 using Domain.Domains;
 using Xunit;
 
@@ -27,6 +28,19 @@ namespace Tests.Start
             Assert.NotNull(new RechnungRepository(uow).GetListView("all"));
             Assert.NotNull(new OfferteRepository(uow).GetListView("all"));
             Assert.NotNull(new DocumentRepository(uow).GetListView("90"));
+        }
+
+        [Fact]
+        public void SprachFactory_UebersetztEinenGespeichertenSchluessel_SonstDenSchluesselSelbst()
+        {
+            var uow = Datenbank.Init();
+            uow.Context.Set<SprachText>().Add(new SprachText { Key = "T4 Lieferadresse", TextDE = "Lieferadresse", TextFR = "Adresse de livraison" });
+            uow.Save();
+
+            SprachFactory.Load();
+            Assert.Equal("Adresse de livraison", SprachFactory.Get("T4 Lieferadresse", "FR"));
+            Assert.Equal("T4 Lieferadresse", SprachFactory.Get("T4 Lieferadresse", "IT"));
+            Assert.Equal("T4 unbekannt", SprachFactory.Get("T4 unbekannt", "FR"));
         }
 
         [Fact]
