@@ -588,9 +588,8 @@ namespace Core.Forms
         private void _addAdminRole(string email)
         {
             // create
-            string sqlAdminRole = "DECLARE @USER UNIQUEIDENTIFIER;" + System.Environment.NewLine;
-            sqlAdminRole += "DECLARE @ROLE UNIQUEIDENTIFIER;" + System.Environment.NewLine;
-            sqlAdminRole += "SET @USER=(SELECT OID FROM [Users] WHERE Email = '" + _sqlText(email) + "');" + System.Environment.NewLine;
+            // MariaDB has no DECLARE: @USER and @ROLE are user variables (connection string "Allow User Variables=true")
+            string sqlAdminRole = "SET @USER=(SELECT OID FROM [Users] WHERE Email = '" + _sqlText(email) + "');" + System.Environment.NewLine;
             sqlAdminRole += "SET @ROLE=(SELECT OID FROM [Roles] WHERE Name = 'FirmaAdmin');" + System.Environment.NewLine;
             sqlAdminRole += "INSERT INTO [UserRoles] (OID, User_OID, Role_OID, UserView) VALUES ('" + Guid.NewGuid().ToString() + "', @USER , @ROLE, '" + Guid.Empty.ToString() + "');" + System.Environment.NewLine;
             int result = _unitOfWork.ExecuteSqlCommand(sqlAdminRole);
