@@ -1,0 +1,269 @@
+// The vendor's tools that only a SuperAdmin licence shows (Datei › Cloudverwaltung, MakeLizenzen,
+// MailParse): the licence check stays, so each test calls what the menu entry calls. Servers: the
+// web stand-in on 127.0.0.1:8099 (licence web app of url.dat), dovecot IMAP on 127.0.0.1:1143 and
+// postfix SMTP on 127.0.0.1:2525 (mail.dat), all started by .ci/services. Web addresses go through
+// xdg-open to the browser BROWSER names: here a script that fetches them with curl.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Core.Controls;
+using Core.Forms;
+using Core.Login;
+using DataAccess.DAL;
+using DataAccess.Models;
+using DataAccess.Utilities;
+using Domain.Domains;
+using Domain.Utilities;
+using MailKit;
+using MailKit.Net.Imap;
+using MailKit.Net.Smtp;
+using MailKit.Security;
+using MimeKit;
+using Tests.Stammdaten;
+using Xunit;
+
+namespace Tests.SuperAdmin
+{
+    public class SuperAdminTests : IDisposable
+    {
+        private static readonly string Ordner = Path.Combine(Path.GetTempPath(), "s13-" + Guid.NewGuid().ToString("N"));
+        private static readonly string Empfangen = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WebService/data/received/lizenz");
+        private static readonly string Bild = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Musterlogo.jpg");
+        private readonly List<string> _dateien = new List<string>();
+        private readonly IUnitOfWork _uow;
+
+        public SuperAdminTests()
+        {
+            _uow = Datenbank.Programmstart();
+            MenuFactory.SetMenuStyles(_uow, new BaseForm(), new MenuStrip());
+            Directory.CreateDirectory(Ordner);
+            // the logo the settings name beside the exe; the test host's folder has none
+            Core.Settings.SettingsFactory.Set(Core.Settings.SettingsFactory.Tops.Allgemein, Core.Settings.SettingsFactory.Keys.Logo, Bild);
+            var browser = Path.Combine(Ordner, "browser.sh");
+            File.WriteAllText(browser, "#!/bin/sh\ncase \"$1\" in http*) curl -s -o /dev/null \"$1\";; esac\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", browser);
+        }
+
+        public void Dispose()
+        {
+            foreach (var d in _dateien) File.Delete(d);
+        }
+
+        private static string Kurz() => Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        private void Datei(string name, string text, bool verschluesselt = false)
+        {
+            var pfad = Path.Combine(Application.StartupPath, name);
+            File.WriteAllText(pfad, verschluesselt ? new CryptFactory().Encrypt(text) : text);
+            _dateien.Add(pfad);
+        }
+
+        private static void Klick(object o, string handler) =>
+            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+
+        /// <summary>
+        /// Answers each InputForm the code opens with the next of the values.
+        /// </summary>
+        private static Timer Eingaben(params string[] werte)
+        {
+            var rest = new Queue<string>(werte);
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.OfType<InputForm>().FirstOrDefault(o => o.Visible && o.DialogResult == DialogResult.None);
+                if (f == null || rest.Count == 0) return;
+                Dialoge.Feld<TextBox>(f, "textBoxInput").Text = rest.Dequeue();
+                f.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void Cloudverwaltung_Firma_und_User_erfasst_der_User_meldet_sich_im_Cloud_Modus_an()
+        {
+            var firma = "Wolke " + Kurz();
+            var email = "s13-" + Kurz() + "@wolke.example";
+            using (var meldungen = new Meldungen(DialogResult.OK))
+            using (Eingaben(firma, "Bern", "2", email, "Anna", "Wolke", "Chefin", "DE"))
+            {
+                Dialoge.Bei<CloudForm>(f =>
+                {
+                    Klick(f, "buttonAddFirma_Click");
+                    var kunden = Dialoge.Feld<PrimeMultiColumnComboBox>(f, "primeMultiColumnKunden");
+                    kunden.SelectedIndex = ((List<UserGroup>)kunden.DataSource).FindIndex(g => g.Firma == firma);
+                    Klick(f, "buttonAddUser_Click");
+                    f.Close();
+                });
+                MenuFactory.CloudClick(null, EventArgs.Empty);
+                Assert.Empty(meldungen.Texte);
+            }
+
+            var key = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
+            Datenbank.WriteConfig(true, Datenbank.ConnectionString, "devstoreaccount1", key);
+            try
+            {
+                new UnitOfWork().Dispose();
+                Core.Login.Login.AutoLoginUser = email;
+                Core.Login.Login.AutoLoginPass = "DEFAULT_PASSWORD_PLACEHOLDER";
+                using (var meldungen = new Meldungen(DialogResult.OK))
+                {
+                    Dialoge.Bei<Password>(f => f.Close());
+                    Assert.True(LoginFactory.CheckLogin());
+                }
+                Assert.Equal(email, LoginFactory.GetUser().Username);
+                Assert.True(LoginFactory.IsUserRole(LoginFactory.Roles.FirmaAdmin));
+                using (var uow = new UnitOfWork())
+                    Assert.Equal(firma, uow.Context.Set<UserGroup>().Single(g => g.OID == UnitOfWork.UserView).Firma);
+            }
+            finally
+            {
+                Datenbank.WriteConfig(false, Datenbank.ConnectionString);
+                new UnitOfWork().Dispose();
+                UnitOfWork.UserView = Guid.Empty;
+                UnitOfWork.LoginUserName = Environment.UserName;
+                Core.Login.Login.AutoLoginUser = Core.Login.Login.AutoLoginPass = "";
+            }
+        }
+
+        private Rechnung BezahlteLizenz(string email, int anzahl)
+        {
+            var kontakt = new Kontakt { Anrede = "Herr", Vorname = "Beat", Name = "Lizenz", Firmenname = "Lizenz AG", Adresse = "Weg 1",
+                Plz = "3000", Ort = "Bern", Land = "Schweiz", Telefon = "031 000 00 00", Email = email };
+            new KontaktRepository(_uow).Insert(kontakt);
+            var repo = new RechnungRepository(_uow);
+            var r = repo.Create();
+            r.Kontakt = kontakt;
+            r.Valuta = DateTime.Today;
+            r.Betrag = 390 * anzahl;
+            r.RechnungStatus = new RechnungStatusRepository(_uow).GetFirst(o => o.Code == 200, null);
+            repo.Insert(r);
+            var zeilen = new RechnungArtikelRepository(_uow);
+            var zeile = zeilen.Create();
+            zeile.Rechnung = r;
+            zeile.Sort = 1;
+            zeile.Menge = anzahl;
+            zeile.Preis = 390;
+            zeile.Text = "Prime Offerten Rechnungen Lizenz";
+            zeile.Einheit = new EinheitRepository(_uow).GetFirst(k => k.Name == "Stk.", null);
+            zeile.Waehrung = new WaehrungRepository(_uow).GetFirst(k => k.Name == "CHF", null);
+            var satz = Core.Utilities.MwstFactory.GetMwstNormal();
+            zeile.Mwst = new MwstRepository(_uow).GetFirst(k => k.Prozent == satz, null);
+            zeilen.Insert(zeile);
+            repo.Save();
+            return r;
+        }
+
+        [Fact]
+        public void MakeLizenzen_bucht_zwei_bezahlte_Lizenzen_und_bestellt_sie_bei_der_Lizenz_Webapp()
+        {
+            var emails = new[] { "s13-" + Kurz() + "@lizenz.example", "s13-" + Kurz() + "@lizenz.example" };
+            var r1 = BezahlteLizenz(emails[0], 1);
+            var r2 = BezahlteLizenz(emails[1], 3);
+            var aufruf = Path.Combine(Ordner, "buchhaltung.txt");
+            var exe = Path.Combine(Ordner, "buchhaltung.sh");
+            File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + aufruf + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
+            Datei("buchhaltung.dat", "Belege|" + Ordner + "\nExe|" + exe + "\nBuchhaltung|" + Ordner + "/Buchhaltung{Year}.ac2\n");
+            Datei("url.dat", "CreateLizenz|http://127.0.0.1:8099/createlizenz.php?app=PrimeOffertenRechnungen\nWartungsKey|http://127.0.0.1:8099/wartungskey.php", true);
+            _dateien.Add(Path.Combine(Application.StartupPath, "cloudlog.txt"));
+
+            MenuFactory.LizenzCreateClick(null, EventArgs.Empty);
+
+            var buchungen = File.ReadAllText(Path.Combine(Ordner, "buchungen.txt"));
+            foreach (var r in new[] { r1, r2 })
+                Assert.Contains("\tDienstleistungserlös Lizenz Nr " + r.RechnungsNr + " in Bankkonto\t1020\t3400\t" + r.Betrag + "\tF1", buchungen);
+            Assert.Equal(2, Directory.GetFiles(Ordner, "*_Lizenz_Nr_*_in_Bankkonto.pdf").Length);
+            using (var uow = new UnitOfWork())
+                Assert.Equal(200, uow.Context.Set<Rechnung>().Single(o => o.OID == r1.OID).LieferStatus.Code);
+            List<string> anfragen = null;
+            for (int i = 0; i < 50 && (anfragen == null || anfragen.Count < 2); i++, System.Threading.Thread.Sleep(200))
+                anfragen = Directory.GetFiles(Empfangen).Select(File.ReadAllText).Where(t => emails.Any(e => t.Contains(Uri.EscapeDataString(e)))).ToList();
+            Assert.Equal(2, anfragen.Count);
+            Assert.Contains(anfragen, t => t.StartsWith("GET /createlizenz.php?app=PrimeOffertenRechnungen&firma=Lizenz+AG") && t.Contains("&anzahl=3&"));
+            Assert.Contains("-cmd=import -cmd_file=" + Ordner + "/Buchhaltung" + DateTime.Now.Year + ".ac2 -cmd_table=Buchungen", File.ReadAllText(aufruf));
+        }
+
+        [Fact]
+        public void MailParse_macht_aus_einer_Bestellmail_Kontakt_und_Rechnung_mailt_sie_und_legt_die_Mail_ab()
+        {
+            var box = "s13-" + Kurz() + "@beispiel.example";
+            var kunde = "s13-" + Kurz() + "@kunde.example";
+            Datei("mail.dat", "ImapHost|127.0.0.1\nImapPort|1143\nImapUser|" + box + "\nImapPass|prime\nSmtpHost|127.0.0.1\nSmtpPort|2525\nSmtpUser|" + box + "\nSmtpPass|prime", true);
+            Datei("ProduktTextePreise.txt", "RechnungEinleitungstext|Vielen Dank für Ihre Bestellung.\nRechnungAbschlusstext|Freundliche Grüsse\n" +
+                "EinzelplatzLizenz|S13-LIZ#390.00#Prime Offerten Rechnungen Lizenz\nRechnungEmailtext|{AnredeKontakt}{nl}Ihre Rechnung liegt bei.\n");
+            Datei("GutscheinCodes.txt", "");
+            Core.Settings.SettingsFactory.Set(Core.Settings.SettingsFactory.Tops.Rechnungen, Core.Settings.SettingsFactory.Keys.AbsenderUnterschrift, Bild);
+            var artikel = new ArtikelRepository(_uow);
+            if (artikel.GetFirst(a => a.ArtikelNr == "S13-LIZ", null) == null)
+            {
+                var a = artikel.Create();
+                a.ArtikelNr = "S13-LIZ";
+                a.Name = "Lizenz";
+                artikel.Insert(a);
+                artikel.Save();
+            }
+            var felder = new[] { "Anrede:", "Herr", "Vorname:", "hans", "Name:", "muster", "Firma:", "Muster GmbH", "Adresse:", "Hauptstrasse 5",
+                "PLZ:", "8000", "Ort:", "Zürich", "Land:", "CH", "E-Mail:", kunde, "Telefon:", "044 000 00 00", "Lizenzen:", "2",
+                "Produkt:", "Einzelplatz-Lizenz", "Gutscheincode:", "" };
+            var bestellung = new MimeMessage();
+            bestellung.From.Add(MailboxAddress.Parse("shop@beispiel.example"));
+            bestellung.To.Add(MailboxAddress.Parse(box));
+            bestellung.Subject = "Rechnungsbestellung";
+            bestellung.Body = new TextPart("html") { Text = "<html><body>\n" + string.Join("<br>\n", felder) + "\n</body></html>" };
+            using (var smtp = new SmtpClient())
+            {
+                smtp.Connect("127.0.0.1", 2525, SecureSocketOptions.None);
+                smtp.Authenticate(box, "prime");
+                smtp.Send(bestellung);
+            }
+            using (var imap = Imap(box))
+                for (int i = 0; i < 50 && imap.Inbox.Open(FolderAccess.ReadOnly) >= 0 && imap.Inbox.Count == 0; i++)
+                    System.Threading.Thread.Sleep(200);
+
+            using (var meldungen = new Meldungen(DialogResult.OK))
+            {
+                MenuFactory.MailParseClick(null, EventArgs.Empty);
+                // only the hint that the test database's payment slip has the demo bank reference
+                Assert.All(meldungen.Texte, m => Assert.StartsWith("Bitte konfigurieren Sie den Einzahlungsschein", m));
+            }
+
+            using (var uow = new UnitOfWork())
+            {
+                var rechnung = uow.Context.Set<Rechnung>().Single(r => r.Kontakt.Email == kunde);
+                Assert.Equal("Muster GmbH", rechnung.Kontakt.Firmenname);
+                Assert.Equal("Hans Muster", rechnung.IhreReferenz);
+                var zeile = uow.Context.Set<RechnungArtikel>().Single(z => z.Rechnung_OID == rechnung.OID);
+                Assert.Equal(("S13-LIZ", 2m, 390m), (zeile.ArtikelNr, zeile.Menge, zeile.Preis));
+            }
+            using (var imap = Imap(box))
+            {
+                var archiv = imap.GetFolder("Archiv").GetSubfolder("Bestellungen");
+                archiv.Open(FolderAccess.ReadOnly);
+                Assert.Equal(new[] { "Rechnungsbestellung" }, archiv.Fetch(0, -1, MessageSummaryItems.Envelope).Select(m => m.Envelope.Subject));
+                imap.Inbox.Open(FolderAccess.ReadOnly);
+                Assert.Equal(new[] { "Rechnung verarbeitet (1)" }, imap.Inbox.Fetch(0, -1, MessageSummaryItems.Envelope).Select(m => m.Envelope.Subject));
+            }
+            using (var imap = Imap(kunde))
+            {
+                imap.Inbox.Open(FolderAccess.ReadOnly);
+                var rechnungsmail = imap.Inbox.GetMessage(0);
+                Assert.StartsWith("Rechnung Nr. ", rechnungsmail.Subject);
+                Assert.Contains("Ihre Rechnung liegt bei.", rechnungsmail.TextBody);
+                Assert.EndsWith(".pdf", rechnungsmail.Attachments.Single().ContentDisposition.FileName);
+            }
+        }
+
+        private static ImapClient Imap(string user)
+        {
+            var imap = new ImapClient();
+            imap.Connect("127.0.0.1", 1143, SecureSocketOptions.None);
+            imap.Authenticate(user, "prime");
+            return imap;
+        }
+    }
+}
