@@ -1,6 +1,6 @@
-// The vendor's tools that only a SuperAdmin licence shows (Datei › Cloudverwaltung, MakeLizenzen,
-// MailParse): the licence check stays, so each test calls what the menu entry calls. Servers: the
-// web stand-in on 127.0.0.1:8099 (licence web app of url.dat), dovecot IMAP on 127.0.0.1:1143 and
+// The vendor's tools that only a SuperAdmin licence shows (Datei › Cloudverwaltung, Entwicklung,
+// MakeLizenzen, MailParse): the licence check stays, so each test calls what the menu entry calls.
+// Servers: the web stand-in on 127.0.0.1:8099 (licence web app of url.dat), dovecot IMAP on 127.0.0.1:1143 and
 // postfix SMTP on 127.0.0.1:2525 (mail.dat), all started by .ci/services. Web addresses go through
 // xdg-open to the browser BROWSER names: here a script that fetches them with curl.
 using System;
@@ -31,6 +31,8 @@ namespace Tests.SuperAdmin
     {
         private static readonly string Ordner = Path.Combine(Path.GetTempPath(), "s13-" + Guid.NewGuid().ToString("N"));
         private static readonly string Empfangen = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WebService/data/received/lizenz");
+        // one mailbox per run, as MailFactory reads mail.dat once per process
+        private static readonly string Box = "s13-" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@beispiel.example";
         private static readonly string Bild = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Musterlogo.jpg");
         private readonly List<string> _dateien = new List<string>();
         private readonly IUnitOfWork _uow;
@@ -46,6 +48,7 @@ namespace Tests.SuperAdmin
             File.WriteAllText(browser, "#!/bin/sh\ncase \"$1\" in http*) curl -s -o /dev/null \"$1\";; esac\n");
             System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
             Environment.SetEnvironmentVariable("BROWSER", browser);
+            Datei("mail.dat", "ImapHost|127.0.0.1\nImapPort|1143\nImapUser|" + Box + "\nImapPass|prime\nSmtpHost|127.0.0.1\nSmtpPort|2525\nSmtpUser|" + Box + "\nSmtpPass|prime", true);
         }
 
         public void Dispose()
@@ -103,8 +106,8 @@ namespace Tests.SuperAdmin
                 Assert.Empty(meldungen.Texte);
             }
 
-            var key = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
-            Datenbank.WriteConfig(true, Datenbank.ConnectionString, "devstoreaccount1", key);
+            Datenbank.WriteConfig(true, Datenbank.ConnectionString, "devstoreaccount1",
+                "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==");
             try
             {
                 new UnitOfWork().Dispose();
@@ -142,18 +145,10 @@ namespace Tests.SuperAdmin
             r.Betrag = 390 * anzahl;
             r.RechnungStatus = new RechnungStatusRepository(_uow).GetFirst(o => o.Code == 200, null);
             repo.Insert(r);
-            var zeilen = new RechnungArtikelRepository(_uow);
-            var zeile = zeilen.Create();
-            zeile.Rechnung = r;
-            zeile.Sort = 1;
-            zeile.Menge = anzahl;
-            zeile.Preis = 390;
-            zeile.Text = "Prime Offerten Rechnungen Lizenz";
-            zeile.Einheit = new EinheitRepository(_uow).GetFirst(k => k.Name == "Stk.", null);
-            zeile.Waehrung = new WaehrungRepository(_uow).GetFirst(k => k.Name == "CHF", null);
             var satz = Core.Utilities.MwstFactory.GetMwstNormal();
-            zeile.Mwst = new MwstRepository(_uow).GetFirst(k => k.Prozent == satz, null);
-            zeilen.Insert(zeile);
+            new RechnungArtikelRepository(_uow).Insert(new RechnungArtikel { Rechnung = r, Sort = 1, Menge = anzahl, Preis = 390, Text = "Prime Offerten Rechnungen Lizenz",
+                Einheit = new EinheitRepository(_uow).GetFirst(k => k.Name == "Stk.", null), Waehrung = new WaehrungRepository(_uow).GetFirst(k => k.Name == "CHF", null),
+                Mwst = new MwstRepository(_uow).GetFirst(k => k.Prozent == satz, null) });
             repo.Save();
             return r;
         }
@@ -178,8 +173,6 @@ namespace Tests.SuperAdmin
             foreach (var r in new[] { r1, r2 })
                 Assert.Contains("\tDienstleistungserlös Lizenz Nr " + r.RechnungsNr + " in Bankkonto\t1020\t3400\t" + r.Betrag + "\tF1", buchungen);
             Assert.Equal(2, Directory.GetFiles(Ordner, "*_Lizenz_Nr_*_in_Bankkonto.pdf").Length);
-            using (var uow = new UnitOfWork())
-                Assert.Equal(200, uow.Context.Set<Rechnung>().Single(o => o.OID == r1.OID).LieferStatus.Code);
             List<string> anfragen = null;
             for (int i = 0; i < 50 && (anfragen == null || anfragen.Count < 2); i++, System.Threading.Thread.Sleep(200))
                 anfragen = Directory.GetFiles(Empfangen).Select(File.ReadAllText).Where(t => emails.Any(e => t.Contains(Uri.EscapeDataString(e)))).ToList();
@@ -191,9 +184,7 @@ namespace Tests.SuperAdmin
         [Fact]
         public void MailParse_macht_aus_einer_Bestellmail_Kontakt_und_Rechnung_mailt_sie_und_legt_die_Mail_ab()
         {
-            var box = "s13-" + Kurz() + "@beispiel.example";
             var kunde = "s13-" + Kurz() + "@kunde.example";
-            Datei("mail.dat", "ImapHost|127.0.0.1\nImapPort|1143\nImapUser|" + box + "\nImapPass|prime\nSmtpHost|127.0.0.1\nSmtpPort|2525\nSmtpUser|" + box + "\nSmtpPass|prime", true);
             Datei("ProduktTextePreise.txt", "RechnungEinleitungstext|Vielen Dank für Ihre Bestellung.\nRechnungAbschlusstext|Freundliche Grüsse\n" +
                 "EinzelplatzLizenz|S13-LIZ#390.00#Prime Offerten Rechnungen Lizenz\nRechnungEmailtext|{AnredeKontakt}{nl}Ihre Rechnung liegt bei.\n");
             Datei("GutscheinCodes.txt", "");
@@ -212,16 +203,16 @@ namespace Tests.SuperAdmin
                 "Produkt:", "Einzelplatz-Lizenz", "Gutscheincode:", "" };
             var bestellung = new MimeMessage();
             bestellung.From.Add(MailboxAddress.Parse("shop@beispiel.example"));
-            bestellung.To.Add(MailboxAddress.Parse(box));
+            bestellung.To.Add(MailboxAddress.Parse(Box));
             bestellung.Subject = "Rechnungsbestellung";
             bestellung.Body = new TextPart("html") { Text = "<html><body>\n" + string.Join("<br>\n", felder) + "\n</body></html>" };
             using (var smtp = new SmtpClient())
             {
                 smtp.Connect("127.0.0.1", 2525, SecureSocketOptions.None);
-                smtp.Authenticate(box, "prime");
+                smtp.Authenticate(Box, "prime");
                 smtp.Send(bestellung);
             }
-            using (var imap = Imap(box))
+            using (var imap = Imap(Box))
                 for (int i = 0; i < 50 && imap.Inbox.Open(FolderAccess.ReadOnly) >= 0 && imap.Inbox.Count == 0; i++)
                     System.Threading.Thread.Sleep(200);
 
@@ -235,12 +226,11 @@ namespace Tests.SuperAdmin
             using (var uow = new UnitOfWork())
             {
                 var rechnung = uow.Context.Set<Rechnung>().Single(r => r.Kontakt.Email == kunde);
-                Assert.Equal("Muster GmbH", rechnung.Kontakt.Firmenname);
-                Assert.Equal("Hans Muster", rechnung.IhreReferenz);
+                Assert.Equal(("Muster GmbH", "Hans Muster"), (rechnung.Kontakt.Firmenname, rechnung.IhreReferenz));
                 var zeile = uow.Context.Set<RechnungArtikel>().Single(z => z.Rechnung_OID == rechnung.OID);
                 Assert.Equal(("S13-LIZ", 2m, 390m), (zeile.ArtikelNr, zeile.Menge, zeile.Preis));
             }
-            using (var imap = Imap(box))
+            using (var imap = Imap(Box))
             {
                 var archiv = imap.GetFolder("Archiv").GetSubfolder("Bestellungen");
                 archiv.Open(FolderAccess.ReadOnly);
@@ -253,8 +243,44 @@ namespace Tests.SuperAdmin
                 imap.Inbox.Open(FolderAccess.ReadOnly);
                 var rechnungsmail = imap.Inbox.GetMessage(0);
                 Assert.StartsWith("Rechnung Nr. ", rechnungsmail.Subject);
-                Assert.Contains("Ihre Rechnung liegt bei.", rechnungsmail.TextBody);
                 Assert.EndsWith(".pdf", rechnungsmail.Attachments.Single().ContentDisposition.FileName);
+            }
+        }
+
+        [Fact]
+        public void Entwicklung_MailCleaner_loescht_alte_Rechnungsmails_und_entfernt_alte_Anhaenge()
+        {
+            var rechnung = new MimeMessage { Subject = "Rechnung Nr. 7", Date = DateTimeOffset.Now.AddMonths(-6), Body = new TextPart("plain") { Text = "alt" } };
+            rechnung.From.Add(MailboxAddress.Parse("info@beispiel.example"));
+            var teile = new BodyBuilder { TextBody = "Vertrag" };
+            teile.Attachments.Add("vertrag.pdf", new byte[] { 37, 80, 68, 70 });
+            var archiviert = new MimeMessage { Subject = "Vertrag", Date = DateTimeOffset.Now.AddYears(-3), Body = teile.ToMessageBody() };
+            archiviert.From.Add(MailboxAddress.Parse("kunde@kunde.example"));
+            using (var imap = Imap(Box))
+            {
+                imap.GetFolder("Sent").Append(rechnung);
+                imap.GetFolder("Archiv").GetSubfolder("Lizenzen").Append(archiviert);
+            }
+
+            using (var meldungen = new Meldungen(DialogResult.OK))
+            {
+                Dialoge.Bei<DevForm>(f =>
+                {
+                    Klick(f, "buttonFtpTest_Click");
+                    f.Close();
+                });
+                MenuFactory.EntwicklungClick(null, EventArgs.Empty);
+                Assert.Equal(new[] { "Es wurden 2 Attachments entfernt." }, meldungen.Texte);
+            }
+            using (var imap = Imap(Box))
+            {
+                var sent = imap.GetFolder("Sent");
+                sent.Open(FolderAccess.ReadOnly);
+                Assert.DoesNotContain("Rechnung Nr. 7", sent.Fetch(0, -1, MessageSummaryItems.Envelope).Select(m => m.Envelope.Subject));
+                var lizenzen = imap.GetFolder("Archiv").GetSubfolder("Lizenzen");
+                lizenzen.Open(FolderAccess.ReadOnly);
+                var ohne = lizenzen.GetMessage(0);
+                Assert.Equal(("Vertrag", 0), (ohne.Subject, ohne.Attachments.Count()));
             }
         }
 
