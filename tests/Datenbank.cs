@@ -74,6 +74,22 @@ namespace Tests
                         if (name.StartsWith("iWindowPosZ_")) key.DeleteValue(name);
         }
 
+        /// <summary>
+        /// Back to the local mode after a cloud login, as a new local start would be: the local
+        /// config, no user group, no logged-in user, the settings of the local view.
+        /// </summary>
+        public static void LokalerModus()
+        {
+            WriteConfig(false, ConnectionString);
+            new UnitOfWork().Dispose();
+            UnitOfWork.UserView = Guid.Empty;
+            UnitOfWork.LoginUserName = Environment.UserName;
+            UnitOfWork.IsEndSession = false;
+            Core.Login.Login.AutoLoginUser = Core.Login.Login.AutoLoginPass = "";
+            typeof(Core.Login.LoginFactory).GetField("_user", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            if (_gestartet) Core.Settings.SettingsFactory.Reload();
+        }
+
         public static void WriteConfig(bool cloud, string connectionString, string storageUser = "", string storageKey = "")
         {
             File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, storageUser, storageKey)));

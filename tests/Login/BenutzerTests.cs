@@ -58,12 +58,7 @@ namespace Tests.Login
         {
             _schliesser.Dispose();
             _uow.Dispose();
-            Datenbank.WriteConfig(false, Datenbank.ConnectionString);
-            new UnitOfWork().Dispose();
-            UnitOfWork.UserView = Guid.Empty;
-            UnitOfWork.LoginUserName = Environment.UserName;
-            UnitOfWork.IsEndSession = false;
-            Core.Login.Login.AutoLoginUser = Core.Login.Login.AutoLoginPass = "";
+            Datenbank.LokalerModus();
         }
 
         private static string Kurz() => Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -180,6 +180,9 @@ namespace Tests.Stammdaten
                 ErhalteneZahlungen = erhalten,
                 Kontakt_OID = kontakt ?? uow.Repository<Kontakt>().GetFirst(k => k.KundenNr == 5000).OID,
                 RechnungStatus_OID = new RechnungStatusRepository(uow).GetFirst(s => s.Code == code).OID,
+                LieferStatus_OID = uow.Repository<LieferStatus>().GetFirst(k => k.Code == 200).OID,
+                LieferArt_OID = uow.Repository<LieferArt>().GetFirst(k => k.Code == 100).OID,
+                ZahlungsArt_OID = uow.Repository<ZahlungsArt>().GetFirst(k => k.Code == 100).OID,
             };
             uow.Repository<Rechnung>().Insert(rechnung);
             uow.Save();

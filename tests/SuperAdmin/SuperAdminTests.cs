@@ -125,11 +125,7 @@ namespace Tests.SuperAdmin
             }
             finally
             {
-                Datenbank.WriteConfig(false, Datenbank.ConnectionString);
-                new UnitOfWork().Dispose();
-                UnitOfWork.UserView = Guid.Empty;
-                UnitOfWork.LoginUserName = Environment.UserName;
-                Core.Login.Login.AutoLoginUser = Core.Login.Login.AutoLoginPass = "";
+                Datenbank.LokalerModus();
             }
         }
 

@@ -45,6 +45,8 @@ namespace Tests.Zahlungen
             var r = repo.Create();
             r.Betrag = betrag;
             r.Waehrung = "CHF";
+            // the editor requires a recipient: the demo contact
+            r.Kontakt_OID = uow.Repository<Kontakt>().GetFirst(k => k.KundenNr == 5000).OID;
             repo.Insert(r);
             repo.Save();
             return r;
