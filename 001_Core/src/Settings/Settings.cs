@@ -54,7 +54,9 @@ namespace Core.Settings
         /// InitializeComponent must run first so the controls exist before they are translated and
         /// styled; SuspendLayout and ResumeLayout batch the resulting layout changes.
         /// </summary>
-        public Settings(IUnitOfWork unitOfWork) : base(unitOfWork)
+        // SettingsFactory hands over its own unit of work, which must outlive this form: disposed
+        // on close, the next opening and every later settings read or write would fail.
+        public Settings(IUnitOfWork unitOfWork) : base(unitOfWork, false)
         {
             InitializeComponent();
             StyleFactory.SetWindowStyles(this);

@@ -77,7 +77,8 @@ namespace Core.Utilities
 
     public static int Import(string sql)
     {
-      string[] sqls = sql.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+      // Export writes Environment.NewLine, which is "\n" under Mono on Linux.
+      string[] sqls = sql.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
       if (sqls.Length < 10) { return 0; }
       if (!sqls[0].EndsWith(" WHERE [UserView] = '{UserView}';")) { return 0; }
       if (!sqls[1].EndsWith(" WHERE [UserView] = '{UserView}';")) { return 0; }
@@ -257,10 +258,14 @@ namespace Core.Utilities
               data = rvalue.ToString().Replace(",", ".");
               break;
 
-            case "Guid":
             case "Boolean":
+              // MariaDB stores the text 'True' in a bit column as 0.
+              data = (bool)rvalue ? "1" : "0";
+              break;
+            case "Guid":
             case "String":
-              data = "'" + rvalue.ToString().Replace("'", "''") + "'";
+              // MariaDB reads a backslash in a literal as an escape character.
+              data = "'" + rvalue.ToString().Replace("\\", "\\\\").Replace("'", "''") + "'";
               break;
             case "DateTime":
               data = "'" + ((DateTime)rvalue).ToString("yyyy-MM-dd HH:mm:ss") + "'";

@@ -148,7 +148,7 @@ namespace Domain.Forms
 
             // The delete runs only after every referencing table has been repointed, so no updated
             // row is left pointing at the deleted OID.
-            SQLcmd = "DELETE [" + tabel + "]"
+            SQLcmd = "DELETE FROM [" + tabel + "]"
                    + " WHERE OID = '" + newOID + "'"
                    + " AND UserView = '" + UnitOfWork.UserView + "';";
             _unitOfWork.ExecuteSqlCommand(SQLcmd);
