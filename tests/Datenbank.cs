@@ -26,6 +26,10 @@ namespace Tests
         /// </summary>
         public static UnitOfWork Init()
         {
+            // The program's culture, as Program.Main sets it (dates such as the licence's are
+            // written and read in it), on whichever thread the test runs.
+            Core.Controls.StyleFactory.SetCultureInfo();
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture;
             if (_first != null) return _first;
             MySqlCompat.AddUtf8Mb3Alias();
             using (var conn = new MySqlConnection(Server))
@@ -58,19 +62,21 @@ namespace Tests
         }
 
         /// <summary>
-        /// Removes a stored licence (the registry value License writes), as on a new machine.
+        /// Removes a stored licence (the registry value and the liz.cry file License writes), as on
+        /// a new machine.
         /// </summary>
         public static void LizenzLoeschen()
         {
+            File.Delete(Path.Combine(Application.StartupPath, "liz.cry"));
             using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Notepad", true))
                 if (key != null)
                     foreach (var name in key.GetValueNames())
                         if (name.StartsWith("iWindowPosZ_")) key.DeleteValue(name);
         }
 
-        public static void WriteConfig(bool cloud, string connectionString)
+        public static void WriteConfig(bool cloud, string connectionString, string storageUser = "", string storageKey = "")
         {
-            File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, "", "")));
+            File.WriteAllText(ConfigFile, new CryptFactory().Encrypt(string.Join(Environment.NewLine, cloud.ToString(), connectionString, storageUser, storageKey)));
         }
     }
 }
