@@ -236,7 +236,8 @@ namespace Tests.Offerten
             }
             form.Dispose();
             var datei = "Offerte_Nr_" + offerte.OffertenNr + "_V1_0_" + DateTime.Now.ToString("ddMMyyyy") + ".pdf";
-            Assert.True(new UnitOfWork().Repository<Document>().Any(d => d.Nummer == offerte.OffertenNr && d.Name == datei));
+            using (var lesen = new UnitOfWork())
+                Assert.True(lesen.Repository<Document>().Any(d => d.Nummer == offerte.OffertenNr && d.Name == datei));
         }
 
         [Fact]
@@ -321,7 +322,9 @@ namespace Tests.Offerten
 
         private static long Zaehler()
         {
-            return new UnitOfWork().Repository<Counter>().GetFirst(c => c.Key == "Offerten").Value;
+            // held until the query ends: the finalizer of an unreachable UnitOfWork disposes its context
+            using (var uow = new UnitOfWork())
+                return uow.Repository<Counter>().GetFirst(c => c.Key == "Offerten").Value;
         }
 
         private static List<Offerte> Offerten(long nummer)

@@ -166,9 +166,12 @@ namespace Tests.SuperAdmin
             MenuFactory.LizenzCreateClick(null, EventArgs.Empty);
 
             var buchungen = File.ReadAllText(Path.Combine(Ordner, "buchungen.txt"));
+            // every paid invoice of the database is booked; these two each with their receipt
             foreach (var r in new[] { r1, r2 })
+            {
                 Assert.Contains("\tDienstleistungserlös Lizenz Nr " + r.RechnungsNr + " in Bankkonto\t1020\t3400\t" + r.Betrag + "\tF1", buchungen);
-            Assert.Equal(2, Directory.GetFiles(Ordner, "*_Lizenz_Nr_*_in_Bankkonto.pdf").Length);
+                Assert.Single(Directory.GetFiles(Ordner, "*_Lizenz_Nr_" + r.RechnungsNr + "_in_Bankkonto.pdf"));
+            }
             List<string> anfragen = null;
             for (int i = 0; i < 50 && (anfragen == null || anfragen.Count < 2); i++, System.Threading.Thread.Sleep(200))
                 anfragen = Directory.GetFiles(Empfangen).Select(File.ReadAllText).Where(t => emails.Any(e => t.Contains(Uri.EscapeDataString(e)))).ToList();
