@@ -17,7 +17,8 @@ namespace DataAccess.DTO
         public decimal Betrag { get; set; }
         public string Waehrung { get; set; }
         public DateTime Frist { get; set; }
-        public long KundenNr { get; set; }
+        // Null while the invoice has no recipient: RechnungenForm stores a blank invoice at once.
+        public long? KundenNr { get; set; }
         public string Firma { get; set; }
         public string Name { get; set; }
         public string UnsereReferenz { get; set; }

@@ -19,7 +19,8 @@ namespace DataAccess.DTO
         public decimal ErhalteneZahlungen { get; set; }
         public string Waehrung { get; set; }
         public DateTime Frist { get; set; }
-        public long KundenNr { get; set; }
+        // Null while the invoice has no recipient: RechnungenForm stores a blank invoice at once.
+        public long? KundenNr { get; set; }
         public string Firma { get; set; }
         public string Name { get; set; }
 

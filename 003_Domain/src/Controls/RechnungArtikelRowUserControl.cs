@@ -152,15 +152,18 @@ namespace Domain.Controls
             HelpFactory.AddToolTip(buttonDel, "Löschen");
 
             // init
-            comboBoxWaehrung.DataSource = _waehrung.Clone();
+            // Mono: the members come before the data source, else the combo first shows the DTO's
+            // type name, and shrinking that text scrolls its text box, where Mono's X11 ScrollWindow
+            // can wait for ever for an expose event (the form hangs on "Artikel hinzufügen").
             comboBoxWaehrung.DisplayMember = "Name";
             comboBoxWaehrung.ValueMember = "OID";
-            comboBoxMWST.DataSource = _mwst.Clone();
+            comboBoxWaehrung.DataSource = _waehrung.Clone();
             comboBoxMWST.DisplayMember = "ProzentD";
             comboBoxMWST.ValueMember = "OID";
-            comboBoxEinheit.DataSource = _einheit.Clone();
+            comboBoxMWST.DataSource = _mwst.Clone();
             comboBoxEinheit.DisplayMember = "Name";
             comboBoxEinheit.ValueMember = "OID";
+            comboBoxEinheit.DataSource = _einheit.Clone();
             textBoxArtikelNr.MaxLength = 200;
             textBoxArtikeltext.MaxLength = 2000;
             textBoxPreis.MaxValue = 99999999.99;
