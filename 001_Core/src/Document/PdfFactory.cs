@@ -417,7 +417,8 @@ namespace Core.Document
             }
 
             //Create a file writer
-            _writer = PdfWriter.GetInstance(_pdf, new FileStream(file, FileMode.CreateNew));
+            var stream = new FileStream(file, FileMode.CreateNew);
+            _writer = PdfWriter.GetInstance(_pdf, stream);
             _writer.PdfVersion = PdfWriter.VERSION_1_7;
             
             //Set the writer event method
@@ -694,6 +695,10 @@ namespace Core.Document
 
             //Close the PDF.
             _pdf.Close();
+            // iTextSharp.LGPLv2.Core's writer leaves the file stream open on Close (its stream
+            // wrapper does not pass Dispose on), which keeps the file locked: RechnungRepository's
+            // OpenMailOrOpen then could not copy the merged PDF over it (sharing violation).
+            stream.Close();
         }
 
         /// <summary>

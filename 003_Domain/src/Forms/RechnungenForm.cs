@@ -70,6 +70,9 @@ namespace Domain.Forms
             _rep = new RechnungRepository(_unitOfWork);
 
             InitializeComponent();
+            // Mono closes a modal form (FormClosing) as soon as a button's DialogResult is set, before
+            // the button's Click handler has run; buttonCancel_Click closes the form itself.
+            buttonCancel.DialogResult = DialogResult.None;
             artikelUserControl.Init(_unitOfWork);
 
             StyleFactory.SetWindowStyles(this);
