@@ -1,6 +1,6 @@
 // Answers the modal windows an invoice job opens while a test runs it, as a user would: a message
-// box gets "Ja"/"OK", an invoice opened as a dialog (RechnungenForm) is saved and closed with "Speichern", an
-// error window is noted and closed. A Windows Forms timer does it from inside the modal loops.
+// box gets "Ja"/"OK", an invoice opened as a dialog (RechnungenForm) is saved and closed with "Speichern"
+// (or, with Abbrechen set, its button "Abbrechen" is clicked), an error window is noted and closed. A Windows Forms timer does it from inside the modal loops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,7 @@ namespace Tests.Rechnungen
         public readonly List<string> Meldungen = new List<string>();
         public readonly List<string> Fehler = new List<string>();
         public int RechnungenGespeichert;
+        public bool Abbrechen;
 
         public Dialoge()
         {
@@ -39,6 +40,10 @@ namespace Tests.Rechnungen
                     Fehler.Add(string.Join(" ", Alle(form).OfType<TextBoxBase>().Select(c => c.Text)));
                     form.DialogResult = DialogResult.Cancel;
                 }
+                else if (form is RechnungenForm && form.Modal && form.Visible && Abbrechen)
+                {
+                    Feld<Button>(form, "buttonCancel").PerformClick();
+                }
                 else if (form is RechnungenForm && form.Modal && form.Visible)
                 {
                     RechnungenGespeichert++;
@@ -58,7 +63,8 @@ namespace Tests.Rechnungen
         /// </summary>
         public static void Klick(object form, string handler)
         {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            var m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            m.Invoke(form, m.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
         }
 
         public static T Feld<T>(object obj, string name)

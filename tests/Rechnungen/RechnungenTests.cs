@@ -17,6 +17,7 @@ using DataAccess.Models;
 using Domain.Domains;
 using Domain.Forms;
 using Domain.Utilities;
+using PrimeOffertenRechnungen;
 using Xunit;
 using ListControl = Core.Controls.ListControl;
 
@@ -142,22 +143,57 @@ namespace Tests.Rechnungen
             Assert.Contains(new BuchungRepository(new UnitOfWork()).GetAll(), b => b.RechnungNr == r.RechnungsNr && b.Betrag == Betrag);
         }
 
+        /// <summary>
+        /// The main window's invoice list and buttons: the period filter, Kopieren (the copy opens
+        /// in the editor and is saved), Neu left with Abbrechen (no question, no invoice left),
+        /// Löschen (answered "Ja").
+        /// </summary>
         [Fact]
-        public void KopierenUndLoeschen_AusDerRechnungsliste()
+        public void Rechnungsliste_Zeitraum_Kopieren_NeuAbbrechen_Loeschen()
         {
             Einrichten();
             var r = NeueRechnung(NeuerKontakt("Kopie"));
-
             var uow = new UnitOfWork();
-            var kopie = new RechnungRepository(uow).CopyWithChild(r.OID);
+            var alt = new RechnungRepository(uow).GetByID(NeueRechnung(NeuerKontakt("Alt")).OID);
+            alt.Datum = DateTime.Today.AddDays(-40);
             uow.Save();
-            Assert.NotEqual(r.RechnungsNr, kopie.RechnungsNr);
-            Assert.Equal(r.Betrag, Lesen(kopie.OID).Betrag);
+            var fenster = new FormMain();
+            var liste = Dialoge.Feld<ListControl>(fenster, "lstControlRechnungen");
+            liste.LoadFields(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung), false);
+            foreach (var name in new[] { "cbOffertenZeitraum", "cbDocsZeitraum", "cbRechnungZeitraum" })
+            {
+                var cb = Dialoge.Feld<ComboBox>(fenster, name);
+                cb.BindingContext = new BindingContext();
+                cb.DataSource = new[] { "30", "all" }.Select(v => new PrimeData { Name = v, Value = v }).ToArray();
+                cb.ValueMember = "Value";
+            }
+            var zeitraum = Dialoge.Feld<ComboBox>(fenster, "cbRechnungZeitraum");
+            Func<Guid, bool> gelistet = oid => { Dialoge.Klick(fenster, "InitDataList"); return ((List<RechnungDTO>)liste.Data).Any(x => x.OID == oid); };
+            Assert.False(gelistet(alt.OID));
+            zeitraum.SelectedValue = "all";
+            Assert.True(gelistet(alt.OID));
 
-            uow = new UnitOfWork();
-            new RechnungRepository(uow).Delete((Guid?)kopie.OID);
-            uow.Save();
-            Assert.Null(Lesen(kopie.OID));
+            Func<int> anzahl = () => new RechnungRepository(new UnitOfWork()).GetAll().Count;
+            using (var dialoge = new Dialoge())
+            {
+                liste.SetSelectedOID(r.OID);
+                Dialoge.Klick(fenster, "btnRechCopy_Click");
+                var kopie = Lesen(liste.GetSelectedOID().Value);
+                Assert.NotEqual(r.RechnungsNr, kopie.RechnungsNr);
+                Assert.Equal(r.Betrag, kopie.Betrag);
+
+                var vorher = anzahl();
+                dialoge.Abbrechen = true;
+                Dialoge.Klick(fenster, "btnRechNeu_Click");
+                Assert.Equal(vorher, anzahl());
+
+                liste.SetSelectedOID(kopie.OID);
+                Dialoge.Klick(fenster, "btnRechDel_Click");
+                Assert.Null(Lesen(kopie.OID));
+                Assert.Single(dialoge.Meldungen);
+                Assert.True(dialoge.Fehler.Count == 0, string.Join(" | ", dialoge.Fehler));
+            }
+            fenster.Dispose();
         }
 
         /// <summary>
