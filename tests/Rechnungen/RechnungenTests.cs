@@ -66,10 +66,26 @@ namespace Tests.Rechnungen
                 // No logo: the sample logo the default names (Musterlogo.jpg beside the program)
                 // is not in the program folder.
                 SettingsFactory.Set(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Logo, "");
+                // two articles of these tests, 110.00 and 79.00 at the normal rate (other tests change the samples)
+                var artikel = new ArtikelRepository(uow);
+                foreach (var (nr, preis) in new[] { (ArtikelNummern[0], 110m), (ArtikelNummern[1], 79m) })
+                {
+                    var a = artikel.Create();
+                    a.ArtikelNr = nr;
+                    a.Name = "Artikel " + nr;
+                    a.Preis = preis;
+                    a.Menge = 1;
+                    a.Waehrung_OID = new WaehrungRepository(uow).GetFirst(w => w.Name == "CHF").OID;
+                    artikel.Insert(a);
+                    a.Mwst_OID = new MwstRepository(uow).GetFirst(m => m.Prozent == 8.1m).OID;
+                    artikel.Save();
+                }
                 _eingerichtet = true;
             }
             return uow;
         }
+
+        private static readonly string[] ArtikelNummern = { "R7-110", "R7-79" };
 
         private static Kontakt NeuerKontakt(string name)
         {
@@ -81,7 +97,7 @@ namespace Tests.Rechnungen
         }
 
         /// <summary>
-        /// An invoice with the two sample articles 9000 (110.00) and 9001 (79.00), made as the
+        /// An invoice with the two articles of these tests (110.00 and 79.00), made as the
         /// editor makes it: Create, Insert and Save, then lines and Update.
         /// </summary>
         private static Rechnung NeueRechnung(Kontakt kontakt)
@@ -93,7 +109,7 @@ namespace Tests.Rechnungen
             rep.Insert(r);
             uow.Save();
             var ra = new RechnungArtikelRepository(uow);
-            foreach (var nr in new[] { "9000", "9001" })
+            foreach (var nr in ArtikelNummern)
                 ra.Insert(ra.CopyFromArtikel(r.OID, new ArtikelRepository(uow).GetFirst(a => a.ArtikelNr == nr), 0));
             rep.Update(r);
             uow.Save();
@@ -126,7 +142,7 @@ namespace Tests.Rechnungen
             Assert.Contains(new RechnungRepository(new UnitOfWork()).GetListView("all"), x => x.OID == oid && x.KundenNr == null);
             Dialoge.Feld<EditControl>(form, "editControl").SetDataValueMultiComboBox("Kontakt_OID", kontakt.OID);
             var combo = Dialoge.Feld<PrimeMultiColumnComboBox>(form, "primeMultiColumnComboBoxArtikel");
-            foreach (var nr in new[] { "9000", "9001" })
+            foreach (var nr in ArtikelNummern)
             {
                 combo.SelectedValue = artikel.GetFirst(a => a.ArtikelNr == nr).OID;
                 Dialoge.Klick(form, "buttonArtikelAdd_Click");
@@ -307,6 +323,8 @@ namespace Tests.Rechnungen
             var eins = NeueRechnung(kontakt);
             var zwei = NeueRechnung(kontakt);
 
+            // the tick runs only while the main window is the one open form: close what earlier tests left
+            foreach (var f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
             var haupt = new BaseForm();
             haupt.Show();
             var form = new SammelRechnungForm();
