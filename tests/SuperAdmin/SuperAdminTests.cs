@@ -174,7 +174,7 @@ namespace Tests.SuperAdmin
             }
             List<string> anfragen = null;
             for (int i = 0; i < 50 && (anfragen == null || anfragen.Count < 2); i++, System.Threading.Thread.Sleep(200))
-                anfragen = Directory.GetFiles(Empfangen).Select(File.ReadAllText).Where(t => emails.Any(e => t.Contains(Uri.EscapeDataString(e)))).ToList();
+                anfragen = (Directory.Exists(Empfangen) ? Directory.GetFiles(Empfangen) : new string[0]).Select(File.ReadAllText).Where(t => emails.Any(e => t.Contains(Uri.EscapeDataString(e)))).ToList();
             Assert.Equal(2, anfragen.Count);
             Assert.Contains(anfragen, t => t.StartsWith("GET /createlizenz.php?app=PrimeOffertenRechnungen&firma=Lizenz+AG") && t.Contains("&anzahl=3&"));
             Assert.Contains("-cmd=import -cmd_file=" + Ordner + "/Buchhaltung" + DateTime.Now.Year + ".ac2 -cmd_table=Buchungen", File.ReadAllText(aufruf));
