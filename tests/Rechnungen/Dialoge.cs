@@ -42,7 +42,7 @@ namespace Tests.Rechnungen
                 }
                 else if (form is RechnungenForm && form.Modal && form.Visible && Abbrechen)
                 {
-                    Feld<Button>(form, "buttonCancel").PerformClick();
+                    Stammdaten.Dialoge.Knopf(form, "buttonCancel");
                 }
                 else if (form is RechnungenForm && form.Modal && form.Visible)
                 {
@@ -65,11 +65,6 @@ namespace Tests.Rechnungen
         {
             var m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
             m.Invoke(form, m.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
-        }
-
-        public static T Feld<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
         }
 
         public void Dispose()

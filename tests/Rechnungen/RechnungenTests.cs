@@ -116,6 +116,21 @@ namespace Tests.Rechnungen
             return r;
         }
 
+        /// <summary>
+        /// The invoice set to the status of the code and saved, as the editor saves it.
+        /// </summary>
+        private static (RechnungRepository, Rechnung) MitStatus(Guid oid, int code)
+        {
+            var uow = new UnitOfWork();
+            var rep = new RechnungRepository(uow);
+            var rechnung = rep.GetByID(oid);
+            rechnung.RechnungStatus = new InitialPrimeOffertenRechnungen(uow).GetRechnungStatus(code);
+            rechnung.RechnungStatus_OID = rechnung.RechnungStatus.OID;
+            rep.Update(rechnung);
+            uow.Save();
+            return (rep, rechnung);
+        }
+
         private static Rechnung Lesen(Guid oid)
         {
             return new RechnungRepository(new UnitOfWork()).GetByID(oid);
@@ -137,11 +152,11 @@ namespace Tests.Rechnungen
             var form = new RechnungenForm(false, Guid.Empty);
             form.Show();
             Application.DoEvents();
-            var oid = Dialoge.Feld<Guid>(form, "_oid");
+            var oid = Stammdaten.Dialoge.Feld<Guid>(form, "_oid");
             // The blank invoice is stored at once; the main window's list still loads meanwhile.
             Assert.Contains(new RechnungRepository(new UnitOfWork()).GetListView("all"), x => x.OID == oid && x.KundenNr == null);
-            Dialoge.Feld<EditControl>(form, "editControl").SetDataValueMultiComboBox("Kontakt_OID", kontakt.OID);
-            var combo = Dialoge.Feld<PrimeMultiColumnComboBox>(form, "primeMultiColumnComboBoxArtikel");
+            Stammdaten.Dialoge.Feld<EditControl>(form, "editControl").SetDataValueMultiComboBox("Kontakt_OID", kontakt.OID);
+            var combo = Stammdaten.Dialoge.Feld<PrimeMultiColumnComboBox>(form, "primeMultiColumnComboBoxArtikel");
             foreach (var nr in ArtikelNummern)
             {
                 combo.SelectedValue = artikel.GetFirst(a => a.ArtikelNr == nr).OID;
@@ -174,16 +189,16 @@ namespace Tests.Rechnungen
             alt.Datum = DateTime.Today.AddDays(-40);
             uow.Save();
             var fenster = new FormMain();
-            var liste = Dialoge.Feld<ListControl>(fenster, "lstControlRechnungen");
+            var liste = Stammdaten.Dialoge.Feld<ListControl>(fenster, "lstControlRechnungen");
             liste.LoadFields(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung), false);
             foreach (var name in new[] { "cbOffertenZeitraum", "cbDocsZeitraum", "cbRechnungZeitraum" })
             {
-                var cb = Dialoge.Feld<ComboBox>(fenster, name);
+                var cb = Stammdaten.Dialoge.Feld<ComboBox>(fenster, name);
                 cb.BindingContext = new BindingContext();
                 cb.DataSource = new[] { "30", "all" }.Select(v => new PrimeData { Name = v, Value = v }).ToArray();
                 cb.ValueMember = "Value";
             }
-            var zeitraum = Dialoge.Feld<ComboBox>(fenster, "cbRechnungZeitraum");
+            var zeitraum = Stammdaten.Dialoge.Feld<ComboBox>(fenster, "cbRechnungZeitraum");
             Func<Guid, bool> gelistet = oid => { Dialoge.Klick(fenster, "InitDataList"); return ((List<RechnungDTO>)liste.Data).Any(x => x.OID == oid); };
             Assert.False(gelistet(alt.OID));
             zeitraum.SelectedValue = "all";
@@ -271,13 +286,7 @@ namespace Tests.Rechnungen
         {
             Einrichten();
             var r = NeueRechnung(NeuerKontakt("Mahnung"));
-            var uow = new UnitOfWork();
-            var rep = new RechnungRepository(uow);
-            var rechnung = rep.GetByID(r.OID);
-            rechnung.RechnungStatus = new InitialPrimeOffertenRechnungen(uow).GetRechnungStatus(500);
-            rechnung.RechnungStatus_OID = rechnung.RechnungStatus.OID;
-            rep.Update(rechnung);
-            uow.Save();
+            var (rep, rechnung) = MitStatus(r.OID, 500);
 
             ImFormular(r.OID, "toolStripMenuItemErsteMahnung_Click");
             var mahnung = Directory.GetFiles(Path.Combine(Application.StartupPath, "Mahnungen"), "*_Nr_" + r.RechnungsNr + "_" + DateTime.Today.ToString("ddMMyyyy") + ".pdf").Single();
@@ -293,18 +302,12 @@ namespace Tests.Rechnungen
             Einrichten();
             var offen = NeueRechnung(NeuerKontakt("Offen"));
             var bezahlt = NeueRechnung(NeuerKontakt("Bezahlt"));
-            var uow = new UnitOfWork();
-            var rep = new RechnungRepository(uow);
-            var b = rep.GetByID(bezahlt.OID);
-            b.RechnungStatus = new InitialPrimeOffertenRechnungen(uow).GetRechnungStatus(200);
-            b.RechnungStatus_OID = b.RechnungStatus.OID;
-            rep.Update(b);
-            uow.Save();
+            MitStatus(bezahlt.OID, 200);
 
             var form = new OffeneRechnungenForm();
             form.Show();
             Application.DoEvents();
-            var liste = (List<RechnungOffenePostenDTO>)Dialoge.Feld<ListControl>(form, "listControlRechnungen").Data;
+            var liste = (List<RechnungOffenePostenDTO>)Stammdaten.Dialoge.Feld<ListControl>(form, "listControlRechnungen").Data;
             Assert.Contains(liste, o => o.OID == offen.OID && o.OffenerBetrag == Betrag);
             Assert.DoesNotContain(liste, o => o.OID == bezahlt.OID);
 
@@ -330,7 +333,7 @@ namespace Tests.Rechnungen
             var form = new SammelRechnungForm();
             form.Show(haupt);
             Application.DoEvents();
-            Ankreuzen(Dialoge.Feld<ListControl>(form, "listControlRechnungen"), eins.OID, zwei.OID);
+            Ankreuzen(Stammdaten.Dialoge.Feld<ListControl>(form, "listControlRechnungen"), eins.OID, zwei.OID);
             using (var dialoge = new Dialoge())
             {
                 Dialoge.Klick(form, "buttonCreate_Click");
@@ -405,7 +408,7 @@ namespace Tests.Rechnungen
             var form = new RechnungenForm(true, oid);
             form.Show();
             Application.DoEvents();
-            Dialoge.Feld<CheckBox>(form, "checkBoxEsr").Checked = true;
+            Stammdaten.Dialoge.Feld<CheckBox>(form, "checkBoxEsr").Checked = true;
             using (var dialoge = new Dialoge())
             {
                 Dialoge.Klick(form, knopf);
@@ -416,8 +419,8 @@ namespace Tests.Rechnungen
 
         private static void Ankreuzen(ListControl liste, params Guid[] oids)
         {
-            var grid = Dialoge.Feld<Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl>(liste, "gridGroupingControl");
-            var werte = Dialoge.Feld<Dictionary<int, bool>>(liste, "_checkboxvalues");
+            var grid = Stammdaten.Dialoge.Feld<Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl>(liste, "gridGroupingControl");
+            var werte = Stammdaten.Dialoge.Feld<Dictionary<int, bool>>(liste, "_checkboxvalues");
             foreach (var rec in grid.TableControl.Table.Records)
                 if (oids.Contains((Guid)rec.GetValue("OID"))) werte[rec.Id] = true;
         }
