@@ -283,6 +283,42 @@ namespace Tests.SuperAdmin
             }
         }
 
+        /// <summary>
+        /// The main window's F10 (the logo splash), F11 (a mail draft to the selected invoice's contact) and F12 (the
+        /// contact's address to the clipboard): FormMain_KeyDown runs them only with a SuperAdmin licence, so the test
+        /// calls what each key calls, with the values FormMain gives.
+        /// </summary>
+        [Fact]
+        public void Tasten_F10_Logo_F11_Mail_an_den_Kontakt_F12_Adresse_in_die_Zwischenablage()
+        {
+            var email = "s13-" + Kurz() + "@taste.example";
+            var rechnung = new RechnungRepository(_uow).GetByID(BezahlteLizenz(email, 1).OID);
+            using (var fenster = new PrimeOffertenRechnungen.FormMain())
+            {
+                var logo = new LogoForm();
+                StyleFactory.SetWindowWidth(fenster, logo, 0);
+                StyleFactory.SetWindowHeight(fenster, logo, -10);
+                logo.Show(fenster);
+                Assert.NotNull(Dialoge.Feld<PictureBox>(logo, "pictureBox").Image);
+                logo.Close();
+            }
+
+            using (var mail = new MailProgramm())
+            {
+                var anrede = Core.Utilities.AdressFactory.GetAnrede(rechnung.Kontakt.Anrede, rechnung.Kontakt.Vorname, rechnung.Kontakt.Name, "DE");
+                var mf = new Core.Utilities.MailFactory();
+                mf.AddRecipientTo(rechnung.Kontakt.Email);
+                mf.SendMailPopup("", String.Concat(anrede, "{nl}{nl}{nl}{nl}Freundliche Grüsse"));
+                var text = File.ReadAllText(Path.Combine(mail.WarteAufEntwurf(), "Entwurf.txt"));
+                Assert.Contains("An: " + email, text);
+                Assert.Contains("Sehr geehrter Herr Lizenz" + Environment.NewLine, text);
+                Assert.Contains("Freundliche Grüsse", text);
+            }
+
+            Assert.True(Core.Utilities.StringFactory.SetClipboard(rechnung.Kontakt.Email));
+            Assert.Equal(email, Core.Utilities.StringFactory.GetClipboard());
+        }
+
         private static ImapClient Imap(string user)
         {
             var imap = new ImapClient();
