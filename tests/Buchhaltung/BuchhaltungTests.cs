@@ -74,6 +74,28 @@ namespace Tests.Buchhaltung
         }
 
         /// <summary>
+        /// One booking per invoice and type, also when the invoice is staged twice before it is
+        /// saved (Rüstschein and then Speichern in the editor both stage it).
+        /// </summary>
+        [Fact]
+        public void Stornierte_Rechnung_zweimal_vor_dem_Speichern_gestaged_hat_je_Typ_eine_Buchung()
+        {
+            Datenbank.Programmstart();
+            using (var uow = new UnitOfWork())
+            {
+                var repo = new RechnungRepository(uow);
+                var rechnung = repo.Create();
+                repo.Insert(rechnung);
+                uow.Save();
+                rechnung.RechnungStatus = new RechnungStatusRepository(uow).GetFirst(s => s.Code == 300, null);
+                repo.Update(rechnung);
+                repo.Update(rechnung);
+                uow.Save();
+                Assert.Equal(new[] { "Rechnung", "Storno" }, new BuchungRepository(new UnitOfWork()).Get(b => b.Rechnung_OID == rechnung.OID).Select(b => b.Typ).OrderBy(t => t));
+            }
+        }
+
+        /// <summary>
         /// The accounts of each booking type (seeded settings: bank 1020, debtors 1100, revenue
         /// 3000, losses 3805, VAT code F1), and with "Vereinnahmte Buchungen" only the payments,
         /// booked from the bank to revenue.

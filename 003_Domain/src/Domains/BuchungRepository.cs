@@ -85,7 +85,9 @@ namespace Domain.Domains
             string divTxt = " der ";
             if (typ == "Rechnung") divTxt = " mit ";
 
-            var buchung = GetFirst(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ);
+            // A booking staged by an earlier Update of the same unit of work is not yet in the
+            // database, so the context's own bookings are looked at first.
+            var buchung = GetFirstLocal(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ) ?? GetFirst(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ);
             if (buchung == null)
             {
                 Buchung entity = Create();
