@@ -129,6 +129,63 @@ namespace Tests.SuperAdmin
             }
         }
 
+        /// <summary>
+        /// CloudForm's Disable/Enable of a user and of its group (Firma) and Del User: a blocked user or a user of a blocked
+        /// group is refused at the login, after Enable accepted; a deleted user leaves the form's user list.
+        /// </summary>
+        [Fact]
+        public void Cloudverwaltung_gesperrter_User_oder_Firma_meldet_sich_nicht_an_freigeschaltet_wieder_geloeschter_User_ist_weg()
+        {
+            var gruppe = new UserGroup { Name = "Sperre " + Kurz(), Firma = "Sperre", Ort = "Bern" };
+            _uow.Repository<UserGroup>().Insert(gruppe);
+            var namen = new[] { "s13-a-" + Kurz() + "@sperre.example", "s13-b-" + Kurz() + "@sperre.example" };
+            foreach (var n in namen)
+                _uow.Repository<User>().Insert(new User { Username = n, Email = n, Vorname = "A", Name = "B", Funktion = "F", UserGroup_OID = gruppe.OID,
+                    Password = new CryptFactory().Encrypt("Sperre1!x") });
+            _uow.Save();
+            Func<bool> anmelden = () => new LoginFactory(new UnitOfWork()).IsUserPassword(namen[0], "Sperre1!x");
+            var angemeldet = new List<bool>();
+            string anzahl = null;
+            Exception fehler = null;
+            using (var meldungen = new Meldungen(DialogResult.OK))
+            {
+                Dialoge.Bei<CloudForm>(f =>
+                {
+                    try
+                    {
+                        var kunden = Dialoge.Feld<PrimeMultiColumnComboBox>(f, "primeMultiColumnKunden");
+                        kunden.SelectedIndex = ((List<UserGroup>)kunden.DataSource).FindIndex(g => g.OID == gruppe.OID);
+                        var user = Dialoge.Feld<PrimeMultiColumnComboBox>(f, "primeMultiColumnUser");
+                        foreach (var handler in new[] { "buttonUserDisable_Click", "buttonUserEnable_Click", "buttonFirmaDisable_Click", "buttonFirmaEnable_Click" })
+                        {
+                            Klick(f, handler);
+                            angemeldet.Add(anmelden());
+                        }
+                        user.SelectedIndex = 1;
+                        Klick(f, "buttonDelUser_Click");
+                        anzahl = Dialoge.Feld<Label>(f, "labelAnzahlUser").Text;
+                    }
+                    catch (Exception ex) { fehler = ex; }
+                    f.Close();
+                });
+                MenuFactory.CloudClick(null, EventArgs.Empty);
+                Assert.Null(fehler);
+                Assert.Equal(new[] { "User '" + namen[0] + "' wurde blockiert.", "User '" + namen[0] + "' wurde freigeschaltet.", "Kunde 'Sperre' wurde blockiert.",
+                    "Kunde 'Sperre' wurde freigeschaltet.", "User '" + namen[1] + "' wurde gelöscht." }, meldungen.Texte);
+            }
+            try
+            {
+                Assert.Equal(new[] { false, true, false, true }, angemeldet);
+                Assert.Equal("1", anzahl);
+                var geloescht = namen[1];
+                Assert.False(_uow.Context.Set<User>().Any(u => u.Username == geloescht));
+            }
+            finally
+            {
+                Datenbank.LokalerModus();
+            }
+        }
+
         private Rechnung BezahlteLizenz(string email, int anzahl)
         {
             var kontakt = new Kontakt { Anrede = "Herr", Vorname = "Beat", Name = "Lizenz", Firmenname = "Lizenz AG", Adresse = "Weg 1",

@@ -114,13 +114,14 @@ namespace Syncfusion.Windows.Forms.Grid
         /// </summary>
         internal void Bind(IList items, object source)
         {
+            // the old rows go while the old list is still bound: removing them makes Mono's grid lay out and read cells
+            RowCount = 0;
             Items = items;
             var type = source?.GetType();
             var itemType = type != null && type.IsGenericType ? type.GetGenericArguments()[0] : null;
             if (itemType == null || itemType == typeof(object)) itemType = items.Count > 0 ? items[0]?.GetType() : null;
             Properties = itemType == null ? new PropertyDescriptor[0]
                 : TypeDescriptor.GetProperties(itemType).Cast<PropertyDescriptor>().ToArray();
-            RowCount = 0;
             Columns.Clear();
             foreach (var p in Properties)
             {
