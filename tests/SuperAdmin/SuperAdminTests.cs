@@ -284,6 +284,38 @@ namespace Tests.SuperAdmin
         }
 
         /// <summary>
+        /// Entwicklung › Sql Error 5 deletes all articles by SQL (DELETE FROM, as MariaDB needs it) under the article
+        /// it then saves; an invoice line that uses an article stops the delete with the reference error, as on SQL
+        /// Server, and nothing is deleted.
+        /// </summary>
+        [Fact]
+        public void Entwicklung_SqlError5_scheitert_an_der_Referenz_einer_Rechnungszeile_auf_ihren_Artikel()
+        {
+            var r = BezahlteLizenz("s13-" + Kurz() + "@artikel.example", 1);
+            var artikel = new ArtikelRepository(_uow);
+            var a = artikel.Create();
+            a.Name = "S13 Referenz";
+            artikel.Insert(a);
+            artikel.Save();
+            var zeilen = new RechnungArtikelRepository(_uow);
+            zeilen.Insert(zeilen.CopyFromArtikel(r.OID, a, 0));
+            zeilen.Save();
+            var anzahl = new UnitOfWork().Context.Set<Artikel>().Count();
+
+            Exception fehler = null;
+            Dialoge.Bei<DevForm>(f =>
+            {
+                Dialoge.Feld<NumericUpDown>(f, "numericUpDownSqlError").Value = 5;
+                fehler = Record.Exception(() => Klick(f, "buttonSqlError_Click"));
+                f.Close();
+            });
+            MenuFactory.EntwicklungClick(null, EventArgs.Empty);
+
+            Assert.Equal(1451, Assert.IsType<MySql.Data.MySqlClient.MySqlException>(fehler.InnerException).Number);
+            Assert.Equal(anzahl, new UnitOfWork().Context.Set<Artikel>().Count());
+        }
+
+        /// <summary>
         /// The main window's F10 (the logo splash), F11 (a mail draft to the selected invoice's contact) and F12 (the
         /// contact's address to the clipboard): FormMain_KeyDown runs them only with a SuperAdmin licence, so the test
         /// calls what each key calls, with the values FormMain gives.

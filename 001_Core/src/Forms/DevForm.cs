@@ -925,7 +925,7 @@ namespace Core.Forms
             if (numericUpDownSqlError.Value == 5)
             {
                 var artikel = _unitOfWork.Repository<Artikel>().GetFirst();
-                _unitOfWork.ExecuteSqlCommand("DELETE Artikels;", true);
+                _unitOfWork.ExecuteSqlCommand("DELETE FROM Artikels;", true);
                 artikel.Name = "asdf";
                 _unitOfWork.Repository<Artikel>().Update(artikel);
                 _unitOfWork.Repository<Artikel>().Save();
@@ -933,7 +933,7 @@ namespace Core.Forms
             if (numericUpDownSqlError.Value == 6)
             {
                 var artikel = _unitOfWork.Repository<Artikel>().GetFirst();
-                _unitOfWork.ExecuteSqlCommand("DELETE Artikels;", true);
+                _unitOfWork.ExecuteSqlCommand("DELETE FROM Artikels;", true);
                 _unitOfWork.Repository<Artikel>().Delete(artikel);
                 _unitOfWork.Repository<Artikel>().Save();
             }
@@ -970,7 +970,7 @@ namespace Core.Forms
         private void buttonRemoveAdminMenues_Click(object sender, EventArgs e)
         {
             SettingsFactory.DeleteSuperAdminMenu();
-            ((ToolStripMenuItem)((MenuStrip)Application.OpenForms[0].Controls["menuStrip"]).Items[0]).DropDownItems[0].Visible = false;
+            ((ToolStripMenuItem)((MenuStrip)Application.OpenForms[0].Controls["msMenu"]).Items[0]).DropDownItems[0].Visible = false;
             _unitOfWork.Save();
             Close();
         }
