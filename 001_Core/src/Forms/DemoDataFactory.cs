@@ -136,16 +136,16 @@ namespace Core.Forms
 
         /// <summary>
         /// Adds two group headers, each followed by its items, with Sort values 0 to 4. The VAT
-        /// rows are found by fixed percentages here. The invoice version takes them from
-        /// MwstFactory instead.
+        /// rows are found by the percentages of MwstFactory, as in the invoice version.
         /// </summary>
         private void addAllArtikelOfferte(Guid parantoid)
         {
             var oihEinheit_OID = _unitOfWork.Repository<Einheit>().GetFirst(k => k.Name == "Fl.").OID;
             var bohnenEinheit_OID = _unitOfWork.Repository<Einheit>().GetFirst(k => k.Name == "Tub.").OID;
 
-            Guid Mwst_OIDnormal = _unitOfWork.Repository<global::DataAccess.Models.Mwst>().GetFirst(k => k.Prozent == 8.0M).OID;
-            Guid Mwst_OIDreduz = _unitOfWork.Repository<global::DataAccess.Models.Mwst>().GetFirst(k => k.Prozent == 2.5M).OID;
+            var mwst = new { norm = MwstFactory.GetMwstNormal(), redu = MwstFactory.GetMwstReduziert() };
+            Guid Mwst_OIDnormal = _unitOfWork.Repository<global::DataAccess.Models.Mwst>().GetFirst(k => k.Prozent == mwst.norm).OID;
+            Guid Mwst_OIDreduz = _unitOfWork.Repository<global::DataAccess.Models.Mwst>().GetFirst(k => k.Prozent == mwst.redu).OID;
 
             // Group header rows carry a quantity, price and discount of zero and only label the
             // items that follow.
@@ -474,7 +474,8 @@ namespace Core.Forms
             if (typ == DemoTyp.OID) return Guid.NewGuid();
             if (typ == DemoTyp.Einheit_OID) return _unitOfWork.Repository<Einheit>().GetFirst(f => f.Name == "Stk.").OID;            
             if (typ == DemoTyp.Waehrung_OID) return _unitOfWork.Repository<Waehrung>().GetFirst(f => f.Name == "CHF").OID;
-            if (typ == DemoTyp.Mwst_OID) return _unitOfWork.Repository<global::DataAccess.Models.Mwst>().GetFirst(f => f.Prozent == 8.0M).OID;
+            var mwstNormal = MwstFactory.GetMwstNormal();
+            if (typ == DemoTyp.Mwst_OID) return _unitOfWork.Repository<global::DataAccess.Models.Mwst>().GetFirst(f => f.Prozent == mwstNormal).OID;
             if (typ == DemoTyp.Kontakt_OID) return _unitOfWork.Repository<Kontakt>().GetFirst(f => f.Name == "Name " + text).OID;
             if (typ == DemoTyp.RechnungStatus_OID) return _unitOfWork.Repository<RechnungStatus>().GetFirst(f => f.Code == verand).OID;
             if (typ == DemoTyp.LieferArt_OID) return _unitOfWork.Repository<LieferArt>().GetFirst(f => f.Code == verand).OID;
