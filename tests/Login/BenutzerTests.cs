@@ -84,9 +84,6 @@ namespace Tests.Login
         private static T Feld<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        private static void Klick(object o, string handler) =>
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-
         [Fact]
         public void Start_LoginDialog_MeldetAn_und_VerlangtBeiResetPassEinNeuesPasswort()
         {
@@ -132,7 +129,7 @@ namespace Tests.Login
                 var form = new Password();
                 Feld<TextBox>(form, "textBoxOldPass").Text = alt;
                 Feld<TextBox>(form, "textBoxNewPass").Text = Feld<TextBox>(form, "textBoxNewPass2").Text = neu;
-                Klick(form, "buttonSpeichern_Click");
+                Stammdaten.Dialoge.Klick(form, "buttonSpeichern_Click");
                 Assert.Equal(_crypt.Encrypt(neu), Neu(u).Password);
             }
             Assert.Equal(2, Neu(u).CountPassChange);
@@ -235,7 +232,7 @@ namespace Tests.Login
             var liste = Feld<CheckedListBox>(form, "checkedListBoxUserRoles");
             foreach (var rolle in new[] { "Kontakte", "Artikel" })
                 liste.SetItemChecked(liste.Items.IndexOf(_uow.Context.Set<Role>().Single(o => o.Name == rolle).Beschreibung), true);
-            Klick(form, "buttonSpeichern_Click");
+            Stammdaten.Dialoge.Klick(form, "buttonSpeichern_Click");
 
             Assert.True(new LoginFactory(_uow).IsUserPassword(maria.Username, "Maria1!x"));
             var menu = new MenuStrip();

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Core.Forms;
 using Domain.Forms;
@@ -47,7 +46,7 @@ namespace Tests.Rechnungen
                 else if (form is RechnungenForm && form.Modal && form.Visible)
                 {
                     RechnungenGespeichert++;
-                    Klick(form, "buttonSaveExit_Click");
+                    Stammdaten.Dialoge.Klick(form, "buttonSaveExit_Click");
                 }
             }
             _timer.Start();
@@ -56,15 +55,6 @@ namespace Tests.Rechnungen
         private static IEnumerable<Control> Alle(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Alle(k)));
-        }
-
-        /// <summary>
-        /// Calls a button's click handler of the form, as a click does.
-        /// </summary>
-        public static void Klick(object form, string handler)
-        {
-            var m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            m.Invoke(form, m.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
         }
 
         public void Dispose()

@@ -160,10 +160,10 @@ namespace Tests.Rechnungen
             foreach (var nr in ArtikelNummern)
             {
                 combo.SelectedValue = artikel.GetFirst(a => a.ArtikelNr == nr).OID;
-                Dialoge.Klick(form, "buttonArtikelAdd_Click");
+                Stammdaten.Dialoge.Klick(form, "buttonArtikelAdd_Click");
                 Application.DoEvents();
             }
-            Dialoge.Klick(form, "buttonSaveExit_Click");
+            Stammdaten.Dialoge.Klick(form, "buttonSaveExit_Click");
 
             var r = Lesen(oid);
             Assert.False(form.Visible);
@@ -199,7 +199,7 @@ namespace Tests.Rechnungen
                 cb.ValueMember = "Value";
             }
             var zeitraum = Stammdaten.Dialoge.Feld<ComboBox>(fenster, "cbRechnungZeitraum");
-            Func<Guid, bool> gelistet = oid => { Dialoge.Klick(fenster, "InitDataList"); return ((List<RechnungDTO>)liste.Data).Any(x => x.OID == oid); };
+            Func<Guid, bool> gelistet = oid => { Stammdaten.Dialoge.Klick(fenster, "InitDataList"); return ((List<RechnungDTO>)liste.Data).Any(x => x.OID == oid); };
             Assert.False(gelistet(alt.OID));
             zeitraum.SelectedValue = "all";
             Assert.True(gelistet(alt.OID));
@@ -208,18 +208,18 @@ namespace Tests.Rechnungen
             using (var dialoge = new Dialoge())
             {
                 liste.SetSelectedOID(r.OID);
-                Dialoge.Klick(fenster, "btnRechCopy_Click");
+                Stammdaten.Dialoge.Klick(fenster, "btnRechCopy_Click");
                 var kopie = Lesen(liste.GetSelectedOID().Value);
                 Assert.NotEqual(r.RechnungsNr, kopie.RechnungsNr);
                 Assert.Equal(r.Betrag, kopie.Betrag);
 
                 var vorher = anzahl();
                 dialoge.Abbrechen = true;
-                Dialoge.Klick(fenster, "btnRechNeu_Click");
+                Stammdaten.Dialoge.Klick(fenster, "btnRechNeu_Click");
                 Assert.Equal(vorher, anzahl());
 
                 liste.SetSelectedOID(kopie.OID);
-                Dialoge.Klick(fenster, "btnRechDel_Click");
+                Stammdaten.Dialoge.Klick(fenster, "btnRechDel_Click");
                 Assert.Null(Lesen(kopie.OID));
                 Assert.Single(dialoge.Meldungen);
                 Assert.True(dialoge.Fehler.Count == 0, string.Join(" | ", dialoge.Fehler));
@@ -313,7 +313,7 @@ namespace Tests.Rechnungen
 
             var vorher = Pdfs("Offene_Rechnungen.pdf");
             using (new Dialoge())
-                Dialoge.Klick(form, "buttonPrint_Click");
+                Stammdaten.Dialoge.Klick(form, "buttonPrint_Click");
             form.Close();
             Assert.True(new FileInfo(Pdfs("Offene_Rechnungen.pdf").Except(vorher).Single()).Length > 0);
         }
@@ -336,11 +336,11 @@ namespace Tests.Rechnungen
             Ankreuzen(Stammdaten.Dialoge.Feld<ListControl>(form, "listControlRechnungen"), eins.OID, zwei.OID);
             using (var dialoge = new Dialoge())
             {
-                Dialoge.Klick(form, "buttonCreate_Click");
+                Stammdaten.Dialoge.Klick(form, "buttonCreate_Click");
                 Assert.True(dialoge.Fehler.Count == 0, string.Join(" | ", dialoge.Fehler));
             }
             // The new invoice opens in its editor; the user saves it.
-            Dialoge.Klick(Application.OpenForms.OfType<RechnungenForm>().Single(), "buttonSaveExit_Click");
+            Stammdaten.Dialoge.Klick(Application.OpenForms.OfType<RechnungenForm>().Single(), "buttonSaveExit_Click");
             haupt.Close();
 
             var uow = new UnitOfWork();
@@ -384,9 +384,9 @@ namespace Tests.Rechnungen
             Func<int> rechnungen = () => new RechnungRepository(new UnitOfWork()).Get(x => x.Kontakt_OID == kunde.OID, null, "").Count();
             using (var dialoge = new Dialoge())
             {
-                Dialoge.Klick(new AboRechnungRepository(new UnitOfWork()), "AboTimer_Tick");
+                Stammdaten.Dialoge.Klick(new AboRechnungRepository(new UnitOfWork()), "AboTimer_Tick");
                 Assert.Equal(1, rechnungen());
-                Dialoge.Klick(new AboRechnungRepository(new UnitOfWork()), "AboTimer_Tick");
+                Stammdaten.Dialoge.Klick(new AboRechnungRepository(new UnitOfWork()), "AboTimer_Tick");
                 Assert.Equal(1, rechnungen());
                 Assert.Single(dialoge.Meldungen);
                 Assert.Equal(1, dialoge.RechnungenGespeichert);
@@ -411,10 +411,10 @@ namespace Tests.Rechnungen
             Stammdaten.Dialoge.Feld<CheckBox>(form, "checkBoxEsr").Checked = true;
             using (var dialoge = new Dialoge())
             {
-                Dialoge.Klick(form, knopf);
+                Stammdaten.Dialoge.Klick(form, knopf);
                 Assert.True(dialoge.Fehler.Count == 0, string.Join(" | ", dialoge.Fehler));
             }
-            Dialoge.Klick(form, "buttonSaveExit_Click");
+            Stammdaten.Dialoge.Klick(form, "buttonSaveExit_Click");
         }
 
         private static void Ankreuzen(ListControl liste, params Guid[] oids)

@@ -58,6 +58,15 @@ namespace Tests.Stammdaten
             Feld<Button>(form, name).PerformClick();
         }
 
+        /// <summary>
+        /// Calls a handler of the form (a button's click handler or a method without parameters), as a click does.
+        /// </summary>
+        public static void Klick(object form, string handler)
+        {
+            var m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            m.Invoke(form, m.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
+        }
+
         public static T Feld<T>(object objekt, string name)
         {
             return (T)objekt.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(objekt);

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Core.Controls;
 using Core.Forms;
@@ -65,9 +64,6 @@ namespace Tests.SuperAdmin
             _dateien.Add(pfad);
         }
 
-        private static void Klick(object o, string handler) =>
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-
         /// <summary>
         /// Answers each InputForm the code opens with the next of the values.
         /// </summary>
@@ -96,10 +92,10 @@ namespace Tests.SuperAdmin
             {
                 Dialoge.Bei<CloudForm>(f =>
                 {
-                    Klick(f, "buttonAddFirma_Click");
+                    Dialoge.Klick(f, "buttonAddFirma_Click");
                     var kunden = Dialoge.Feld<PrimeMultiColumnComboBox>(f, "primeMultiColumnKunden");
                     kunden.SelectedIndex = ((List<UserGroup>)kunden.DataSource).FindIndex(g => g.Firma == firma);
-                    Klick(f, "buttonAddUser_Click");
+                    Dialoge.Klick(f, "buttonAddUser_Click");
                     f.Close();
                 });
                 MenuFactory.CloudClick(null, EventArgs.Empty);
@@ -158,11 +154,11 @@ namespace Tests.SuperAdmin
                         var user = Dialoge.Feld<PrimeMultiColumnComboBox>(f, "primeMultiColumnUser");
                         foreach (var handler in new[] { "buttonUserDisable_Click", "buttonUserEnable_Click", "buttonFirmaDisable_Click", "buttonFirmaEnable_Click" })
                         {
-                            Klick(f, handler);
+                            Dialoge.Klick(f, handler);
                             angemeldet.Add(anmelden());
                         }
                         user.SelectedIndex = 1;
-                        Klick(f, "buttonDelUser_Click");
+                        Dialoge.Klick(f, "buttonDelUser_Click");
                         anzahl = Dialoge.Feld<Label>(f, "labelAnzahlUser").Text;
                     }
                     catch (Exception ex) { fehler = ex; }
@@ -322,7 +318,7 @@ namespace Tests.SuperAdmin
             {
                 Dialoge.Bei<DevForm>(f =>
                 {
-                    Klick(f, "buttonFtpTest_Click");
+                    Dialoge.Klick(f, "buttonFtpTest_Click");
                     f.Close();
                 });
                 MenuFactory.EntwicklungClick(null, EventArgs.Empty);
@@ -363,7 +359,7 @@ namespace Tests.SuperAdmin
             Dialoge.Bei<DevForm>(f =>
             {
                 Dialoge.Feld<NumericUpDown>(f, "numericUpDownSqlError").Value = 5;
-                fehler = Record.Exception(() => Klick(f, "buttonSqlError_Click"));
+                fehler = Record.Exception(() => Dialoge.Klick(f, "buttonSqlError_Click"));
                 f.Close();
             });
             MenuFactory.EntwicklungClick(null, EventArgs.Empty);
