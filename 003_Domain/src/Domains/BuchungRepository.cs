@@ -87,7 +87,8 @@ namespace Domain.Domains
 
             // A booking staged by an earlier Update of the same unit of work is not yet in the
             // database, so the context's own bookings are looked at first.
-            var buchung = GetFirstLocal(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ) ?? GetFirst(r => r.Rechnung_OID == rechnung.OID && r.Typ == typ);
+            Expression<Func<Buchung, bool>> filter = r => r.Rechnung_OID == rechnung.OID && r.Typ == typ;
+            var buchung = GetFirstLocal(filter) ?? GetFirst(filter);
             if (buchung == null)
             {
                 Buchung entity = Create();
