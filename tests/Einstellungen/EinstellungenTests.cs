@@ -52,6 +52,8 @@ namespace Tests.Einstellungen
                     Dialoge.Knopf(f, "buttonSettingsExport");
                     Dialoge.Knopf(f, "buttonCancel");
                 });
+                // Abbrechen closes without asking to save
+                Assert.DoesNotContain(meldungen.Texte, t => t.Contains("Daten speichern?"));
                 var zeilen = File.ReadAllLines(cnf);
                 Assert.Equal("MenuKey;Key;Value;UserOid", zeilen[0].TrimStart('\uFEFF'));
                 Assert.Contains("Allgemein;Mobile;" + Mobile + ";" + Guid.Empty, zeilen);

@@ -168,6 +168,24 @@ namespace Tests.Offerten
             Assert.Equal(2, Zeilen(gespeichert).Length);
             Assert.Equal(199.95m, gespeichert.Betrag);
             Assert.Contains(new OfferteRepository(uow).GetListView("all"), d => d.OID == oid && d.Betrag == 199.95m && d.KundenNr == _kunde.KundenNr);
+
+            // Abbrechen on a new quote from the main window: no save question, no error, no quote left
+            var abgebrochen = Guid.Empty;
+            using (var fenster = Hauptfenster())
+            using (var meldungen = new Meldungen(DialogResult.No))
+            {
+                Dialoge.Bei<OffertenForm>(f =>
+                {
+                    abgebrochen = Dialoge.Feld<Guid>(f, "_oid");
+                    Dialoge.Feld<PrimeMultiColumnComboBox>(f, "primeMultiColumnComboBoxArtikel").SelectedValue = _arbeit.OID;
+                    Dialoge.Knopf(f, "buttonArtikelAdd");
+                    Dialoge.Knopf(f, "buttonCancel");
+                });
+                Dialoge.Klick(fenster, "btnOffersNeu_Click");
+                Assert.Empty(meldungen.Texte);
+            }
+            Assert.NotEqual(Guid.Empty, abgebrochen);
+            Assert.Null(new OfferteRepository(new UnitOfWork()).GetByID(abgebrochen));
         }
 
         [Fact]
@@ -210,6 +228,13 @@ namespace Tests.Offerten
                 form.Show();
                 Application.DoEvents();
                 Dialoge.Feld<CheckBox>(form, "checkBoxSendMail").Checked = true;
+                // Texte bearbeiten: the quote's own intro, changed there, is on its PDF
+                Dialoge.Bei<EditForm>(f =>
+                {
+                    ((PrimeHtmlTextboxControl)Dialoge.Eingabe(f, "textboxhtmlEinleitungsText")).Value = "Q18 nur für diese Offerte";
+                    Dialoge.Knopf(f, "buttonSaveExit");
+                });
+                Dialoge.Knopf(form, "buttonEditTexte");
                 Dialoge.Knopf(form, "buttonOfferteCreate");
                 Assert.DoesNotContain(meldungen.Texte, t => t.StartsWith("Fehler"));
 
@@ -222,6 +247,7 @@ namespace Tests.Offerten
                 Assert.Equal(new[] { "8.1% MWST von|110.00|8.91", "2.6% MWST von|237.00|6.16" },
                     ds.Mwst.Rows.Cast<ReportingDataSet.MwstRow>().Select(r => r.Mwst + "|" + r.Total + "|" + r.Betrag).ToArray());
                 Assert.Equal("362.05", ds.Dokument[0].TotalInklMwst);
+                Assert.Contains("Q18 nur für diese Offerte", ds.Dokument[0].TextStart);
 
                 var entwurf = mail.WarteAufEntwurf();
                 var text = File.ReadAllText(Path.Combine(entwurf, "Entwurf.txt"));
@@ -238,6 +264,9 @@ namespace Tests.Offerten
             var datei = "Offerte_Nr_" + offerte.OffertenNr + "_V1_0_" + DateTime.Now.ToString("ddMMyyyy") + ".pdf";
             using (var lesen = new UnitOfWork())
                 Assert.True(lesen.Repository<Document>().Any(d => d.Nummer == offerte.OffertenNr && d.Name == datei));
+            // another quote keeps the texts of the settings
+            new OfferteRepository(uow).CreateOffertenReport(Offerte(uow, 1, 1).OID, OfferteRepository.OffertTyp.Offerte, false, false);
+            Assert.DoesNotContain("Q18", PdfFactory.Data.Dokument[0].TextStart);
         }
 
         [Fact]

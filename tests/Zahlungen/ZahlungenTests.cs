@@ -278,7 +278,7 @@ namespace Tests.Zahlungen
 
             Assert.Equal(2, texte.Count);
             Assert.Contains("Bitte verwenden Sie die Camt.054 Datei aus der Onlinebank.", texte[0]);
-            Assert.Contains("entsprechen nicht 99", texte[1]);
+            Assert.Contains("Beträge entsprechen nicht 99", texte[1]);
             Assert.Equal((100, 0m, 0), (Stand(r).status, Stand(r).erhalten, Stand(r).gutschriften.Count));
         }
     }

@@ -276,12 +276,12 @@ namespace Core.Forms
             text = text.Replace(@"\n", Environment.NewLine);
 
             // Each line is encoded to code page 1252 with empty fallbacks, so characters it cannot
-            // hold are dropped, then decoded with the system default code page; a line left as a
+            // hold are dropped, then decoded from code page 1252; a line left as a
             // lone "." becomes empty.
             var ls = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             for (var i = 0; i < ls.Length; i++)
             {
-                ls[i] = Encoding.Default.GetString(Encoding.GetEncoding(1252, new EncoderReplacementFallback(""), new DecoderReplacementFallback("")).GetBytes(ls[i]));
+                ls[i] = Encoding.GetEncoding(1252).GetString(Encoding.GetEncoding(1252, new EncoderReplacementFallback(""), new DecoderReplacementFallback("")).GetBytes(ls[i]));
                 if (ls[i] == ".") ls[i] = "";
             }
             text = string.Join(Environment.NewLine, ls);

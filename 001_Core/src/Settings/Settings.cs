@@ -59,6 +59,9 @@ namespace Core.Settings
         public Settings(IUnitOfWork unitOfWork) : base(unitOfWork, false)
         {
             InitializeComponent();
+            // Mono closes a modal form (FormClosing) as soon as a button's DialogResult is set, before
+            // the button's Click handler has run; buttonCancel_Click closes the form itself.
+            buttonCancel.DialogResult = DialogResult.None;
             StyleFactory.SetWindowStyles(this);
             SuspendLayout();
 

@@ -68,6 +68,9 @@ namespace Domain.Forms
             _rep = new OfferteRepository(_unitOfWork);
 
             InitializeComponent();
+            // Mono closes a modal form (FormClosing) as soon as a button's DialogResult is set, before
+            // the button's Click handler has run; buttonCancel_Click closes the form itself.
+            buttonCancel.DialogResult = DialogResult.None;
             artikelUserControl.Init(_unitOfWork);
 
             StyleFactory.SetWindowStyles(this);
@@ -487,7 +490,7 @@ namespace Domain.Forms
             PrimeMsgBox.Show("Bitte beachten Sie, dass die Texte nur für diese Offerte angepasst werden. Sollten Sie die Texte für neue Offerten anpassen wollen, passen Sie bitte die Texte unter den Einstellungen an.{nl}Hauptmenü->Verwalten->Einstellungen->Offerten", "Globale Texte", MessageBoxButtons.OK, MessageBoxIcon.Information, "TexteBearbeitenInfo", false);
 
             //EditForm zeigen
-            Core.Forms.FormFactory.ShowEditForm(true, false, _oid, this, "Offertentexte bearbeiten", StyleFactory.ImageTyp.Offerte, FieldFactory.FieldList.Offerte, _rep, false);
+            Core.Forms.FormFactory.ShowEditForm(true, false, _oid, this, "Offertentexte bearbeiten", StyleFactory.ImageTyp.Offerte, FieldFactory.FieldList.OffertenTexte, _rep, false);
         }
 
         /// <summary>
