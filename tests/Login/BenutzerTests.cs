@@ -17,6 +17,7 @@ using DataAccess.Models;
 using DataAccess.Utilities;
 using Domain.Domains;
 using Domain.Utilities;
+using PrimeOffertenRechnungen;
 using Xunit;
 
 namespace Tests.Login
@@ -220,7 +221,7 @@ namespace Tests.Login
         }
 
         [Fact]
-        public void Benutzerrollen_ZweiRollen_GebenNurIhreMenues()
+        public void Benutzerrollen_JedeRolleGibtIhrenKnopfUndIhrMenue()
         {
             var admin = Benutzer("Admin1!x", false, LoginFactory.Roles.FirmaAdmin);
             var maria = Benutzer("Maria1!x");
@@ -230,18 +231,27 @@ namespace Tests.Login
             form.Show();
             Feld<ComboBox>(form, "comboBoxUser").SelectedValue = maria.OID;
             var liste = Feld<CheckedListBox>(form, "checkedListBoxUserRoles");
-            foreach (var rolle in new[] { "Kontakte", "Artikel" })
-                liste.SetItemChecked(liste.Items.IndexOf(_uow.Context.Set<Role>().Single(o => o.Name == rolle).Beschreibung), true);
+            foreach (var rolle in new[] { "Administrator der Kontakte-Verwaltung", "Administrator der Statistik Erstellung." })
+                liste.SetItemChecked(liste.Items.IndexOf(rolle), true);
             Stammdaten.Dialoge.Klick(form, "buttonSpeichern_Click");
 
-            Assert.True(new LoginFactory(_uow).IsUserPassword(maria.Username, "Maria1!x"));
-            var menu = new MenuStrip();
-            MenuFactory.SetMenuStyles(_uow, new BaseForm(_uow, false), menu);
-            string[] Eintraege(string titel) => menu.Items.Cast<ToolStripMenuItem>().Single(o => o.Text == titel)
-                .DropDownItems.Cast<ToolStripItem>().Select(o => o.Text).ToArray();
-            Assert.Equal(new[] { "Beenden" }, Eintraege("Datei"));
-            Assert.Equal(new[] { "Kontakte", "Artikel" }, Eintraege("Verwalten"));
-            Assert.Equal(new[] { "Passwort ändern" }, Eintraege("Benutzer"));
+            // the main window as Maria starts it: Kontakte and Statistik as button and menu, Artikel neither
+            Core.Login.Login.AutoLoginUser = maria.Username;
+            Core.Login.Login.AutoLoginPass = "Maria1!x";
+            using (var fenster = new FormMain())
+            {
+                // Load only: the licence, wizard and update dialogs of Shown are not this test's
+                typeof(Form).GetEvent("Shown").RemoveEventHandler(fenster, Delegate.CreateDelegate(typeof(EventHandler), fenster, "FormMain_Shown"));
+                fenster.Show();
+                Assert.Equal(maria.Username, LoginFactory.GetUser().Username);
+                var menu = Feld<MenuStrip>(fenster, "msMenu");
+                string[] Eintraege(string titel) => menu.Items.Cast<ToolStripMenuItem>().Single(o => o.Text == titel)
+                    .DropDownItems.Cast<ToolStripItem>().Select(o => o.Text).ToArray();
+                Assert.Equal(new[] { "Kontakte", "Statistik" }, Eintraege("Verwalten"));
+                Assert.Equal(new[] { true, false, true }, new[] { "tsButtonKontakte", "tsButtonArtikel", "btnStatistik" }.Select(k => Feld<Button>(fenster, k).Enabled));
+                Assert.Equal(new[] { "Beenden" }, Eintraege("Datei"));
+                Assert.Equal(new[] { "Passwort ändern" }, Eintraege("Benutzer"));
+            }
         }
 
         [Fact]
@@ -251,10 +261,10 @@ namespace Tests.Login
             var ohne = Benutzer("Ohne1!x");
 
             Assert.True(new LoginFactory(_uow).IsUserPassword(admin.Username, "Admin1!x"));
-            Assert.True(LoginFactory.IsUserRole(LoginFactory.Roles.SuperAdmin));
+            Assert.True(LoginFactory.IsUserRole(LoginFactory.Roles.UserAdmin));
             Assert.True(new LoginFactory(_uow).IsUserPassword(ohne.Username, "Ohne1!x"));
-            Assert.False(LoginFactory.IsUserRole(LoginFactory.Roles.Kontakte));
-            Assert.False(LoginFactory.IsUserRole(LoginFactory.Roles.SuperAdmin));
+            Assert.False(LoginFactory.IsUserRole(LoginFactory.Roles.KontakteAdmin));
+            Assert.False(LoginFactory.IsUserRole(LoginFactory.Roles.UserAdmin));
         }
 
         [Fact]

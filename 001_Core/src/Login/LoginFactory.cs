@@ -35,22 +35,7 @@ namespace Core.Login
             StatistikAdmin,
             SammelRechnungAdmin,
             // geprüft von den Domain-Klassen
-            Administrator,
-            Artikel,
-            Bankeinzahlung,
-            Einheiten,
-            FileExport,
-            FileImport,
-            Kontakte,
-            KundenlisteErstellen,
-            RepositoryArtikelChange,
-            RepositoryKontaktChange,
-            Sammelrechnung,
-            Statistik,
-            SuperAdmin,
-            Tools,
-            Verkauf,
-            ViewOnly
+            Bankeinzahlung
         }
 
         private static User _user;

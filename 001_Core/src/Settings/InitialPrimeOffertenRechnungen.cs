@@ -1442,23 +1442,8 @@ namespace Core.Settings
                     {LoginFactory.Roles.ListenAdmin, "Administrator der Listen Erstellung."},
                     {LoginFactory.Roles.StatistikAdmin, "Administrator der Statistik Erstellung."},
                     {LoginFactory.Roles.SammelRechnungAdmin, "Administrator der Sammelrechnungs Erstellung."},
-                    // die Rollen, die Menüs, Knöpfe und Listen der Domain prüfen
-                    {LoginFactory.Roles.Administrator, "Sieht die Dokumente aller Benutzer der Firma."},
-                    {LoginFactory.Roles.Artikel, "Verwaltet die Artikel."},
+                    // von den Menüs der Zahlungseingänge geprüft
                     {LoginFactory.Roles.Bankeinzahlung, "Importiert und verwaltet die Zahlungseingänge."},
-                    {LoginFactory.Roles.Einheiten, "Verwaltet Einheiten, Status, Zahlungs- und Lieferarten, Währungen und MWST."},
-                    {LoginFactory.Roles.FileExport, "Exportiert Kontakte, Artikel, Offerten, Rechnungen und Buchhaltungsdaten."},
-                    {LoginFactory.Roles.FileImport, "Importiert Kontakte und Artikel."},
-                    {LoginFactory.Roles.Kontakte, "Verwaltet die Kontakte."},
-                    {LoginFactory.Roles.KundenlisteErstellen, "Erstellt Kunden-, Lieferanten-, Artikel- und Bestelllisten."},
-                    {LoginFactory.Roles.RepositoryArtikelChange, "Bearbeitet den Stammartikel aus der Offerte oder Rechnung."},
-                    {LoginFactory.Roles.RepositoryKontaktChange, "Bearbeitet den Kontakt aus der Offerte oder Rechnung."},
-                    {LoginFactory.Roles.Sammelrechnung, "Erstellt Sammelrechnungen."},
-                    {LoginFactory.Roles.Statistik, "Sieht die Statistik."},
-                    {LoginFactory.Roles.SuperAdmin, "Verwaltet die Benutzer und ihre Rollen."},
-                    {LoginFactory.Roles.Tools, "Öffnet die Tools und Einstellungen."},
-                    {LoginFactory.Roles.Verkauf, "Sieht die Rechnungen aller Benutzer der Firma."},
-                    {LoginFactory.Roles.ViewOnly, "Sieht die Offerten aller Benutzer der Firma."},
                 };
 
             // Role names come from the enum, and descriptions from the dictionary. Roles are

@@ -66,7 +66,7 @@ namespace Domain.Domains
                 seit = DateTime.Now.AddYears(-2);
             }
 
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Administrator))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.DokumenteAdmin))
             { 
                 // ProjectTo builds the DTO shape into the query, so rows come back as DTOs instead
                 // of whole entities.
@@ -84,7 +84,7 @@ namespace Domain.Domains
 
         public override List<Document> GetAll()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Administrator))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.DokumenteAdmin))
             { 
                 return _dbSet.Where(o => o.UserView == UnitOfWork.UserView)
                     .OrderByDescending(o => o.Datum)
@@ -102,7 +102,7 @@ namespace Domain.Domains
         /// </summary>
         public override List<Document> GetAllReadOnly()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Administrator))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.DokumenteAdmin))
             { 
                 return _dbSet.AsNoTracking().Where(o => o.UserView == UnitOfWork.UserView)
                     .OrderByDescending(o => o.Datum)

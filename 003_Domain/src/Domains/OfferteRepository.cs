@@ -1,7 +1,7 @@
 /*
  * Manages quotes and their order confirmations on top of the generic repository: listing,
  * creating, saving, copying and deleting them, and turning one into a PDF. Every list query
- * filters by the current UserView, and only users in the ViewOnly role see other users' records.
+ * filters by the current UserView, and only users in the OffertenAdmin role see other users' records.
  * Saving recalculates the total through GetOffertenBetrag, which walks the quote's article lines
  * grouped by VAT rate. CreateOffertenReport fills a ReportingDataSet in a fixed order: recipient,
  * sender, document row, texts, article rows, discount rows, VAT rows and column flags, then saves
@@ -69,9 +69,9 @@ namespace Domain.Domains
                 seit = DateTime.Now.AddYears(-1);
             if (view == "730")
                 seit = DateTime.Now.AddYears(-2);
-            // ViewOnly users see every quote of the current UserView; everyone else also needs
+            // OffertenAdmin users see every quote of the current UserView; everyone else also needs
             // UserCreated to equal their login name.
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.ViewOnly))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.OffertenAdmin))
             {
                 var ds1 = _dbSet.Where(o => o.UserView == UnitOfWork.UserView && o.Datum >= seit);
                 // ProjectTo maps to OfferteDTO inside the query, so only the DTO columns are
@@ -94,7 +94,7 @@ namespace Domain.Domains
         /// </summary>
         public override List<Offerte> GetAll()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.ViewOnly))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.OffertenAdmin))
             {
                 var ds1 = _dbSet.Where(o => o.UserView == UnitOfWork.UserView);
                 return ds1.OrderByDescending(o => new { o.OffertenNr, o.Version, o.Datum })
@@ -111,7 +111,7 @@ namespace Domain.Domains
         /// </summary>
         public override List<Offerte> GetAllReadOnly()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.ViewOnly))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.OffertenAdmin))
             {
                 var ds1 = _dbSet.AsNoTracking()
                                 .Where(o => o.UserView == UnitOfWork.UserView);
@@ -130,7 +130,7 @@ namespace Domain.Domains
         /// </summary>
         public List<OfferteExportDTO> Export()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.ViewOnly))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.OffertenAdmin))
             {
                 var ds1 = _dbSet.Where(o => o.UserView == UnitOfWork.UserView);
                 return ds1.OrderByDescending(o => new { o.OffertenNr, o.Version, o.Datum })

@@ -39,7 +39,7 @@ using PdfFactory = Core.Document.PdfFactory;
 namespace Domain.Domains
 {
     /// <summary>
-    /// Every query here filters on UnitOfWork.UserView, and most also check the Verkauf role.
+    /// Every query here filters on UnitOfWork.UserView, and most also check the RechnungenAdmin role.
     /// Holders of that role see every record in the view, while all other users see only the
     /// records they created themselves.
     /// </summary>
@@ -90,7 +90,7 @@ namespace Domain.Domains
             if (view == "730") seit = DateTime.Now.AddYears(-2);
             // Verkauf users get every invoice in the current view. Everyone else is further
             // limited to rows whose UserCreated equals the login name.
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Verkauf))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.RechnungenAdmin))
             {
                 return _dbSet.Where(o => o.UserView == UnitOfWork.UserView && o.Datum >= seit).OrderByDescending(o => new { o.RechnungsNr, o.Datum }).ProjectTo<RechnungDTO>().ToList();
             }
@@ -112,7 +112,7 @@ namespace Domain.Domains
         /// </summary>
         public override List<Rechnung> GetAll()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Verkauf))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.RechnungenAdmin))
             {
                 return _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderByDescending(o => new { o.RechnungsNr, o.Datum }).ToList();
             }
@@ -125,7 +125,7 @@ namespace Domain.Domains
         /// </summary>
         public override List<Rechnung> GetAllReadOnly()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Verkauf))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.RechnungenAdmin))
             {
                 return _dbSet.AsNoTracking().Where(o => o.UserView == UnitOfWork.UserView).OrderByDescending(o => new { o.RechnungsNr, o.Datum }).ToList();
             }
@@ -138,7 +138,7 @@ namespace Domain.Domains
         /// </summary>
         public List<RechnungExportDTO> Export()
         {
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Verkauf))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.RechnungenAdmin))
             {
                 return _dbSet.Where(o => o.UserView == UnitOfWork.UserView).OrderByDescending(o => new { o.RechnungsNr, o.Datum }).ProjectTo<RechnungExportDTO>().ToList();
             }

@@ -185,13 +185,13 @@ namespace Domain.Forms
             editControl.LoadFields(FieldFactory.GetFieldList(list));
 
             buttonEditKontakt.Enabled = false;
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.RepositoryKontaktChange))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.KontakteAdmin))
             {
                 buttonEditKontakt.Enabled = true;
             }
 
             buttonStammArtikelEdit.Enabled = false;
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.RepositoryArtikelChange))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.ArtikelAdmin))
             {
                 buttonStammArtikelEdit.Enabled = true;
             }

@@ -81,9 +81,9 @@ namespace Domain.Utilities
             // and exports; any other product goes straight to Beenden.
             if (Application.ProductName == "PrimeOffertenRechnungen")
             {
-                // The single KundenlisteErstellen role unlocks all four lists, including the
+                // The single ListenAdmin role unlocks all four lists, including the
                 // supplier, article and order lists, not only the customer list.
-                if(LoginFactory.IsUserRole(LoginFactory.Roles.KundenlisteErstellen))
+                if(LoginFactory.IsUserRole(LoginFactory.Roles.ListenAdmin))
                 {
                     // The Listen submenu has no click handler of its own and only opens its
                     // dropdown. It is attached to Datei after all four entries are filled in.
@@ -95,13 +95,13 @@ namespace Domain.Utilities
                     miDatei.DropDownItems.Add(miDruckListen);
                 }
 
-                // The Import submenu needs the FileImport role. Contacts and articles are always
+                // The Import submenu needs the ImportAdmin role. Contacts and articles are always
                 // added inside it, so the submenu is never empty once it appears.
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.FileImport))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.ImportAdmin))
                 {
                     ToolStripMenuItem miImports = new ToolStripMenuItem("Import", GetImage(StyleFactory.ImageTyp.table_import));
-                    // Bank deposit import needs Bankeinzahlung on top of FileImport. A user with
-                    // FileImport alone sees only the contact and article imports.
+                    // Bank deposit import needs Bankeinzahlung on top of ImportAdmin. A user with
+                    // ImportAdmin alone sees only the contact and article imports.
                     if (LoginFactory.IsUserRole(LoginFactory.Roles.Bankeinzahlung))
                     {
                         miImports.DropDownItems.Add(new ToolStripMenuItem("Bankeinzahlungen importieren", GetImage(StyleFactory.ImageTyp.money), ImportBankeinzahlungenClick));
@@ -112,9 +112,9 @@ namespace Domain.Utilities
                     miDatei.DropDownItems.Add(miImports);
                 }
 
-                // The FileExport role unlocks all six exports at once; none of them has a role
+                // The ExportAdmin role unlocks all six exports at once; none of them has a role
                 // check of its own.
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.FileExport))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.ExportAdmin))
                 {
                     ToolStripMenuItem miExports = new ToolStripMenuItem("Export", GetImage(StyleFactory.ImageTyp.table_export));
                     miExports.DropDownItems.Add(new ToolStripMenuItem("Kontakte exportieren", GetImage(StyleFactory.ImageTyp.user_silhouette), ExportKontakteClick));
@@ -138,24 +138,24 @@ namespace Domain.Utilities
             // Aborechnungen, which depends on the licence.
             if (Application.ProductName == "PrimeOffertenRechnungen")
             {
-                // KontakteClick checks the Kontakte role again to decide editability. Because the
+                // KontakteClick checks the KontakteAdmin role again to decide editability. Because the
                 // entry only exists when the role is held, opening it from this menu always yields
                 // an editable list.
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.Kontakte))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.KontakteAdmin))
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Kontakte", GetImage(StyleFactory.ImageTyp.user_silhouette), KontakteClick));
                 }
                 // The same pattern applies to ArtikelClick: a user who reaches it through this
-                // menu holds the Artikel role, so its list opens editable.
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.Artikel))
+                // menu holds the ArtikelAdmin role, so its list opens editable.
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.ArtikelAdmin))
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Artikel", GetImage(StyleFactory.ImageTyp.brick), ArtikelClick));
                 }
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.Statistik))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.StatistikAdmin))
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Statistik", GetImage(StyleFactory.ImageTyp.Chart), StatistikClick));
                 }
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.Einheiten))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.StatusAdmin))
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Einheiten", GetImage(StyleFactory.ImageTyp.action), EinheitClick));
                 }
@@ -167,7 +167,7 @@ namespace Domain.Utilities
                 }
                 // Sammelrechnung has its own role. Its handler refreshes the main view after the
                 // dialog closes.
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.Sammelrechnung))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.SammelRechnungAdmin))
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Sammelrechnung", GetImage(StyleFactory.ImageTyp.money), SammelRechnungClick));
                 }
@@ -177,10 +177,10 @@ namespace Domain.Utilities
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Zahlungseingänge", GetImage(StyleFactory.ImageTyp.money), GutschriftenClick));
                 }
-                // The Einheiten role gates these seven lookup tables as well as the Einheiten
+                // The StatusAdmin role gates these seven lookup tables as well as the Einheiten
                 // entry added earlier. Removing that role hides all status, payment-type,
                 // delivery-type, currency and VAT lists together.
-                if (LoginFactory.IsUserRole(LoginFactory.Roles.Einheiten))
+                if (LoginFactory.IsUserRole(LoginFactory.Roles.StatusAdmin))
                 {
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Offertenstatus", GetImage(StyleFactory.ImageTyp.page), OffertenStatusClick));
                     miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Lieferstatus", GetImage(StyleFactory.ImageTyp.lorry), LieferStatusClick));
@@ -205,9 +205,9 @@ namespace Domain.Utilities
                 miVerwalten.DropDownItems.Add(new ToolStripMenuItem("BackupFileMask", null, BackupFileMaskClick));
             }
 
-            // The Tools role gates both Tools and Einstellungen, for either product, after all
+            // The SettingsAdmin role gates both Tools and Einstellungen, for either product, after all
             // product-specific entries.
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.Tools))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.SettingsAdmin))
             {
                 miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Tools", GetImage(StyleFactory.ImageTyp.driver), ToolsClick));
                 miVerwalten.DropDownItems.Add(new ToolStripMenuItem("Einstellungen", GetImage(StyleFactory.ImageTyp.cog), EinstellungenClick));
@@ -215,9 +215,9 @@ namespace Domain.Utilities
 
             //Menü Benutzer
             ToolStripMenuItem miBenutzer = new ToolStripMenuItem("Benutzer");
-            // This checks the user's SuperAdmin role, not the licence flag read at the start. A
+            // This checks the user's UserAdmin role, not the licence flag read at the start. A
             // super-admin licence alone does not show user administration.
-            if (LoginFactory.IsUserRole(LoginFactory.Roles.SuperAdmin))
+            if (LoginFactory.IsUserRole(LoginFactory.Roles.UserAdmin))
             {
                 miBenutzer.DropDownItems.Add(new ToolStripMenuItem("Benutzer verwalten", GetImage(StyleFactory.ImageTyp.user_silhouette), UsersClick));
                 miBenutzer.DropDownItems.Add(new ToolStripMenuItem("Benutzerrollen verwalten", GetImage(StyleFactory.ImageTyp.user_silhouette), UserRoleChangeClick));
@@ -327,7 +327,7 @@ namespace Domain.Utilities
         public static void UserRoleChangeClick(object sender, EventArgs e)
         {
             // Reachable only when the installation runs in cloud mode and the user holds the
-            // SuperAdmin role, because only then is this entry built and its menu attached.
+            // UserAdmin role, because only then is this entry built and its menu attached.
             LoginFactory.ShowUserRolesChange();
         }
 
@@ -501,7 +501,7 @@ namespace Domain.Utilities
         }
 
         /// <summary>
-        /// Bound to Bestellliste erstellen, which the KundenlisteErstellen role unlocks together
+        /// Bound to Bestellliste erstellen, which the ListenAdmin role unlocks together
         /// with the other lists.
         /// </summary>
         public static void BestellListeClick(object sender, EventArgs e)
@@ -659,9 +659,9 @@ namespace Domain.Utilities
             string caption = "Kontakte verwalten";
             FieldFactory.FieldList fl = FieldFactory.FieldList.Admin_Kontakt;
             StyleFactory.ImageTyp image = StyleFactory.ImageTyp.user_silhouette;
-            // Editability follows the Kontakte role at click time, so a role change after the menu
+            // Editability follows the KontakteAdmin role at click time, so a role change after the menu
             // was built is reflected here.
-            bool isEditable = LoginFactory.IsUserRole(LoginFactory.Roles.Kontakte);
+            bool isEditable = LoginFactory.IsUserRole(LoginFactory.Roles.KontakteAdmin);
             FormFactory.ShowListEditForm(_mainForm, caption, isEditable, image, fl, new KontaktRepository(_unitOfWork));
         }
 
@@ -710,7 +710,7 @@ namespace Domain.Utilities
             string caption = "Einheiten verwalten";
             FieldFactory.FieldList fl = FieldFactory.FieldList.Admin_Einheit;
             StyleFactory.ImageTyp image = StyleFactory.ImageTyp.action;
-            // Units are the one lookup table opened editable, under the same Einheiten role that
+            // Units are the one lookup table opened editable, under the same StatusAdmin role that
             // gates the read-only tables.
             bool isEditable = true;
             FormFactory.ShowListEditForm(_mainForm, caption, isEditable, image, fl, new EinheitRepository(_unitOfWork));
@@ -726,7 +726,7 @@ namespace Domain.Utilities
             string caption = "Artikel verwalten";
             FieldFactory.FieldList fl = FieldFactory.FieldList.Admin_Artikel;
             StyleFactory.ImageTyp image = StyleFactory.ImageTyp.brick;
-            bool isEditable = LoginFactory.IsUserRole(LoginFactory.Roles.Artikel);
+            bool isEditable = LoginFactory.IsUserRole(LoginFactory.Roles.ArtikelAdmin);
             // The foreign-key fields of the article field list get their choices before the form
             // opens. Each call pulls the current rows from the matching repository, so the
             // dropdowns show VAT rates, units and currencies as they are at click time. These
