@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Core.Controls;
 using Core.Document;
-using Core.Fields;
 using Core.Forms;
 using DataAccess.DAL;
 using DataAccess.Models;
@@ -111,7 +110,7 @@ namespace Tests.Offerten
 
             try
             {
-                using (var fenster = Hauptfenster())
+                using (var fenster = Dialoge.Hauptfenster())
                 {
                     var liste = Dialoge.Feld<ListControl>(fenster, "lstControlOffers");
                     var zeitraum = Dialoge.Feld<ComboBox>(fenster, "cbOffertenZeitraum");
@@ -171,7 +170,7 @@ namespace Tests.Offerten
 
             // Abbrechen on a new quote from the main window: no save question, no error, no quote left
             var abgebrochen = Guid.Empty;
-            using (var fenster = Hauptfenster())
+            using (var fenster = Dialoge.Hauptfenster())
             using (var meldungen = new Meldungen(DialogResult.No))
             {
                 Dialoge.Bei<OffertenForm>(f =>
@@ -193,7 +192,7 @@ namespace Tests.Offerten
         {
             var uow = Start();
             var original = Offerte(uow, 1, 3);
-            using (var fenster = Hauptfenster())
+            using (var fenster = Dialoge.Hauptfenster())
             using (new Meldungen(DialogResult.Yes))
             {
                 // Kopieren: a new number, version 1.0, the same lines; the copy opens in the editor
@@ -330,7 +329,7 @@ namespace Tests.Offerten
             var uow = Start();
             var v10 = Offerte(uow, 1, 1);
             var zaehler = Zaehler();
-            using (var fenster = Hauptfenster())
+            using (var fenster = Dialoge.Hauptfenster())
             using (var meldungen = new Meldungen(DialogResult.OK))
             {
                 var v11 = ImHauptfenster(fenster, "btnOffersVersion", v10.OID);
@@ -365,28 +364,6 @@ namespace Tests.Offerten
         {
             return new OffertArtikelRepository(new UnitOfWork()).Get(z => z.Offerte_OID == offerte.OID, z => z.OrderBy(x => x.Sort), "")
                 .Select(z => z.Text + "|" + z.Menge.ToString("0.00") + "|" + z.Preis.ToString("0.00") + "|" + z.Mwst_OID).ToArray();
-        }
-
-        /// <summary>
-        /// The main window with what its Load gives the quote list: the list's fields, the period
-        /// combos, the lists' data.
-        /// </summary>
-        private static FormMain Hauptfenster()
-        {
-            var f = new FormMain();
-            Dialoge.Feld<ListControl>(f, "lstControlOffers").LoadFields(FieldFactory.GetFieldList(FieldFactory.FieldList.Offerte), false);
-            foreach (var name in new[] { "cbRechnungZeitraum", "cbOffertenZeitraum", "cbDocsZeitraum" })
-            {
-                var cb = Dialoge.Feld<ComboBox>(f, name);
-                cb.BindingContext = new BindingContext();
-                cb.DataSource = new[] { "30", "60", "all" }.Select(v => new PrimeData { Name = v, Value = v }).ToArray();
-                cb.DisplayMember = "Name";
-                cb.ValueMember = "Value";
-                cb.SelectedValue = "all";
-            }
-            typeof(FormMain).GetField("init", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, true);
-            typeof(FormMain).GetMethod("InitDataList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
-            return f;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Answers the modal windows an invoice job opens while a test runs it, as a user would: a message
-// box gets "Ja"/"OK", an invoice opened as a dialog (RechnungenForm) is saved and closed with "Speichern"
-// (or, with Abbrechen set, its button "Abbrechen" is clicked), an error window is noted and closed. A Windows Forms timer does it from inside the modal loops.
+// box gets "Ja"/"OK", an invoice opened as a dialog (RechnungenForm) is saved and closed with
+// "Speichern" (with Abbrechen set, its "Abbrechen" is pressed), an error window is noted and
+// closed. A Windows Forms timer does it from inside the modal loops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,14 +40,15 @@ namespace Tests.Rechnungen
                     Fehler.Add(string.Join(" ", Alle(form).OfType<TextBoxBase>().Select(c => c.Text)));
                     form.DialogResult = DialogResult.Cancel;
                 }
-                else if (form is RechnungenForm && form.Modal && form.Visible && Abbrechen)
-                {
-                    Stammdaten.Dialoge.Knopf(form, "buttonCancel");
-                }
                 else if (form is RechnungenForm && form.Modal && form.Visible)
                 {
-                    RechnungenGespeichert++;
-                    Stammdaten.Dialoge.Klick(form, "buttonSaveExit_Click");
+                    if (Abbrechen)
+                        Stammdaten.Dialoge.Knopf(form, "buttonCancel");
+                    else
+                    {
+                        RechnungenGespeichert++;
+                        Stammdaten.Dialoge.Klick(form, "buttonSaveExit_Click");
+                    }
                 }
             }
             _timer.Start();

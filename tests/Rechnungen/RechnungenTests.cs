@@ -17,7 +17,6 @@ using DataAccess.Models;
 using Domain.Domains;
 using Domain.Forms;
 using Domain.Utilities;
-using PrimeOffertenRechnungen;
 using Xunit;
 using ListControl = Core.Controls.ListControl;
 
@@ -188,18 +187,11 @@ namespace Tests.Rechnungen
             var alt = new RechnungRepository(uow).GetByID(NeueRechnung(NeuerKontakt("Alt")).OID);
             alt.Datum = DateTime.Today.AddDays(-40);
             uow.Save();
-            var fenster = new FormMain();
+            var fenster = Stammdaten.Dialoge.Hauptfenster();
             var liste = Stammdaten.Dialoge.Feld<ListControl>(fenster, "lstControlRechnungen");
-            liste.LoadFields(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung), false);
-            foreach (var name in new[] { "cbOffertenZeitraum", "cbDocsZeitraum", "cbRechnungZeitraum" })
-            {
-                var cb = Stammdaten.Dialoge.Feld<ComboBox>(fenster, name);
-                cb.BindingContext = new BindingContext();
-                cb.DataSource = new[] { "30", "all" }.Select(v => new PrimeData { Name = v, Value = v }).ToArray();
-                cb.ValueMember = "Value";
-            }
             var zeitraum = Stammdaten.Dialoge.Feld<ComboBox>(fenster, "cbRechnungZeitraum");
             Func<Guid, bool> gelistet = oid => { Stammdaten.Dialoge.Klick(fenster, "InitDataList"); return ((List<RechnungDTO>)liste.Data).Any(x => x.OID == oid); };
+            zeitraum.SelectedValue = "30";
             Assert.False(gelistet(alt.OID));
             zeitraum.SelectedValue = "all";
             Assert.True(gelistet(alt.OID));

@@ -8,7 +8,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Core.Fields;
 using Core.Forms;
+using DataAccess.DAL;
+using PrimeOffertenRechnungen;
+using ListControl = Core.Controls.ListControl;
 
 namespace Tests.Stammdaten
 {
@@ -65,6 +69,29 @@ namespace Tests.Stammdaten
         {
             var m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
             m.Invoke(form, m.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// The main window with what its Load gives the three lists: their fields, the period
+        /// combos (30, 60 or all days, all chosen), the lists' data.
+        /// </summary>
+        public static FormMain Hauptfenster()
+        {
+            var f = new FormMain();
+            Feld<ListControl>(f, "lstControlOffers").LoadFields(FieldFactory.GetFieldList(FieldFactory.FieldList.Offerte), false);
+            Feld<ListControl>(f, "lstControlRechnungen").LoadFields(FieldFactory.GetFieldList(FieldFactory.FieldList.Rechnung), false);
+            foreach (var name in new[] { "cbRechnungZeitraum", "cbOffertenZeitraum", "cbDocsZeitraum" })
+            {
+                var cb = Feld<ComboBox>(f, name);
+                cb.BindingContext = new BindingContext();
+                cb.DataSource = new[] { "30", "60", "all" }.Select(v => new PrimeData { Name = v, Value = v }).ToArray();
+                cb.DisplayMember = "Name";
+                cb.ValueMember = "Value";
+                cb.SelectedValue = "all";
+            }
+            typeof(FormMain).GetField("init", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, true);
+            Klick(f, "InitDataList");
+            return f;
         }
 
         public static T Feld<T>(object objekt, string name)
