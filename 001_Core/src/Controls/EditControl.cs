@@ -21,6 +21,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace Core.Controls
@@ -120,6 +121,10 @@ namespace Core.Controls
             // change.
             _fields = fields;
 
+            for (int i = Controls.Count - 1; i >= 0; i--)
+            {
+                Controls[i].Dispose();
+            }
             Controls.Clear();
 
             foreach (var feld in _fields)
@@ -493,6 +498,7 @@ namespace Core.Controls
                         {
                             cb.SelectedIndex = selectedIndex;
                         }
+                        cb.SelectedValueChanged -= new EventHandler(comboBoxChanged);
                         cb.SelectedValueChanged += new EventHandler(comboBoxChanged);
                     }
                     if (feld.FieldType == Fields.DataFieldType.ComboboxMulti)
@@ -513,6 +519,7 @@ namespace Core.Controls
                         {
                             cb.SelectedIndex = selectedIndex;
                         }
+                        cb.SelectedValueChanged -= new EventHandler(comboBoxChanged);
                         cb.SelectedValueChanged += new EventHandler(comboBoxChanged);
                     }
                     if (feld.FieldType == Fields.DataFieldType.TextboxMask)
@@ -816,7 +823,7 @@ namespace Core.Controls
                                 }
                                 if (feld.FieldType == Fields.DataFieldType.ComboboxMulti)
                                 {
-                                    SetDataValueMultiComboBox(feld.Fieldname, val);
+                                    SetDataValueMultiComboBox(feld.Fieldname, Guid.TryParse(val, out Guid gid) ? (object)gid : val);
                                 }
                             }
                         }
@@ -855,11 +862,15 @@ namespace Core.Controls
                 };
 
                 // The whole file is read into memory and rewritten by plain text replacement
-                // before parsing: every E-Mail; becomes Email; and every CH; becomes Schweiz;,
-                // wherever the text occurs. File.ReadAllText decodes as UTF-8 unless a byte-order
-                // mark says otherwise.
-                StringReader sr = new StringReader(File.ReadAllText(files[0]).Replace("E-Mail;", "Email;").Replace("CH;", "Schweiz;"));
+                // before parsing: every E-Mail; becomes Email;, wherever the text occurs, and a
+                // cell that is exactly CH followed by a semicolon becomes Schweiz;.
+                // File.ReadAllText decodes as UTF-8 unless a byte-order mark says otherwise.
+                StringReader sr = new StringReader(Regex.Replace(File.ReadAllText(files[0]).Replace("E-Mail;", "Email;"), "(?<=^|;)CH;", "Schweiz;", RegexOptions.Multiline));
                 CsvReader csv = new CsvReader(sr, config);
+                if (csv.Read())
+                {
+                    csv.ReadHeader();
+                }
                 while (csv.Read())
                 {
                     foreach (var feld in _fields)
@@ -883,7 +894,7 @@ namespace Core.Controls
                             }
                             if (feld.FieldType == Fields.DataFieldType.ComboboxMulti)
                             {
-                                SetDataValueMultiComboBox(feld.Fieldname, value.Trim());
+                                SetDataValueMultiComboBox(feld.Fieldname, Guid.TryParse(value.Trim(), out Guid gid) ? (object)gid : value.Trim());
                             }
                         }
                     }
