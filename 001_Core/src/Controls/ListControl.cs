@@ -105,7 +105,11 @@ namespace Core.Controls
 
                 var index = GetSelectedGridIndex();
 
-                if (value != null) gridGroupingControl.DataSource = value;
+                if (value != null)
+                {
+                    gridGroupingControl.DataSource = value;
+                    _checkboxvalues.Clear();
+                }
 
                 SetSelectedGridIndex(index);
                 gridGroupingControl.EndUpdate(false);
@@ -276,7 +280,10 @@ namespace Core.Controls
         /// </summary>
         public void AddCheckbox()
         {
-            gridGroupingControl.TableDescriptor.UnboundFields.Add("Auswahl");
+            if (!gridGroupingControl.TableDescriptor.UnboundFields.Contains("Auswahl"))
+            {
+                gridGroupingControl.TableDescriptor.UnboundFields.Add("Auswahl");
+            }
             var coldesc = new GridColumnDescriptor
             {
                 MappingName = "Auswahl",
@@ -292,6 +299,9 @@ namespace Core.Controls
 
             gridGroupingControl.TableDescriptor.AllowEdit = true;
 
+            gridGroupingControl.TableControlCheckBoxClick -= gridGroupingControl_TableControlCheckBoxClick;
+            gridGroupingControl.TableDescriptor.QueryValue -= gridGroupingControl_QueryValue;
+            gridGroupingControl.TableDescriptor.SaveValue -= gridGroupingControl_SaveValue;
             gridGroupingControl.TableControlCheckBoxClick += gridGroupingControl_TableControlCheckBoxClick;
             gridGroupingControl.TableDescriptor.QueryValue += gridGroupingControl_QueryValue;
             gridGroupingControl.TableDescriptor.SaveValue += gridGroupingControl_SaveValue;
@@ -444,8 +454,9 @@ namespace Core.Controls
                 GridShowCurrentCellBorder.WhenGridActive;
 
             gridGroupingControl.TableOptions.ShowRowHeader = false;
-            // Read-only by default; AddCheckbox turns editing back on.
-            gridGroupingControl.TableDescriptor.AllowEdit = false;
+            // Read-only by default; editing stays on if a checkbox column was already added.
+            gridGroupingControl.TableDescriptor.AllowEdit =
+                gridGroupingControl.TableDescriptor.Columns["Auswahl"] != null;
             gridGroupingControl.TableDescriptor.AllowNew = false;
             gridGroupingControl.TableDescriptor.AllowRemove = false;
             gridGroupingControl.TableControlQueryAllowDragColumn += gridTableControlQueryAllowDragColumn;
