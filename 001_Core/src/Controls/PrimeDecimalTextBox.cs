@@ -19,7 +19,7 @@ namespace Core.Controls
 
         public void InitDisplay()
         {
-            // Each call, including the one from OnCreateControl, resets the value to 0.
+            // Each call resets the value to 0; OnCreateControl restores the value afterwards.
             Text = "0";
             DoubleValue = 0;
             Font = StyleFactory.FontRegular;
@@ -50,7 +50,9 @@ namespace Core.Controls
 
         protected override void OnCreateControl()
         {
+            double value = DoubleValue;
             InitDisplay();
+            DoubleValue = value;
             base.OnCreateControl();
         }
 
