@@ -63,6 +63,7 @@ namespace Core.Controls
             button.FlatAppearance.BorderColor = Color.Black;
             ToolTip to = new ToolTip();
             to.SetToolTip(button, tooltip);
+            Disposed += (s, e) => to.Dispose();
         }
 
         private void PrimeHtmlTextboxControl_Resize(object sender, EventArgs e)
@@ -118,6 +119,13 @@ namespace Core.Controls
                 String selected = "";
                 String all = textBoxText.Text;
                 String mySubString = all.Substring(start, length);
+                if (startlinetag != "" && endlinetag != "")
+                {
+                    int lead = mySubString.Length - mySubString.TrimStart().Length;
+                    mySubString = mySubString.Trim();
+                    start += lead;
+                    length = mySubString.Length;
+                }
 
                 mySubString = _addLineTags(mySubString, starttag, endtag, startlinetag, endlinetag);
 
@@ -126,8 +134,8 @@ namespace Core.Controls
                 //remove
                 if (mySubString.StartsWith(starttag) && mySubString.EndsWith(endtag))
                 {
-                    // Both branches remove the untrimmed selection length, so any whitespace that
-                    // _addLineTags trimmed off is lost from the text.
+                    // Both branches remove only the trimmed selection, so surrounding whitespace
+                    // stays in the text.
                     all = all.Remove(start, length);
                     selected = selected.Remove(0, starttag.Length);
                     selected = selected.Remove(selected.Length - endtag.Length, endtag.Length);
