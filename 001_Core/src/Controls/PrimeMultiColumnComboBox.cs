@@ -258,8 +258,10 @@ namespace Core.Controls
 
                 if (_selectedRows.Count > 0)
                     DataSource = _selectedRows;
-                else
-                    DataSource = Activator.CreateInstance(_dt.GetType());
+                else if (_dt != null)
+                    DataSource = _dt.GetType().GetConstructor(Type.EmptyTypes) != null
+                        ? Activator.CreateInstance(_dt.GetType())
+                        : new List<object>();
 
                 DroppedDown = true;
                 // Swapping DataSource can change the text box, so the typed text is restored and
@@ -284,9 +286,9 @@ namespace Core.Controls
         /// </summary>
         private void resetHiddenCols()
         {
-            for (var i = 1; i < ListBox.Grid.Model.ColCount; i++)
+            for (var i = 1; i <= ListBox.Grid.Model.ColCount; i++)
                 ListBox.Grid.Model.Cols.Hidden[i] = false;
-            for (var i = 0; i < ListBox.Grid.Model.ColCount; i++)
+            for (var i = 0; i <= ListBox.Grid.Model.ColCount; i++)
             {
                 var style = ListBox.Grid.Model.ColStyles[i];
                 var titel = ListBox.Grid.Model[0, i].Text;

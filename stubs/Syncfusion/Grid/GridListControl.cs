@@ -154,9 +154,9 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         /// <summary>
-        /// Number of columns including the row-header column 0.
+        /// Index of the last column; column 0 is the row header.
         /// </summary>
-        public int ColCount => _grid.ColumnCount + 1;
+        public int ColCount => _grid.ColumnCount;
 
         public GridModelRowColOperations Cols { get; }
         public GridModelColStylesCollection ColStyles { get; }
