@@ -26,8 +26,7 @@ namespace Core.Controls
 
             // Zero decimal digits, so no decimal places are displayed.
             PercentDecimalDigits = 0;
-            // Like the other settings, this runs again from OnCreateControl, so a value set before
-            // the control is created is reset to 0.
+            // Resets the value to 0; OnCreateControl keeps a value set before the control is created.
             PercentValue = 0;
             PercentSymbol = "%";
 
@@ -45,7 +44,9 @@ namespace Core.Controls
         /// </summary>
         protected override void OnCreateControl()
         {
+            double value = PercentValue;
             InitDisplay();
+            PercentValue = value;
             base.OnCreateControl();
         }
 
