@@ -85,7 +85,10 @@ namespace Core.Document
                 {
                     var azure = new AzureStorageFactory();
                     azure.DownloadBlob(LoginFactory.GetUser().UserGroup.Firma, document.Typ + "/" + document.Name, file);
-                    FileStart.Start(file);
+                    if (File.Exists(file))
+                        FileStart.Start(file);
+                    else
+                        PrimeMsgBox.Show($"Die Datei '{file}' wurde leider nicht gefunden.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 else
@@ -117,30 +120,32 @@ namespace Core.Document
                     }
                 }
 
-                var sfddialog = new SaveFileDialog();
-                sfddialog.InitialDirectory = Application.StartupPath;
-                sfddialog.CheckFileExists = false;
-                sfddialog.CheckPathExists = true;
-                sfddialog.Title = @"PDF Export";
-                sfddialog.FileName = document.Name;
-                sfddialog.Filter = @"Pdf (*.pdf)|*.pdf";
-                if (sfddialog.ShowDialog() == DialogResult.OK)
+                using (var sfddialog = new SaveFileDialog())
                 {
-                    var requestFileName = sfddialog.FileName;
-                    try
+                    sfddialog.InitialDirectory = Application.StartupPath;
+                    sfddialog.CheckFileExists = false;
+                    sfddialog.CheckPathExists = true;
+                    sfddialog.Title = @"PDF Export";
+                    sfddialog.FileName = document.Name;
+                    sfddialog.Filter = @"Pdf (*.pdf)|*.pdf";
+                    if (sfddialog.ShowDialog() == DialogResult.OK)
                     {
-                        // An existing target is deleted first, because File.Copy without overwrite
-                        // fails on an existing file. If deleting throws, e.g. because the file is
-                        // open, the user is asked to close it and nothing is copied.
-                        if (File.Exists(requestFileName))
-                            File.Delete(requestFileName);
+                        var requestFileName = sfddialog.FileName;
+                        try
+                        {
+                            // An existing target is deleted first, because File.Copy without overwrite
+                            // fails on an existing file. If deleting throws, e.g. because the file is
+                            // open, the user is asked to close it and nothing is copied.
+                            if (File.Exists(requestFileName))
+                                File.Delete(requestFileName);
+                        }
+                        catch
+                        {
+                            PrimeMsgBox.Show($"Bitte schliessen Sie offene Datei:[nl]'{Path.GetFileName(requestFileName)}'", "Datei schliessen", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return;
+                        }
+                        File.Copy(sourceFile, requestFileName);
                     }
-                    catch
-                    {
-                        PrimeMsgBox.Show($"Bitte schliessen Sie offene Datei:[nl]'{Path.GetFileName(requestFileName)}'", "Datei schliessen", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        return;
-                    }
-                    File.Copy(sourceFile, requestFileName);
                 }
             }
         }
@@ -187,6 +192,11 @@ namespace Core.Document
                     {
                         var azure = new AzureStorageFactory();
                         azure.DownloadBlob(LoginFactory.GetUser().UserGroup.Firma, document.Typ + "/" + document.Name, file);
+                        if (!File.Exists(file))
+                        {
+                            PrimeMsgBox.Show($"Die Datei '{file}' wurde leider nicht gefunden.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return;
+                        }
                     }
                     else
                     {
