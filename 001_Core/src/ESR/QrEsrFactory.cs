@@ -49,8 +49,11 @@ namespace Core.ESR
 
             // Draws ten pixels per module, black on white, with the cross icon at 14 percent of
             // the image size and a one-pixel icon border; false leaves out the quiet zone.
-            Bitmap qrCodeAsBitmap = qrCodePic.GetGraphic(10, Color.Black, Color.White, Properties.Resources.CH_Kreuz_7mm, 14, 1, false);
-            return qrCodeAsBitmap;
+            using (var icon = Properties.Resources.CH_Kreuz_7mm)
+            {
+                Bitmap qrCodeAsBitmap = qrCodePic.GetGraphic(10, Color.Black, Color.White, icon, 14, 1, false);
+                return qrCodeAsBitmap;
+            }
         }
     }
 }
