@@ -49,10 +49,10 @@ namespace Core.ESR
             _creditor = creditor;
             _ultimateCreditor = ultimateCreditor;
 
-            // The amount's invariant text, including the point and the digits its scale keeps, may
-            // have at most 12 characters. For example, 123456789.50 has 12 and passes, while
-            // 1234567890.50 has 13 and throws.
-            if (amount.HasValue && amount.Value.ToString(CultureInfo.InvariantCulture).Length > 12)
+            // The amount as written to the payload, with the point and two decimals, may have at
+            // most 12 characters. For example, 123456789.50 has 12 and passes, while 1234567890
+            // is written as 1234567890.00 with 13 and throws.
+            if (amount.HasValue && string.Format(CultureInfo.InvariantCulture, "{0:0.00}", amount.Value).Length > 12)
             {
                 throw new SwissQrCodeException("Amount (including decimals) must be shorter than 13 places.");
             }
@@ -109,10 +109,12 @@ namespace Core.ESR
             str += _reference.RefType + _br;
             str += (!string.IsNullOrEmpty(_reference.ReferenceText) ? _reference.ReferenceText : string.Empty) + _br;
             str += (!string.IsNullOrEmpty(_reference.UnstructureMessage) ? _reference.UnstructureMessage : string.Empty) + _br;
-            // "EPD" closes the payment data and is followed by two empty lines.
+            // "EPD" closes the payment data and is followed by an empty line and the alternative
+            // procedure lines, the first written as an empty line when absent.
             str += "EPD" + _br;
             str += _br;
-            str += _br;
+            str += (_alternativeProcedure1 ?? string.Empty) + _br;
+            if (_alternativeProcedure2 != null) str += _alternativeProcedure2 + _br;
 
             return str;
         }
@@ -313,7 +315,7 @@ namespace Core.ESR
                     // Checks run in order: format, then mod-97 checksum, then the CH or LI prefix.
                     if (!isValidIban(iban)) throw new SwissQrCodeIbanException("Das QR-IBAN Format ist nicht korrekt, bitte prüfen Sie diese in den Einstellungen.");
                     if (!IbanChecksumCheck(iban)) throw new SwissQrCodeIbanException("Die QR-IBAN Checksumme ist nicht korrekt, bitte prüfen Sie diese in den Einstellungen.");
-                    if (!iban.StartsWith("CH") && !iban.StartsWith("LI")) throw new SwissQrCodeIbanException("The QR-IBAN muss mit CH oder LI starten, bitte prüfen Sie diese in den Einstellungen.");
+                    if (!iban.ToUpper().StartsWith("CH") && !iban.ToUpper().StartsWith("LI")) throw new SwissQrCodeIbanException("The QR-IBAN muss mit CH oder LI starten, bitte prüfen Sie diese in den Einstellungen.");
 
                     if (ibanType == IbanType.QrIban)
                     {
@@ -359,7 +361,7 @@ namespace Core.ESR
 
             public override string ToString()
             {
-                return _iban.Replace("\n", "").Replace(" ", "");
+                return _iban.Replace("\n", "").Replace(" ", "").ToUpper();
             }
         }
 
@@ -456,7 +458,7 @@ namespace Core.ESR
                 // The country must equal, ignoring case, the two-letter region of some specific
                 // culture known to the system. It is stored as given, so "ch" is written in lower
                 // case.
-                if (!CultureInfo.GetCultures(CultureTypes.SpecificCultures).Any(x => new RegionInfo(x.LCID).TwoLetterISORegionName.ToUpper() == country.ToUpper()))
+                if (!CultureInfo.GetCultures(CultureTypes.SpecificCultures).Any(x => new RegionInfo(x.Name).TwoLetterISORegionName.ToUpper() == country.ToUpper()))
                 {
                     throw new SwissQrCodeContactException(msg + "Country must be a valid \"two letter\" country code as defined by  ISO 3166-1, but it isn't.");
                 }
