@@ -237,6 +237,10 @@ namespace Core.ESR
         {
             if (int.Parse(data)==0)
             {
+                if (int.Parse(_aufgabedatum)==0)
+                {
+                    throw new MsgException("Das V11 File-Format ist nicht korrket.", "Fehler");
+                }
                 return this.Aufgabedatum;
             }
             return DateTime.Parse("20" + data.Substring(0, 2) + "-" + data.Substring(2, 2) + "-" + data.Substring(4, 2));
