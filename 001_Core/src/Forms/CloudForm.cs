@@ -377,6 +377,10 @@ namespace Core.Forms
                     }
                     if (PrimeMsgBox.Show("Sind die Angaben korrekt?{nl}Firma: " + firma + "{nl}Name: " + vorname + " " + name + "{nl}Ort: " + ort + "{nl}Email: " + email + "{nl}Funktion: " + funktion + "{nl}Sprache: " + sprache + "{nl}Lizenzen: " + lizenzen, "Daten", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
+                        if (_isUserExist(email))
+                        {
+                            throw new MsgException("Email '" + email + "' existiert schon in der Cloud!", "Cloud");
+                        }
                         // UserGroup erfassen
                         string groupoid = _addUserGroup(firma, ort, lizenzen, kontakt.KundenNr).ToString();
                         // neuen User erfassen
@@ -388,8 +392,8 @@ namespace Core.Forms
                         }
                         else
                         {
-                            // The group row was already inserted above, so this exception leaves
-                            // the group in the table without a user.
+                            // The e-mail is checked before the group row is inserted, so this
+                            // branch is normally not reached.
                             throw new MsgException("Email '" + email + "' existiert schon in der Cloud!", "Cloud");
                         }
                         // Admin.Role erstellen
