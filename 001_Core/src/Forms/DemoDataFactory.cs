@@ -538,12 +538,14 @@ namespace Core.Forms
             _unitOfWork.Save();
         }
 
+        private static readonly Random _random = new Random();
+
         /// <summary>
-        /// Returns one entry with equal chance per index. A new Random is created on each call.
+        /// Returns one entry with equal chance per index. All calls share one Random instance.
         /// </summary>
         private string getRandom(string[] data)
         {
-            return data[new Random().Next(data.Length)];
+            return data[_random.Next(data.Length)];
         }
 
         /// <summary>
