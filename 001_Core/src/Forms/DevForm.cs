@@ -1008,7 +1008,7 @@ namespace Core.Forms
                 foreach (var x in list)
                 {
                     var f = x.Firmenname?.Replace("'", "\\'").Trim();
-                    if (f == "")
+                    if (string.IsNullOrEmpty(f))
                     {
                         f = x.Name?.Replace("'", "\\'").Trim();
                     }
