@@ -196,17 +196,31 @@ namespace Core.Forms
 					{
 						// Yes runs the normal save path, which validates and stores the record.
 						buttonSaveExit_Click(this, null);
+						if (!_close)
+							e.Cancel = true;
 					}
 					else
 					{
 						// No restores the snapshot, so edits already written into the entity are
 						// discarded.
 						_repository.SetUndoList(_entity, _undodata);
+						if (!_edit)
+						{
+							_repository.Delete(_entity);
+							if (_dosave)
+								_repository.Save();
+						}
 					}
 				}
 				else
 				{
 					_repository.SetUndoList(_entity, _undodata);
+					if (!_edit)
+					{
+						_repository.Delete(_entity);
+						if (_dosave)
+							_repository.Save();
+					}
 				}
 			}
 		}
