@@ -19,6 +19,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
 using System.Windows.Forms;
@@ -33,6 +34,10 @@ namespace Core.Forms
 
         private readonly string _text;
         private readonly Exception _exception;
+        /// <summary>
+        /// Short-view text as set by the constructor, including any plain message.
+        /// </summary>
+        private readonly string _shortText;
         /// <summary>
         /// False shows the short message; buttonInfos_Click flips it, and _setErrorText reads it to
         /// decide whether inner messages and the stack trace are added.
@@ -119,6 +124,8 @@ namespace Core.Forms
                 checkBoxSend.Checked = false;
             }
 
+
+            _shortText = textBoxExceptionMsg.Text;
 
             // Non-fatal mode: Exit is hidden and Next moves into its slot (248 + 98 + 6 = 352,
             // Exit's left edge); Infos follows by the same step (154 + 98 + 6 = 258).
@@ -211,8 +218,8 @@ namespace Core.Forms
             try
             {
                 FormFactory.CloseSplashScreen();
-                var ef = new ExceptionForm(e.Exception, "", fatal: true);
-                dr = ef.ShowDialog();
+                using (var ef = new ExceptionForm(e.Exception, "", fatal: true))
+                    dr = ef.ShowDialog();
             }
             finally
             {
@@ -301,7 +308,7 @@ namespace Core.Forms
         }
 
         /// <summary>
-        /// Hides the form while it resizes, recentres on the parent and rebuilds the text, then
+        /// Hides the form while it resizes, recentres on the parent and sets the text, then
         /// shows it again; the caption always names the other mode.
         /// </summary>
         private void buttonInfos_Click(object sender, EventArgs e)
@@ -324,7 +331,7 @@ namespace Core.Forms
                 Height = _height1;
                 Width = _width1;
                 CenterToParent();
-                _setErrorText();
+                textBoxExceptionMsg.Text = _shortText;
                 buttonInfos.Text = "Mehr Infos".Get();
                 Visible = true;
             }
@@ -344,8 +351,11 @@ namespace Core.Forms
                 // before Base64 encoding.
                 var json = Json.Encode(_exception);
 
+                // escaped backslashes before n or r are kept apart from the escape handling
+                json = Regex.Replace(json, @"(\\\\(?=[nr]))|\\.", m => m.Groups[1].Success ? "\u0001" : m.Value);
+
                 // remove unused text
-                json = _removeUnusedText(json).Replace(Environment.NewLine, @"\r\n");
+                json = _removeUnusedText(json).Replace(Environment.NewLine, @"\r\n").Replace("\u0001", @"\\");
 
                 // Built-in default endpoint, kept when reading the configured error URL throws.
                 var url = "http://127.0.0.1:8099/produkte-error.php";
