@@ -42,12 +42,14 @@ namespace Core.Forms
             // Cleared before defaulttext is assigned, because an empty default fires no
             // TextChanged; a default of "abc" does fire it, so InputText starts as "abc".
             InputText = "";
-            InputForm f = new InputForm { Text = title };
-            f.labelMsg.Text = text;
-            f.textBoxInput.UseSystemPasswordChar = usePasswordChar;
-            f.textBoxInput.Text = defaulttext;
+            using (InputForm f = new InputForm { Text = title })
+            {
+                f.labelMsg.Text = text;
+                f.textBoxInput.UseSystemPasswordChar = usePasswordChar;
+                f.textBoxInput.Text = defaulttext;
 
-            return f.ShowDialog();
+                return f.ShowDialog();
+            }
         }
 
         protected override void Dispose(bool disposing)
