@@ -91,7 +91,7 @@ namespace Core.Forms
 
         /// <summary>
         /// Asks only when data changed and the window is being closed by something other than the
-        /// buttons. On Yes it runs the save path. The closing event is not cancelled here.
+        /// buttons. On Yes it runs the save path and cancels the close if saving did not succeed.
         /// </summary>
         private void EditForm_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -103,6 +103,7 @@ namespace Core.Forms
                     if (ergebniss == DialogResult.Yes)
                     {
                         buttonSaveExit_Click(this, null);
+                        e.Cancel = DialogResult != DialogResult.OK;
                     }
                 }
             }
