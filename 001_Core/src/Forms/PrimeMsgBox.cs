@@ -359,7 +359,10 @@ namespace Core.Forms
             msg._setMessage(messageText);
             msg._addIconImage(MessageBoxIcon.Asterisk);
             msg._addButton(MessageBoxButtons.OK);
-            return msg.ShowDialog();
+            using (msg)
+            {
+                return msg.ShowDialog();
+            }
         }
 
         public static DialogResult Show(string text, string title)
@@ -368,7 +371,10 @@ namespace Core.Forms
             msg._setMessage(text);
             msg._addIconImage(MessageBoxIcon.Asterisk);
             msg._addButton(MessageBoxButtons.OK);
-            return msg.ShowDialog();
+            using (msg)
+            {
+                return msg.ShowDialog();
+            }
         }
 
         public static DialogResult Show(string text, string title, MessageBoxButtons button, MessageBoxIcon icon)
@@ -378,7 +384,10 @@ namespace Core.Forms
             msg.Text = SprachFactory.Get(title);
             msg._addIconImage(icon);
             msg._addButton(button);
-            return msg.ShowDialog();
+            using (msg)
+            {
+                return msg.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -392,7 +401,10 @@ namespace Core.Forms
             msg.Text = SprachFactory.Get(title);
             msg._addIconImage(icon);
             msg._addButton(button, SettingsFactory.Get(SettingsFactory.Tops.SuperAdmin, key));
-            return msg.ShowDialog();
+            using (msg)
+            {
+                return msg.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -412,7 +424,10 @@ namespace Core.Forms
                 msg._addIconImage(icon);
                 msg._addButton(button, SettingsFactory.Get(SettingsFactory.Tops.SuperAdmin, key));
                 msg._addCheckBox(notShowKey, ischecked);
-                return msg.ShowDialog();
+                using (msg)
+                {
+                    return msg.ShowDialog();
+                }
             }
             else
             {
@@ -434,7 +449,10 @@ namespace Core.Forms
                 msg._addIconImage(icon);
                 msg._addButton(button);
                 msg._addCheckBox(notShowKey, ischecked);
-                return msg.ShowDialog();
+                using (msg)
+                {
+                    return msg.ShowDialog();
+                }
             }
             else
             {
