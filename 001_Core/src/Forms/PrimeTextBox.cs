@@ -73,7 +73,9 @@ namespace Core.Forms
 
             // Returns Cancel when the window is closed with the Close button or Escape, since that
             // button's DialogResult is Cancel.
-            return f.ShowDialog();
+            DialogResult result = f.ShowDialog();
+            f.Dispose();
+            return result;
         }
 
         private void buttonCopy_Click(object sender, EventArgs e)
