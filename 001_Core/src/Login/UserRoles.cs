@@ -72,11 +72,13 @@ namespace Core.Login
         private void _initDisplay()
         {
             _loaded = false;
-            var uRoles = _unitOfWork.Context.Set<UserRole>()
+            _unitOfWork.Context.Set<UserRole>()
                 .Where(o => o.User_OID == _user.OID).ToList();
+            var uRoles = _unitOfWork.Context.Set<UserRole>().Local
+                .Where(o => o.User_OID == _user.OID || o.User == _user).ToList();
             foreach (var role in _roles)
             {
-                var check = uRoles.Any(o => o.Role_OID == role.OID);
+                var check = uRoles.Any(o => o.Role_OID == role.OID || o.Role == role);
                 // IndexOf finds the entry by its text, so every role's Beschreibung must match an
                 // entry added at load.
                 var index = checkedListBoxUserRoles.Items.IndexOf(role.Beschreibung);
@@ -139,6 +141,9 @@ namespace Core.Login
                 var uRoles = _unitOfWork.Context.Set<UserRole>()
                     .Where(o => o.Role.Beschreibung == curItem &&
                     o.User_OID == _user.OID).ToList();
+                uRoles.AddRange(_unitOfWork.Context.Set<UserRole>().Local
+                    .Where(o => o.User == _user && o.Role != null && o.Role.Beschreibung == curItem)
+                    .Except(uRoles).ToList());
                 foreach (var role in uRoles)
                 {
                     ufl.Delete(role);
