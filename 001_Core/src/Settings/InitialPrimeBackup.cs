@@ -65,6 +65,8 @@ namespace Core.Settings
                     },
                 });
 
+                _unitOfWork.Save();
+
                 var defOid = _context.Verzeichnis.First().OID;
 
                 _context.BackupExclude.AddOrUpdate(p => p.ExcludeName, new[]
