@@ -460,6 +460,8 @@ namespace Core.Settings
                 {
                     var file = ofd.FileName;
                     var csv = new CsvFactory(";", false);
+                    try
+                    {
                     csv.InitRead(file, null, null);
 
                     var dbDataImport = csv.ReadAll<Setting>();
@@ -475,7 +477,11 @@ namespace Core.Settings
                             }
                         }
                     }
-                    csv.Dispose();
+                    }
+                    finally
+                    {
+                        csv.Dispose();
+                    }
                     // Persists all updates in one call after the loop has finished.
                     _unitOfWork.Save();
                     PrimeMsgBox.Show("Der Import der Einstellungen wurde erfolgreich durchgeführt.", "Import", MessageBoxButtons.OK, MessageBoxIcon.Information);
