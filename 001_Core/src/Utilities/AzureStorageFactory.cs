@@ -140,11 +140,11 @@ namespace Core.Utilities
         {
             CloudBlobContainer cloudBlobContainer = SetContainer(container);
             CloudBlockBlob blockBlob = cloudBlobContainer.GetBlockBlobReference(blob);
-            if (!Directory.Exists(Path.GetDirectoryName(file)))
+            if (!string.IsNullOrEmpty(Path.GetDirectoryName(file)) && !Directory.Exists(Path.GetDirectoryName(file)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
             }
-            using (FileStream fileStream = File.OpenWrite(file))
+            using (FileStream fileStream = File.Create(file))
             {
                 blockBlob.DownloadToStream(fileStream);
             }
