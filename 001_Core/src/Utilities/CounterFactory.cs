@@ -71,16 +71,16 @@ namespace Core.Utilities
         private List<string> getUsedNumbers(CounterFactory.Keys key)
         {
             if (key == Keys.Kontakt)
-                return _unitOfWork.Context.Set<Kontakt>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.KundenNr).Cast<string>().ToList();
+                return _unitOfWork.Context.Set<Kontakt>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.KundenNr).AsEnumerable().Select(n => n.ToString()).ToList();
 
             if (key == Keys.Artikel)
                 return _unitOfWork.Context.Set<Artikel>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.ArtikelNr).ToList();
 
             if (key == Keys.Offerten)
-                return _unitOfWork.Context.Set<Offerte>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.OffertenNr).Cast<string>().ToList();
+                return _unitOfWork.Context.Set<Offerte>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.OffertenNr).AsEnumerable().Select(n => n.ToString()).ToList();
 
             if (key == Keys.Rechnungen)
-                return _unitOfWork.Context.Set<Rechnung>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.RechnungsNr).Cast<string>().ToList();
+                return _unitOfWork.Context.Set<Rechnung>().Where(o => o.UserView == UnitOfWork.UserView).Select(s => s.RechnungsNr).AsEnumerable().Select(n => n.ToString()).ToList();
 
             throw new Exception("Dieser Key '" + key.ToString() + "' existiert in der CounterFactory nicht!");
         }
