@@ -301,6 +301,15 @@ namespace Core.Utilities
     /// </summary>
     public class PrimeDateToStringConverter : DefaultTypeConverter
     {
+        public override object ConvertFromString(
+            string text, IReaderRow row, MemberMapData memberMapData)
+        {
+            if (DateTime.TryParseExact(text?.Trim(), "dd.MM.yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture,
+                    System.Globalization.DateTimeStyles.None, out var exact))
+                return exact;
+            return DateTime.TryParse(text, out var result) ? result : DateTime.Now;
+        }
+
         public override string ConvertToString(object value, IWriterRow row, MemberMapData memberMapData)
         {
             if (DateTime.TryParse(value?.ToString(), out var result))
@@ -452,8 +461,8 @@ namespace Core.Utilities
         {
             Map(m => m.OffertenNr).Name("OffertenNr").Default(0L).TypeConverter<PrimeLongConverter>();
             Map(m => m.Version).Name("Version").Default(decimal.Zero);
-            // This converter only overrides writing, so the date is exported as dd.MM.yyyy
-            // HH:mm:ss and read back with CsvHelper's default conversion.
+            // This converter exports the date as dd.MM.yyyy HH:mm:ss and reads that format back,
+            // falling back to the current culture and then to the current time.
             Map(m => m.Datum).Name("Datum").TypeConverter<PrimeDateToStringConverter>();
             Map(m => m.OffertenStatusD).Name("Offertenstatus");
             Map(m => m.Betrag).Name("Betrag inkl MWST");
