@@ -52,7 +52,7 @@ namespace Core.Utilities
       FtpWebResponse response = this._getResponse(ftpUrl);
       //read the file:
       using (Stream ftpStream = response.GetResponseStream())
-      using (FileStream localFileStream = File.OpenWrite(localFile))
+      using (FileStream localFileStream = new FileStream(localFile, FileMode.Create, FileAccess.Write))
       {
         int byteRead = 0;
         byte[] buffer = new byte[this._bufferSize];
@@ -135,9 +135,24 @@ namespace Core.Utilities
       {
         parentDir += (d + "/");
         FtpWebRequest ftpUrl = this._createRequest(parentDir, WebRequestMethods.Ftp.MakeDirectory);
-        FtpWebResponse response = this._getResponse(ftpUrl);
-        response.Close();
-        this._getStatus(response);
+        try
+        {
+          FtpWebResponse response = this._getResponse(ftpUrl);
+          response.Close();
+          this._getStatus(response);
+        }
+        catch (WebException ex)
+        {
+          FtpWebResponse errorResponse = ex.Response as FtpWebResponse;
+          if (errorResponse != null)
+          {
+            errorResponse.Close();
+          }
+          if (errorResponse == null || errorResponse.StatusCode != FtpStatusCode.ActionNotTakenFileUnavailable)
+          {
+            throw;
+          }
+        }
       }
     }
 
@@ -149,7 +164,7 @@ namespace Core.Utilities
       Stream receiveStream = response.GetResponseStream();
       StreamReader datareader = new StreamReader(receiveStream);
       string fileInfo = null;
-      fileInfo = datareader.ReadToEnd();
+      fileInfo = response.LastModified.ToString(CultureInfo.InvariantCulture);
       datareader.Close();
       receiveStream.Close();
       response.Close();
@@ -185,6 +200,7 @@ namespace Core.Utilities
       {
         FtpWebRequest ftpUrl = this._createRequest(dir, WebRequestMethods.Ftp.ListDirectory);
         FtpWebResponse WebResponse = (FtpWebResponse)ftpUrl.GetResponse();
+        WebResponse.Close();
       }
       catch
       {
@@ -270,7 +286,15 @@ namespace Core.Utilities
     private FtpWebResponse _getResponse(FtpWebRequest ftpRequest)
     {
       FtpWebResponse response = (FtpWebResponse)ftpRequest.GetResponse();
-      this._getStatus(response);
+      try
+      {
+        this._getStatus(response);
+      }
+      catch
+      {
+        response.Close();
+        throw;
+      }
       return response;
     }
 
@@ -280,6 +304,7 @@ namespace Core.Utilities
       else if (response.StatusCode == FtpStatusCode.ClosingData) { return true; }
       else if (response.StatusCode == FtpStatusCode.FileActionOK) { return true; }
       else if (response.StatusCode == FtpStatusCode.OpeningData) { return true; }
+      else if (response.StatusCode == FtpStatusCode.DataAlreadyOpen) { return true; }
       else if (response.StatusCode == FtpStatusCode.PathnameCreated) { return true; }
       else if (response.StatusCode == FtpStatusCode.FileStatus) { return true; }
       throw new Exception(response.StatusDescription);
@@ -337,7 +362,7 @@ namespace Core.Utilities
       else
       {
         string[] strs = processestr.Split(new char[] { ' ' });
-        processestr = (strs[1]).Trim();
+        processestr = processestr.Substring(strs[0].Length).Trim();
         f.IsDirectory = false;
       }
       f.Name = processestr; //Rest is name
