@@ -72,6 +72,7 @@ namespace Core.Utilities
         {
             var frm = new Core.Forms.InfoForm();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         public static void ShowLizenzForm()
@@ -84,6 +85,7 @@ namespace Core.Utilities
         {
             var frm = new Core.Forms.SupportForm();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         public static void ShowWebpage()
