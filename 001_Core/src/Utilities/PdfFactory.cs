@@ -67,19 +67,23 @@ namespace Core.Utilities
         /// </summary>
         public static bool MergePages(string fistPdf, string importPdf)
         {
+            PdfReader mainReader = null;
+            PdfReader importReader = null;
+            FileStream tempStream = null;
             try
             {
                 var temp = FileFactory.GetTempPathWithFile("merge.pdf", false);
                 iTextSharp.text.Document document = new iTextSharp.text.Document();
-                PdfReader mainReader = new PdfReader(fistPdf);
-                PdfReader importReader = new PdfReader(importPdf);
+                mainReader = new PdfReader(fistPdf);
+                importReader = new PdfReader(importPdf);
                 var title = "";
                 if (mainReader.Info.ContainsKey("Title"))
                 {
                     title = mainReader.Info["Title"];
                 }
                 Core.Document.PdfFactory.SetPdfInfo(title, document);
-                PdfStamper stamper = new PdfStamper(mainReader, new FileStream(temp, FileMode.Create));
+                tempStream = new FileStream(temp, FileMode.Create);
+                PdfStamper stamper = new PdfStamper(mainReader, tempStream);
                 PdfImportedPage importPage = stamper.GetImportedPage(importReader, 1);
                 stamper.GetUnderContent(mainReader.NumberOfPages).AddTemplate(importPage, 0, 0);
                 stamper.FormFlattening = true;
@@ -93,6 +97,18 @@ namespace Core.Utilities
             }
             catch (Exception)
             {
+                if (tempStream != null)
+                {
+                    tempStream.Close();
+                }
+                if (mainReader != null)
+                {
+                    mainReader.Close();
+                }
+                if (importReader != null)
+                {
+                    importReader.Close();
+                }
                 return false;
             }
         }
