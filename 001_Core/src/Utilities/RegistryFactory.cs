@@ -118,6 +118,7 @@ namespace Core.Utilities
             {
                 key?.DeleteValue(Application.ProductName, false);
             }
+            key?.Close();
         }
 
         /// <summary>
@@ -127,7 +128,9 @@ namespace Core.Utilities
         {
             var path = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
             var key = Registry.CurrentUser.OpenSubKey(path, false);
-            return key?.GetValue(Application.ProductName) != null;
+            var retval = key?.GetValue(Application.ProductName) != null;
+            key?.Close();
+            return retval;
         }
 
         /// <summary>
