@@ -15,7 +15,7 @@ namespace Core.Utilities
         /// </summary>
         public static decimal SwissFrankDown(decimal zahl)
         {
-            if (decimal.MaxValue / 20 < zahl)
+            if (decimal.MaxValue / 20 < Math.Abs(zahl))
             {
                 return zahl;
             }
@@ -28,7 +28,7 @@ namespace Core.Utilities
         /// </summary>
         public static decimal SwissFrankNormal(decimal zahl)
         {
-            if (decimal.MaxValue / 20 < zahl)
+            if (decimal.MaxValue / 20 < Math.Abs(zahl))
             {
                 return zahl;
             }
@@ -72,7 +72,7 @@ namespace Core.Utilities
         public static decimal Decimal(decimal zahl, int digits)
         {
             var teiler = Convert.ToDecimal(Math.Pow(10, digits));
-            if (decimal.MaxValue / teiler < zahl)
+            if (decimal.MaxValue / teiler < Math.Abs(zahl))
             {
                 return zahl;
             }
