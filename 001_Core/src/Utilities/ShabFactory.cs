@@ -214,7 +214,7 @@ namespace Core.Utilities
                     FastDelete(pData.OID);
                     count++;
                 }
-                if (string.IsNullOrWhiteSpace(pData.Name))
+                else if (string.IsNullOrWhiteSpace(pData.Name))
                 {
                     FastDelete(pData.OID);
                     count++;
@@ -368,15 +368,20 @@ namespace Core.Utilities
             _csv.InitWrite(fileout, false);
             _csv.WriteHeader<RegisterData>();
 
-            string[] files = Directory.GetFiles(dir, "*.xml");
-            foreach (string file in files)
+            try
             {
-                ImportXml(file);
+                string[] files = Directory.GetFiles(dir, "*.xml");
+                foreach (string file in files)
+                {
+                    ImportXml(file);
+                }
             }
-
-            // The writer is disposed before the file is reopened for reading, so all written lines
-            // are on disk before they are read.
-            _csv.Dispose();
+            finally
+            {
+                // The writer is disposed before the file is reopened for reading, so all written lines
+                // are on disk before they are read.
+                _csv.Dispose();
+            }
 
             // _csv is reused as a reader here, so after this method it no longer holds a writer.
             _csv = new CsvFactory(";", false);
@@ -937,7 +942,7 @@ namespace Core.Utilities
                                 || vorname.ToUpper().IndexOf(" SA' ", StringComparison.Ordinal) >= 0 ||
                                 vorname.ToUpper().IndexOf(" S.A. ", StringComparison.Ordinal) >= 0
                                 || vorname.ToUpper().IndexOf(" AG ", StringComparison.Ordinal) >= 0 ||
-                                vorname.ToUpper().IndexOf(" Corporation ", StringComparison.Ordinal) >= 0
+                                vorname.ToUpper().IndexOf(" CORPORATION ", StringComparison.Ordinal) >= 0
                                 || vorname.IndexOf(" contrôle ", StringComparison.Ordinal) >= 0)
                             {
                                 name = "";
@@ -1105,8 +1110,16 @@ namespace Core.Utilities
             }
 
 
-            vorname = svorname[0].ToLower().Replace("dr.", "").Replace("med.", "").Replace("prof.", "").Replace("jur.", "")
-                .Replace("iur.", "").Trim();
+            vorname = "";
+            foreach (string word in svorname)
+            {
+                vorname = word.ToLower().Replace("dr.", "").Replace("med.", "").Replace("prof.", "").Replace("jur.", "")
+                    .Replace("iur.", "").Trim();
+                if (vorname != "")
+                {
+                    break;
+                }
+            }
             name = svorname[0].ToLower().Replace("dr.", "").Replace("med.", "").Replace("prof.", "").Replace("jur.", "")
                 .Replace("iur.", "").Trim();
 
