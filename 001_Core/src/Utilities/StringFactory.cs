@@ -173,13 +173,13 @@ namespace Core.Utilities
                 {
                     anrede = "Frau";
                     name = GetTitleCase(teile[teile.Length - 1].Trim());
-                    vorname = GetTitleCase(Regex.Replace(line.Replace(name, "").Trim(), "Frau", "", RegexOptions.IgnoreCase).Trim());
+                    vorname = GetTitleCase(Regex.Replace(line.Replace(teile[teile.Length - 1].Trim(), "").Trim(), "Frau", "", RegexOptions.IgnoreCase).Trim());
                 }
                 if (linelower.StartsWith("herr "))
                 {
                     anrede = "Herr";
                     name = GetTitleCase(teile[teile.Length - 1].Trim());
-                    vorname = GetTitleCase(Regex.Replace(line.Replace(name, "").Trim(), "Herr", "", RegexOptions.IgnoreCase).Trim());
+                    vorname = GetTitleCase(Regex.Replace(line.Replace(teile[teile.Length - 1].Trim(), "").Trim(), "Herr", "", RegexOptions.IgnoreCase).Trim());
                 }
             }
         }
