@@ -115,6 +115,7 @@ namespace Core.Xml
             var nodes = _xmlDoc.SelectNodes("/" + _xmlData + "/" + _xmlRoot + "/" + _xmlNode);
             if (nodes != null)
             {
+                var remaining = nodes.Count;
                 foreach (XmlNode node in nodes)
                 {
                     var counterEmpty = 0;
@@ -128,11 +129,14 @@ namespace Core.Xml
                         counter += 1;
                     }
 
-                    if (counter > 0 && counterEmpty == counter && nodes.Count>1 )
+                    if (counter > 0 && counterEmpty == counter && remaining>1 )
                     {
                         var root = _xmlDoc.SelectSingleNode("/" + _xmlData + "/" + _xmlRoot);
                         if (root != null)
+                        {
                             root.RemoveChild(node);
+                            remaining -= 1;
+                        }
                     }
                 }
             }
