@@ -480,7 +480,8 @@ namespace DataAccess.DAL
                 _dbSet.Attach(entity);
 
             _dbSet.Remove(entity);
-            _context.Entry(entity).State = EntityState.Deleted;
+            if (_context.Entry(entity).State != EntityState.Detached)
+                _context.Entry(entity).State = EntityState.Deleted;
         }
 
 
@@ -497,8 +498,11 @@ namespace DataAccess.DAL
             // Attach followed by Modified marks every property as changed, so Save writes all
             // columns. Entity Framework throws if a different instance with the same key is
             // already tracked.
-            _dbSet.Attach(entity);
-            _context.Entry(entity).State = EntityState.Modified;
+            if (_context.Entry(entity).State != EntityState.Added)
+            {
+                _dbSet.Attach(entity);
+                _context.Entry(entity).State = EntityState.Modified;
+            }
             entity.UserView = UnitOfWork.UserView;
         }
 
