@@ -106,7 +106,6 @@ namespace DataAccess.DAL
             // The flag is read and cleared before any other work, so later instances skip the
             // first-time setup even if this one throws.
             var first = _isFirst; _isFirst = false;
-            if (first) ImportSql();
            
             // Clears the flag that BeginTransaction sets, so a new unit does not start with it
             // still raised from earlier work.
@@ -117,6 +116,7 @@ namespace DataAccess.DAL
             // When the config file exists, this call also sets the cloud flag and the cloud
             // storage user and key.
             ConnectionString = CreateConnectionString();
+            if (first) ImportSql();
 
             // The context type follows the product name; test and Microsoft hosts (prefix match)
             // get the same model as the quotes-and-invoices program.
@@ -989,7 +989,9 @@ namespace DataAccess.DAL
                 }
             // Reads the SID of the first local account on this computer and returns its
             // account-domain part, which identifies the machine in the session columns.
-            return new SecurityIdentifier((byte[])new DirectoryEntry(string.Format("WinNT://{0},Computer", Environment.MachineName)).Children.Cast<DirectoryEntry>().First().InvokeGet("objectSID"), 0).AccountDomainSid;
+            using (var computer = new DirectoryEntry(string.Format("WinNT://{0},Computer", Environment.MachineName)))
+            using (var account = computer.Children.Cast<DirectoryEntry>().First())
+                return new SecurityIdentifier((byte[])account.InvokeGet("objectSID"), 0).AccountDomainSid;
         }
 
         /// <summary>
@@ -1008,7 +1010,7 @@ namespace DataAccess.DAL
 
         #region IDisposable Members
 
-        ~UnitOfWork() { Dispose(true); }
+        ~UnitOfWork() { Dispose(false); }
 
         /// <summary>
         /// After disposing, it forces a full collection and waits for pending finalizers.
@@ -1016,23 +1018,25 @@ namespace DataAccess.DAL
         public void Dispose()
         {
             Dispose(true);
+            GC.SuppressFinalize(this);
             GC.Collect();
             GC.WaitForPendingFinalizers();
         }
 
         /// <summary>
-        /// _disposed is set first, so later calls, including the finalizer, do nothing. It detaches
+        /// _disposed is set at the end, so later calls, including the finalizer, do nothing. It detaches
         /// the tracked entities, then disposes and clears Context, swallowing any error.
         /// </summary>
         public void Dispose(bool disposing)
         {
             if (!_disposed)
             {
-                _disposed = true;
                 if (disposing)
                 {
                     try
                     {
+                        _baktimer?.Dispose();
+                        _session?.Dispose();
                         ClearContext();
                         if (Context != null)
                         {
@@ -1042,6 +1046,7 @@ namespace DataAccess.DAL
                     }
                     catch { }
                 }
+                _disposed = true;
             }
         }
 
