@@ -124,6 +124,7 @@ namespace Domain.Controls
         {
             this.SuspendLayout();
             Unload();
+            _total = null;
 
             _titel = new ArtikelTitelUserControl();
             _titel.Width = this.Width - 30;
@@ -264,6 +265,7 @@ namespace Domain.Controls
             if (_countArtikel == 0)
             {
                 this.Controls["Total"].Dispose();
+                _total = null;
                 _addNoText();
             }
             Console.WriteLine("Anzahl Artikel: " + _countArtikel.ToString());
