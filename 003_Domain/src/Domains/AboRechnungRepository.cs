@@ -397,6 +397,8 @@ namespace Domain.Domains
             // Turned off while prompts and the modal invoice form run. Those dialogs pump
             // messages, and a tick could otherwise start a second pass.
             _timer.Enabled = false;
+            try
+            {
 
             // Temp. Uhrzeit auf 0 Setzen
             DateTime now = GetDateTime(DateTime.Now);
@@ -453,7 +455,11 @@ namespace Domain.Domains
                     }
                 }
             }
-            _timer.Enabled = true;
+            }
+            finally
+            {
+                _timer.Enabled = true;
+            }
         }
 
         /// <summary>
