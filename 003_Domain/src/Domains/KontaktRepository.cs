@@ -563,11 +563,14 @@ namespace Domain.Domains
             List<Guid?> list = new List<Guid?>();
             // && binds tighter than ||, so the firm-name check only adds matches on its own; the
             // contact itself is included when it is already stored.
+            string email = kontakt.Email?.ToLower().Trim();
+            string telefon = kontakt.Telefon?.ToLower().Trim();
+            string firmenname = kontakt.Firmenname?.ToLower().Trim();
             foreach (Kontakt k in Get(o =>
-            o.Email.ToLower().Trim() == kontakt.Email.ToLower().Trim() ||
-            o.Telefon.ToLower().Trim() == kontakt.Telefon.ToLower().Trim() ||
-            o.Firmenname.Replace("-", "").Trim() != "" &&
-            o.Firmenname.ToLower().Trim() == kontakt.Firmenname.ToLower().Trim()))
+            email != null && o.Email.ToLower().Trim() == email ||
+            telefon != null && o.Telefon.ToLower().Trim() == telefon ||
+            firmenname != null && o.Firmenname.Replace("-", "").Trim() != "" &&
+            o.Firmenname.ToLower().Trim() == firmenname))
             {
                 list.Add(k.OID);
             }
