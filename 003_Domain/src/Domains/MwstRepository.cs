@@ -310,7 +310,7 @@ namespace Domain.Domains
 
             // Groups keep the order in which their first line appears, so after the descending
             // sort they run from the highest rate down.
-            foreach (var itemMwst in _unitOfWork.Repository<OffertArtikel>().GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst.Prozent).GroupBy(o => o.Mwst_OID))
+            foreach (var itemMwst in _unitOfWork.Repository<OffertArtikel>().GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst?.Prozent).GroupBy(o => o.Mwst_OID))
             {
                 decimal mwstTotal = 0;
 
@@ -334,7 +334,7 @@ namespace Domain.Domains
         {
             decimal total = 0;
 
-            foreach (var itemMwst in _unitOfWork.Repository<RechnungArtikel>().GetLocal(o => o.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst.Prozent).GroupBy(o => o.Mwst_OID))
+            foreach (var itemMwst in _unitOfWork.Repository<RechnungArtikel>().GetLocal(o => o.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst?.Prozent).GroupBy(o => o.Mwst_OID))
             {
                 decimal mwstTotal = 0;
 
