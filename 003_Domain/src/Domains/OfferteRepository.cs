@@ -721,7 +721,7 @@ namespace Domain.Domains
                 dsRep.Dokument[0].Waehrung = art.Waehrung.Name;
                 // The decimal is parsed from a string literal so the step is exactly 0.01.
                 if (hasGruppen)
-                    artPos = artPos + decimal.Parse("0.01"); //Untergruppen mit hundert
+                    artPos = artPos + decimal.Parse("0.01", System.Globalization.CultureInfo.InvariantCulture); //Untergruppen mit hundert
                 else
                     artPos = artPos + 1;
             }
