@@ -2150,7 +2150,7 @@ namespace Domain.Domains
                 if (rec.Betrag - akonto == 25)
                 {
                     var art1 = new RechnungArtikelRepository(_unitOfWork).Get(w => w.Rechnung_OID == rec.OID && w.ArtikelNr == "Mahn2");
-                    if (art1 != null)
+                    if (art1.Any())
                     {
                         new RechnungArtikelRepository(_unitOfWork).Delete(art1);
                         rec.RechnungStatus = new RechnungStatusRepository(_unitOfWork).GetFirst(o => o.Code == 200, null);
@@ -2159,7 +2159,7 @@ namespace Domain.Domains
                 if (rec.Betrag - akonto == 35)
                 {
                     var art2 = new RechnungArtikelRepository(_unitOfWork).Get(w => w.Rechnung_OID == rec.OID && w.ArtikelNr == "Mahn3");
-                    if (art2 != null)
+                    if (art2.Any())
                     {
                         new RechnungArtikelRepository(_unitOfWork).Delete(art2);
                         rec.RechnungStatus = new RechnungStatusRepository(_unitOfWork).GetFirst(o => o.Code == 200, null);
