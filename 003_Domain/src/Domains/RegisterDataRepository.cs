@@ -124,7 +124,7 @@ namespace Domain.Domains
                 repository.SetEmpfaengerDataSet(entity.OID, ds);
 
                 // pdf erstellen und speichern
-                var pdf = rf.Save("Briefe", "Brief", "ReportBriefWerbung.rdlc", "ReportBriefWerbung.rdlc", new DateTime().Ticks, 0);
+                var pdf = rf.Save("Briefe", "Brief", "ReportBriefWerbung.rdlc", "ReportBriefWerbung.rdlc", DateTime.Now.Ticks, 0);
 
                 // im gegebenen Fall das pdf öffnen
                 if (open)
