@@ -79,7 +79,7 @@ namespace Domain.Forms {
 				}
 			} catch(Exception ex) {
         logError(ex.ToString());
-        new ExceptionForm(ex, "beim Buchhaltungs-Export", "").ShowDialog(this);
+        using (var exceptionForm = new ExceptionForm(ex, "beim Buchhaltungs-Export", "")) exceptionForm.ShowDialog(this);
 			}
 		}
 
