@@ -300,6 +300,7 @@ namespace Core.Controls
             if (typ == ImageTyp.cog) typ = ImageTyp.Settings;
             if (typ == ImageTyp.arrow_circle) typ = ImageTyp.Refresh;
             if (typ == ImageTyp.user_silhouette) typ = ImageTyp.Kontakt;
+            if (typ == ImageTyp.brick) typ = ImageTyp.Artikel;
             if (typ == ImageTyp.page) typ = ImageTyp.Dokument;
             if (typ == ImageTyp.table) typ = ImageTyp.Liste;
             if (typ == ImageTyp.Oeffnen) typ = ImageTyp.folder;

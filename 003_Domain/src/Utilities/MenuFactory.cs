@@ -607,7 +607,7 @@ namespace Domain.Utilities
         {
             // Articles reuse ExportForm with the Artikel export type.
             ExportForm form = new ExportForm();
-            form.SetExportType(ExportForm.ExportType.Artikel, "Artikel exportieren", StyleFactory.ImageTyp.user_silhouette);
+            form.SetExportType(ExportForm.ExportType.Artikel, "Artikel exportieren", StyleFactory.ImageTyp.brick);
             form.ShowDialog(_mainForm);
             form.Dispose();
         }
