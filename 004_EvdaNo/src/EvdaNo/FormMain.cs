@@ -80,7 +80,7 @@ namespace EvdaNo
 		/// <summary>
 		/// Führt je nach Startargument die Installation, den Upload oder die Rechtevergabe aus
 		/// </summary>
-		private async void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+		private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
 		{
 			// Füge Unterstützung für TLS 1.2 hinzu
 			System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
@@ -118,7 +118,7 @@ namespace EvdaNo
 
 				// .net framework install
 				Task dotnet = DotNetInstaller.CheckAndInstallDotNet();
-				await Task.WhenAll(dotnet);
+				Task.WhenAll(dotnet).GetAwaiter().GetResult();
 				LogFactory.WriteInfo("Extract update zip");
 
 				// Update herunterladen und anwenden
@@ -242,7 +242,7 @@ namespace EvdaNo
 				{
 					FileName = System.IO.Path.Combine(Environment.SystemDirectory,
 					"runas.exe"), // Programm ohne Admin-Rechte starten
-					Arguments = str
+					Arguments = "/trustlevel:0x20000 \"" + str + "\""
 				};
 
 				// Der Prozess wird jetzt gestartet
