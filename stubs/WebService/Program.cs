@@ -102,7 +102,7 @@ app.MapGet("/createlizenz.php", Antwort("lizenz", 403, "Lizenz wird nicht erstel
 app.MapGet("/wartungskey.php", Antwort("lizenz", 403, ""));
 app.MapGet("/configcloud.php", Antwort("cloudconfig", 200, "OK"));
 
-// EvdaNo asks for ".../download/www//version.txt": empty path parts are dropped
+// EvdaNo asks for ".../download/www/version.txt"; empty path parts are dropped
 app.MapFallback("{**pfad}", async c =>
 {
     var teile = (c.Request.Path.Value ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);

@@ -24,7 +24,7 @@ namespace UpdateDelivery
         {
             Thread.Sleep(200);
             Application.DoEvents();
-            string baseUrl = DownloadBaseUrl + "/" + RemoteFolder + "/";
+            string baseUrl = DownloadBaseUrl + "/" + RemoteFolder;
             string tempDir = Path.Combine(Path.GetTempPath(), Application.CompanyName);
             string versionFilePath = tempDir + @"\" + VersionFileName;
             if (File.Exists(versionFilePath))
@@ -65,7 +65,11 @@ namespace UpdateDelivery
                 int extracted = 0;
                 foreach (var entry in archive.Entries)
                 {
-                    string targetPath = Application.StartupPath + @"\" + entry.FullName;
+                    string targetPath = Path.GetFullPath(Application.StartupPath + @"\" + entry.FullName);
+                    if (!targetPath.StartsWith(Path.GetFullPath(Application.StartupPath + @"\"), StringComparison.OrdinalIgnoreCase))
+                    {
+                        throw new Exception("展開先が不正です。ファイル名=" + entry.FullName + "。アップデートを中止します。");
+                    }
                     string targetDir = Path.GetDirectoryName(targetPath);
                     if (!Directory.Exists(targetDir))
                     {
@@ -75,6 +79,12 @@ namespace UpdateDelivery
                     if (File.Exists(targetPath))
                     {
                         File.SetAttributes(targetPath, FileAttributes.Normal);
+                    }
+                    if (string.IsNullOrEmpty(entry.Name))
+                    {
+                        extracted++;
+                        worker.ReportProgress(80 + extracted * 20 / archive.Entries.Count);
+                        continue;
                     }
                     string extractedPath = tempDir + @"\" + entry.Name;
                     entry.ExtractToFile(extractedPath, true);
