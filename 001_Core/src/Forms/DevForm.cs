@@ -692,9 +692,10 @@ namespace Core.Forms
         {
             try
             {
-                int referenznr = new Random().Next(1111, 999999999);
+                var random = new Random();
+                int referenznr = random.Next(1111, 999999999);
 
-                decimal Betrag = RoundFactory.SwissFrankNormal((decimal)new Random().Next(5, 1399999) / 100);
+                decimal Betrag = RoundFactory.SwissFrankNormal((decimal)random.Next(5, 1399999) / 100);
                 var zusatzAdresse = "Musterfirma AG" + Environment.NewLine + "Musterstrasse 55" + Environment.NewLine + "Postfach" + Environment.NewLine + "8080 Musterhausen";
 
                 var printInfo = new PdfFactory("DE");
