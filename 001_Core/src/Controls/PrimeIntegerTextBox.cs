@@ -18,8 +18,8 @@ namespace Core.Controls
 
         public void InitDisplay()
         {
-            // Text and IntegerValue are both reset to 0 on every InitDisplay call, including the
-            // one at control creation, so set Value after that point.
+            // Text and IntegerValue are both reset to 0 on every InitDisplay call; OnCreateControl
+            // restores the value afterwards.
             Text = "0";
             Font = StyleFactory.FontRegular;
             ForeColor = StyleFactory.FontColor;
@@ -43,7 +43,9 @@ namespace Core.Controls
         /// </summary>
         protected override void OnCreateControl()
         {
+            long value = IntegerValue;
             InitDisplay();
+            IntegerValue = value;
             base.OnCreateControl();
         }
 
