@@ -407,7 +407,7 @@ namespace Domain.Domains
             var showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
             // Same grouping as GetTotalMwstOfferte, so the rows and the total tax agree.
-            foreach (var itemMwst in _unitOfWork.Repository<OffertArtikel>().GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst.Prozent).GroupBy(o => o.Mwst_OID))
+            foreach (var itemMwst in _unitOfWork.Repository<OffertArtikel>().GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst?.Prozent).GroupBy(o => o.Mwst_OID))
             {
                 decimal mwstTotal = 0;
                 decimal total2 = 0;
@@ -466,7 +466,7 @@ namespace Domain.Domains
             decimal total = 0;
             var showmwst = SettingsFactory.IsTrue(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.MwstPflicht);
 
-            foreach (var itemMwst in _unitOfWork.Repository<RechnungArtikel>().GetLocal(o => o.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst.Prozent).GroupBy(o => o.Mwst_OID))
+            foreach (var itemMwst in _unitOfWork.Repository<RechnungArtikel>().GetLocal(o => o.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(x => x.Mwst?.Prozent).GroupBy(o => o.Mwst_OID))
             {
                 decimal mwstTotal = 0;
                 decimal total2 = 0;

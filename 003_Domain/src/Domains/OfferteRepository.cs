@@ -306,7 +306,7 @@ namespace Domain.Domains
                 var gr in
                 _unitOfWork.Repository<OffertArtikel>()
                     .GetLocal(o => o.Offerte_OID == oid, o => o.OrderBy(i => i.Sort))
-                    .OrderByDescending(x => x.Mwst.Prozent)
+                    .OrderByDescending(x => x.Mwst?.Prozent)
                     .GroupBy(o => o.Mwst_OID))
             {
                 decimal groupwert = 0;

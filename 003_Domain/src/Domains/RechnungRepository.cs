@@ -812,7 +812,7 @@ namespace Domain.Domains
             decimal Out = 0;
             // Lines are ordered by VAT percentage before grouping, and GroupBy keeps that order,
             // so groups are visited from the highest rate down.
-            var list = _unitOfWork.Repository<RechnungArtikel>().GetLocal(r => r.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(i => i.Mwst.Prozent).GroupBy(o => o.Mwst_OID);
+            var list = _unitOfWork.Repository<RechnungArtikel>().GetLocal(r => r.Rechnung_OID == oid, o => o.OrderBy(i => i.Sort)).OrderByDescending(i => i.Mwst?.Prozent).GroupBy(o => o.Mwst_OID);
             foreach (var mwstgr in list)
             {
                 decimal mwstsum = 0;
