@@ -111,7 +111,11 @@ namespace Domain.Forms
             {
                 if (Core.Forms.PrimeMsgBox.Show("Möchten Sie die Daten speichern?", "Speichern", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    _saveRechnung();
+                    if (!_saveRechnung())
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                     _unitOfWork.Save();
                 }
                 else
@@ -255,7 +259,10 @@ namespace Domain.Forms
             primeMultiColumnComboBoxArtikel.DisplayMember = "Name";
             primeMultiColumnComboBoxArtikel.ValueMember = "OID";
             // Preselects the first master article so Add works without choosing one first.
-            primeMultiColumnComboBoxArtikel.SelectedIndex = 0;
+            if (primeMultiColumnComboBoxArtikel.Items.Count > 0)
+            {
+                primeMultiColumnComboBoxArtikel.SelectedIndex = 0;
+            }
 
             //Artikeltabelle laden
             artikelUserControl.InitDisplay();
