@@ -56,9 +56,7 @@ namespace EvdaNo
             var ftpResponse = GetResponse(ftpRequest);
             using (var ftpStream = ftpResponse.GetResponseStream())
             {
-                // OpenWrite does not truncate: a shorter download over a longer existing file
-                // leaves the old tail bytes at the end.
-                using (var localFileStream = File.OpenWrite(localFile))
+                using (var localFileStream = File.Create(localFile))
                 {
                     var bytesRead = 0;
                     var buffer = new byte[BufferSize];
@@ -186,16 +184,24 @@ namespace EvdaNo
             if (newDirectory.EndsWith("/")) newDirectory = newDirectory.Substring(0, newDirectory.Length - 1);
 
             // Creates each level in turn: "a/b" issues MKD for "a/" then "a/b/". A level that
-            // already exists makes the server reply with an error status, which throws and stops
-            // the loop.
+            // already exists is skipped.
             foreach (var directory in newDirectory.Split('/'))
             {
                 tmpPath = tmpPath + directory + "/";
 
                 var ftpRequest = CreateRequest(tmpPath, "MKD");
-                var ftpResponse = GetResponse(ftpRequest);
-                ftpResponse.Close();
-                CheckResponse(ftpResponse);
+                try
+                {
+                    var ftpResponse = GetResponse(ftpRequest);
+                    ftpResponse.Close();
+                    CheckResponse(ftpResponse);
+                }
+                catch (WebException ex)
+                {
+                    var errorResponse = ex.Response as FtpWebResponse;
+                    errorResponse?.Close();
+                    if (errorResponse?.StatusCode != FtpStatusCode.ActionNotTakenFileUnavailable) throw;
+                }
             }
         }
 
@@ -214,7 +220,7 @@ namespace EvdaNo
             var ftpReader = new StreamReader(ftpStream);
 
             string fileInfo = null;
-            fileInfo = ftpReader.ReadToEnd();
+            fileInfo = ftpResponse.LastModified.ToString(CultureInfo.InvariantCulture);
 
             ftpReader.Close();
             ftpStream.Close();
@@ -261,12 +267,13 @@ namespace EvdaNo
         public bool DirectoryExists(string dir)
         {
             // Any exception from the listing, including network or credential errors, is reported
-            // as "does not exist". The response is never closed.
+            // as "does not exist".
             var r = true;
             try
             {
                 var ftpRequest = CreateRequest(dir, "LIST");
                 var ftpResponse = (FtpWebResponse) ftpRequest.GetResponse();
+                ftpResponse.Close();
             }
             catch
             {
@@ -364,7 +371,15 @@ namespace EvdaNo
             // CheckResponse here throws on unaccepted statuses, so callers only ever receive
             // responses with an accepted code.
             var ret = (FtpWebResponse) ftpRequest.GetResponse();
-            CheckResponse(ret);
+            try
+            {
+                CheckResponse(ret);
+            }
+            catch
+            {
+                ret.Close();
+                throw;
+            }
 
             return ret;
         }
@@ -381,6 +396,8 @@ namespace EvdaNo
             if (ftpResponse.StatusCode == FtpStatusCode.FileActionOK) return true;
 
             if (ftpResponse.StatusCode == FtpStatusCode.OpeningData) return true;
+
+            if (ftpResponse.StatusCode == FtpStatusCode.DataAlreadyOpen) return true;
 
             if (ftpResponse.StatusCode == FtpStatusCode.PathnameCreated) return true;
 
@@ -444,10 +461,9 @@ namespace EvdaNo
             }
             else
             {
-                // For files the size comes first and the name second; splitting on single spaces
-                // makes a name with spaces keep only its first word.
+                // For files the size comes first and the name, spaces included, after it.
                 var strs = processstr.Split(new[] {' '});
-                processstr = strs[1].Trim();
+                processstr = processstr.Substring(strs[0].Length).Trim();
                 ret.IsDirectory = false;
             }
 
