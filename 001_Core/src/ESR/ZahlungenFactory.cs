@@ -247,6 +247,7 @@ namespace Core.ESR
                 _log.Error(ex.ToString());
                 ExceptionForm exc = new ExceptionForm(ex, "beim Bankeinzahlungsimport", "", false);
                 exc.ShowDialog();
+                exc.Dispose();
             }
         }
 

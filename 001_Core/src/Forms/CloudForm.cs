@@ -416,7 +416,7 @@ namespace Core.Forms
             catch (Exception ex)
             {
                 logError(ex.ToString());
-                new ExceptionForm(ex, "buttonAddLogin_Click", "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "buttonAddLogin_Click", "", false)) exceptionForm.ShowDialog(this);
             }
         }
 

@@ -631,7 +631,7 @@ namespace Core.Forms
             }
             catch (Exception exception)
             {
-                new ExceptionForm(exception, "beim Hinzufügen").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(exception, "beim Hinzufügen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -684,7 +684,7 @@ namespace Core.Forms
             }
             catch (Exception exception)
             {
-                new ExceptionForm(exception, "beim ESR-PDF-Erstellen").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(exception, "beim ESR-PDF-Erstellen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -716,7 +716,7 @@ namespace Core.Forms
             }
             catch (Exception exception)
             {
-                new ExceptionForm(exception, "beim ESR-PDF-Erstellen").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(exception, "beim ESR-PDF-Erstellen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -1031,7 +1031,7 @@ namespace Core.Forms
             }
             catch (Exception exception)
             {
-                new ExceptionForm(exception, "beim Treuhänderexport").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(exception, "beim Treuhänderexport")) exceptionForm.ShowDialog(this);
             }
         }
 

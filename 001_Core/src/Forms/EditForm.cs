@@ -314,7 +314,7 @@ namespace Core.Forms
 			}
 			catch (Exception ex)
 			{
-				new ExceptionForm(ex, "beim Speichern", "", false).ShowDialog(this);
+				using (var exceptionForm = new ExceptionForm(ex, "beim Speichern", "", false)) exceptionForm.ShowDialog(this);
 			}
 		}
 
@@ -349,7 +349,7 @@ namespace Core.Forms
 				}
 				catch (Exception ex)
 				{
-					new ExceptionForm(ex, "beim Löschen", "", false).ShowDialog(this);
+					using (var exceptionForm = new ExceptionForm(ex, "beim Löschen", "", false)) exceptionForm.ShowDialog(this);
 				}
 			}
 		}

@@ -203,6 +203,7 @@ namespace Core.Forms
                 FormFactory.CloseSplashScreen();
                 var ef = new ExceptionForm(ex, "", @"Fatal Error", true);
                 ef.ShowDialog();
+                ef.Dispose();
             }
             finally
             {

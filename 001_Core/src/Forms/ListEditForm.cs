@@ -290,7 +290,7 @@ namespace Core.Forms
                 }
                 catch (Exception ex)
                 {
-                    new ExceptionForm(ex, "beim Kopieren").ShowDialog(this);
+                    using (var exceptionForm = new ExceptionForm(ex, "beim Kopieren")) exceptionForm.ShowDialog(this);
                 }
             }
         }
@@ -347,7 +347,7 @@ namespace Core.Forms
                 }
                 catch (Exception ex)
                 {
-                    new ExceptionForm(ex, "beim Löschen").ShowDialog(this);
+                    using (var exceptionForm = new ExceptionForm(ex, "beim Löschen")) exceptionForm.ShowDialog(this);
                 }
             }
         }

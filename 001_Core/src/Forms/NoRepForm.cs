@@ -156,7 +156,7 @@ namespace Core.Forms
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, "beim Speichern").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "beim Speichern")) exceptionForm.ShowDialog(this);
             }
         }
 

@@ -433,7 +433,7 @@ namespace Core.Settings
             }
             catch (Exception exception)
             {
-                new Forms.ExceptionForm(exception, "beim Export der Einstellungen").ShowDialog();
+                using (var exceptionForm = new Forms.ExceptionForm(exception, "beim Export der Einstellungen")) exceptionForm.ShowDialog();
             }
         }
 
@@ -493,7 +493,7 @@ namespace Core.Settings
             }
             catch (Exception exception)
             {
-                new Forms.ExceptionForm(exception, "beim Import der Einstellungen").ShowDialog(this);
+                using (var exceptionForm = new Forms.ExceptionForm(exception, "beim Import der Einstellungen")) exceptionForm.ShowDialog(this);
             }
         }
 

@@ -824,7 +824,7 @@ namespace Core.Utilities
                 }
                 catch (Exception e)
                 {
-                    new ExceptionForm(e, "Shab Import: " + Path.GetFileName(file) + " in line: " + lineOrig, "", false).ShowDialog();
+                    using (var exceptionForm = new ExceptionForm(e, "Shab Import: " + Path.GetFileName(file) + " in line: " + lineOrig, "", false)) exceptionForm.ShowDialog();
                 }
             }
         }

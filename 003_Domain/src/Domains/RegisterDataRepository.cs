@@ -136,6 +136,7 @@ namespace Domain.Domains
             {
                 var fmErr = new ExceptionForm(ex, "beim Brief-PDF-Erstellen");
                 fmErr.ShowDialog();
+                fmErr.Dispose();
             }
         }
 

@@ -205,7 +205,7 @@ namespace Domain.Forms
                 Cursor.Current = Cursors.Default;
                 _csv?.Dispose();
                 logError(ex.ToString());
-                new ExceptionForm(ex, "beim Export").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "beim Export")) exceptionForm.ShowDialog(this);
             }
         }
 

@@ -177,7 +177,7 @@ namespace Domain.Forms
                 Cursor.Current = Cursors.Default;
                 _csv?.Dispose();
                 logError(ex.ToString());
-                new ExceptionForm(ex, "beim Export der Vorlage").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "beim Export der Vorlage")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Domain.Forms
                 _unitOfWork.RejectChanges();
                 _csv?.Dispose();
                 logError(ex.ToString());
-                new ExceptionForm(ex, "beim Import").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "beim Import")) exceptionForm.ShowDialog(this);
             }
         }
 

@@ -148,7 +148,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Abbrechen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Abbrechen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -170,7 +170,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Speichern und Verlassen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Speichern und Verlassen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -309,7 +309,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Offerten-PDF-Erstellen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Offerten-PDF-Erstellen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -340,7 +340,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Auftrag-PDF-Erstellen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Auftrag-PDF-Erstellen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Hinzufügen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Hinzufügen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -482,7 +482,7 @@ namespace Domain.Forms
                 }
                 catch (Exception ex)
                 {
-                    new Core.Forms.ExceptionForm(ex, "beim Erstellen der Rechnung von der Offerte").ShowDialog(this);
+                    using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Erstellen der Rechnung von der Offerte")) exceptionForm.ShowDialog(this);
                 }
             }
         }

@@ -153,7 +153,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Abbrechen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Abbrechen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Speichern und Verlassen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Speichern und Verlassen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, fehler).ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, fehler)) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -416,7 +416,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Rüstschein-PDF-Erstellen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Rüstschein-PDF-Erstellen")) exceptionForm.ShowDialog(this);
             }
         }
 
@@ -469,7 +469,7 @@ namespace Domain.Forms
             }
             catch (Exception ex)
             {
-                new Core.Forms.ExceptionForm(ex, "beim Hinzufügen").ShowDialog(this);
+                using (var exceptionForm = new Core.Forms.ExceptionForm(ex, "beim Hinzufügen")) exceptionForm.ShowDialog(this);
             }
         }
 

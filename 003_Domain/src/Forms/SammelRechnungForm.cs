@@ -157,6 +157,7 @@ namespace Domain.Forms
                 ExceptionForm exForm = new ExceptionForm(ex,
                 "beim der Sammelrechnung", "", false);
                 exForm.ShowDialog(this);
+                exForm.Dispose();
             }
         }
 

@@ -218,7 +218,7 @@ namespace Domain.Forms
                 logError(ex.ToString());
                 // Other exceptions, for example from the Guid cast or the query, are shown modally
                 // in ExceptionForm over this form.
-                new ExceptionForm(ex, "beim Statistik abrufen", string.Empty, false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "beim Statistik abrufen", string.Empty, false)) exceptionForm.ShowDialog(this);
             }
         }
 

@@ -166,7 +166,7 @@ namespace Domain.Forms
 
             catch (Exception ex)
             {
-                new ExceptionForm(ex, "beim Treuhänderexport").ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, "beim Treuhänderexport")) exceptionForm.ShowDialog(this);
             }
         }
 

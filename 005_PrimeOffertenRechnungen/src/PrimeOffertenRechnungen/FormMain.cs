@@ -398,7 +398,7 @@ namespace PrimeOffertenRechnungen
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, SRD.ErrorMsgDataPageSaveTitle, "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, SRD.ErrorMsgDataPageSaveTitle, "", false)) exceptionForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -428,7 +428,7 @@ namespace PrimeOffertenRechnungen
                 }
                 catch (Exception ex)
                 {
-                    new ExceptionForm(ex, SRD.ActionDataPageCopyError, "", false).ShowDialog(this);
+                    using (var exceptionForm = new ExceptionForm(ex, SRD.ActionDataPageCopyError, "", false)) exceptionForm.ShowDialog(this);
                 }
             }
         }
@@ -499,7 +499,7 @@ namespace PrimeOffertenRechnungen
                 }
                 catch (Exception ex)
                 {
-                    new ExceptionForm(ex, SRD.ActionDataPageVersionError, "", false).ShowDialog(this);
+                    using (var exceptionForm = new ExceptionForm(ex, SRD.ActionDataPageVersionError, "", false)) exceptionForm.ShowDialog(this);
                 }
             }
         }
@@ -597,7 +597,7 @@ namespace PrimeOffertenRechnungen
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, SRD.ErrorMsgDataPageSaveTitle, "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, SRD.ErrorMsgDataPageSaveTitle, "", false)) exceptionForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -623,7 +623,7 @@ namespace PrimeOffertenRechnungen
                 }
                 catch (Exception ex)
                 {
-                    new ExceptionForm(ex, SRD.ActionDataPageCopyError, "", false).ShowDialog(this);
+                    using (var exceptionForm = new ExceptionForm(ex, SRD.ActionDataPageCopyError, "", false)) exceptionForm.ShowDialog(this);
                 }
             }
         }
@@ -672,7 +672,7 @@ namespace PrimeOffertenRechnungen
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, SRD.InfoDocumentOpen, "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, SRD.InfoDocumentOpen, "", false)) exceptionForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -688,7 +688,7 @@ namespace PrimeOffertenRechnungen
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, SRD.InfoDocumentOpen, "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, SRD.InfoDocumentOpen, "", false)) exceptionForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -704,7 +704,7 @@ namespace PrimeOffertenRechnungen
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, SRD.InfoDocumentExport, "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, SRD.InfoDocumentExport, "", false)) exceptionForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -725,7 +725,7 @@ namespace PrimeOffertenRechnungen
             }
             catch (Exception ex)
             {
-                new ExceptionForm(ex, SRD.ErrorMsgDataPageSaveTitle, "", false).ShowDialog(this);
+                using (var exceptionForm = new ExceptionForm(ex, SRD.ErrorMsgDataPageSaveTitle, "", false)) exceptionForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
