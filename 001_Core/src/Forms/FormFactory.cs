@@ -83,7 +83,7 @@ namespace Core.Forms {
 			// animating while the calling thread loads. WinForms needs this thread to be STA, so
 			// the apartment state must be set before Start.
 			var thread = new System.Threading.Thread(() => {
-				new SplashScreenForm().ShowDialog();
+				using (var splashScreenForm = new SplashScreenForm()) splashScreenForm.ShowDialog();
 			});
 			thread.SetApartmentState(System.Threading.ApartmentState.STA);
 			thread.Start();

@@ -305,7 +305,8 @@ namespace Core.IO
                 
                 if (((share == "0" || _getDateFacebook() > 180) || show) && (LicenseFactory.GetInstance().GetCreateDays() >= 5 || show))
                 {
-                    var result = new FacebookForm().ShowDialog();
+                    DialogResult result;
+                    using (var facebookForm = new FacebookForm()) result = facebookForm.ShowDialog();
                     if (result == DialogResult.Yes)
                     {
                         string url = HttpUtility.UrlEncode(Core.Settings.SettingsFactory.Get(Core.Settings.SettingsFactory.Tops.SuperAdmin, Core.Settings.SettingsFactory.Keys.ProduktSeite, ""));

@@ -375,6 +375,7 @@ namespace Core.Settings
             {
                 InitialWizardForm initialwizard = new InitialWizardForm();
                 initialwizard.ShowDialog();
+                initialwizard.Dispose();
 
                 _unitOfWork.Repository<Setting>().RefreshContext();
                 Load();
@@ -385,6 +386,7 @@ namespace Core.Settings
             Settings settings = new Settings(_unitOfWork);
             StyleFactory.SetWindowState(form, settings);
             settings.ShowDialog(form);
+            settings.Dispose();
         }
 
         public static void SetAbsenderDataSet(ReportingDataSet ds, bool isAusland = false)
