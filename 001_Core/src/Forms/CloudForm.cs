@@ -191,20 +191,22 @@ namespace Core.Forms
         /// </summary>
         private void buttonSqlExport_Click(object sender, EventArgs e)
         {
-            SaveFileDialog sfd = new SaveFileDialog();
-            sfd.CheckFileExists = false;
-            sfd.CheckPathExists = true;
-            sfd.Title = "Sql Export";
-            sfd.FileName = "SqlExport.sql";
-            sfd.Filter = "SqlFile (*.sql)|*.sql";
-            if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            using (SaveFileDialog sfd = new SaveFileDialog())
             {
-                // The timer brackets only the export call, so the logged duration excludes the
-                // dialog.
-                setTimerStart();
-                SqlFactory.Export(sfd.FileName);
-                getTimerEnd("Export");
-                PrimeMsgBox.Show("Export ist nun abgeschlossen.", "Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                sfd.CheckFileExists = false;
+                sfd.CheckPathExists = true;
+                sfd.Title = "Sql Export";
+                sfd.FileName = "SqlExport.sql";
+                sfd.Filter = "SqlFile (*.sql)|*.sql";
+                if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    // The timer brackets only the export call, so the logged duration excludes the
+                    // dialog.
+                    setTimerStart();
+                    SqlFactory.Export(sfd.FileName);
+                    getTimerEnd("Export");
+                    PrimeMsgBox.Show("Export ist nun abgeschlossen.", "Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                }
             }
         }
 
