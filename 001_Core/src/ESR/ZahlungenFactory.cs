@@ -71,7 +71,7 @@ namespace Core.ESR
             try
             {
                 string titel = "Bankeinzahlungen importiert";
-                OpenFileDialog myDialog = new OpenFileDialog();
+                using OpenFileDialog myDialog = new OpenFileDialog();
                 myDialog.RestoreDirectory = true;
                 // With CheckFileExists off, a typed name that does not exist passes the dialog and
                 // reaches the hint message further down.

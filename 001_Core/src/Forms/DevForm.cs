@@ -988,7 +988,7 @@ namespace Core.Forms
 
         private void buttonMsgBox_Click(object sender, EventArgs e)
         {
-            SaveFileDialog saveFileFactory = new SaveFileDialog();
+            using SaveFileDialog saveFileFactory = new SaveFileDialog();
             saveFileFactory.InitialDirectory = Application.StartupPath;
             saveFileFactory.CheckFileExists = false;
             saveFileFactory.CheckPathExists = true;

@@ -403,7 +403,7 @@ namespace Core.Settings
         {
             try
             {
-                var sfd = new SaveFileDialog()
+                using var sfd = new SaveFileDialog()
                 {
                     InitialDirectory = Application.StartupPath,
                     CheckFileExists = false,
@@ -446,7 +446,7 @@ namespace Core.Settings
         {
             try
             {
-                var ofd = new OpenFileDialog()
+                using var ofd = new OpenFileDialog()
                 {
                     InitialDirectory = Application.StartupPath,
                     CheckFileExists = true,

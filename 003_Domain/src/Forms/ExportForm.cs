@@ -121,7 +121,7 @@ namespace Domain.Forms
         {
             try
             {
-                SaveFileDialog od = new SaveFileDialog
+                using SaveFileDialog od = new SaveFileDialog
                 {
                     InitialDirectory = Application.StartupPath,
                     CheckFileExists = false,

@@ -120,7 +120,7 @@ namespace Domain.Forms
         {
             try
             {
-                SaveFileDialog od = new SaveFileDialog()
+                using SaveFileDialog od = new SaveFileDialog()
                 {
                     InitialDirectory = Application.StartupPath,
                     CheckFileExists = false,
@@ -199,7 +199,7 @@ namespace Domain.Forms
             {
                 // Shared by both kinds and raised when the file yields an empty list.
                 string vorlageError = "In der Datei wurden keine Daten gefunden.[nl]Bitte klicken Sie auf den Vorlagen-Knopf und fügen Sie[nl]im Excel die Daten in die entsprechenden Kolonen ein.[nl]Jetzt Speichern klicken und unter dem Import-Knopf[nl]diese Datei auswählen.";
-                OpenFileDialog od = new OpenFileDialog()
+                using OpenFileDialog od = new OpenFileDialog()
                 {
                     InitialDirectory = Application.StartupPath,
                     CheckFileExists = false,

@@ -72,7 +72,7 @@ namespace Domain.Forms
         {
             try
             {
-                var dlg = new SaveFileDialog
+                using var dlg = new SaveFileDialog
                 {
                     InitialDirectory = Application.StartupPath,
                     CheckFileExists = false,
