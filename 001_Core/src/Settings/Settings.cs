@@ -416,6 +416,8 @@ namespace Core.Settings
                 {
                     var file = sfd.FileName;
                     var csv = new CsvFactory(";", false);
+                    try
+                    {
                     csv.InitWrite(file, false, null);
                     csv.WriteHeader<Setting>();
 
@@ -427,7 +429,11 @@ namespace Core.Settings
                             csv.WriteLine(data);
                         }
                     }
-                    csv.Dispose();
+                    }
+                    finally
+                    {
+                        csv.Dispose();
+                    }
                     PrimeMsgBox.Show("Der Export der Einstellungen wurde erfolgreich durchgeführt.", "Export", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }

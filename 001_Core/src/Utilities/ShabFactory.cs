@@ -385,8 +385,16 @@ namespace Core.Utilities
 
             // _csv is reused as a reader here, so after this method it no longer holds a writer.
             _csv = new CsvFactory(";", false);
-            _csv.InitRead(fileout);
-            List<RegisterData> datas = _csv.ReadAll<RegisterData>();
+            List<RegisterData> datas;
+            try
+            {
+                _csv.InitRead(fileout);
+                datas = _csv.ReadAll<RegisterData>();
+            }
+            finally
+            {
+                _csv.Dispose();
+            }
             IRepository<RegisterData> pRepo = _unitOfWork.Repository<RegisterData>();
             foreach (RegisterData data in datas)
             {
@@ -395,7 +403,6 @@ namespace Core.Utilities
                 pRepo.Insert(CopyEntity(pRepo.Create(),data));
             }
             pRepo.Save();
-            _csv.Dispose();
         }
 
         /// <summary>

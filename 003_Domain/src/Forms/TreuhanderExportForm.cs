@@ -123,10 +123,16 @@ namespace Domain.Forms
                     // The writer is disposed before zipping so the list is fully on disk when the
                     // temp folder is packed.
                     var csv = new CsvFactory(";");
-                    csv.InitWrite(Path.Combine(tempPath, "Rechnungsliste.csv"));
-                    csv.WriteHeader<RechnungExportDTO>();
-                    csv.WriteAll(rechnungen);
-                    csv.Dispose();
+                    try
+                    {
+                        csv.InitWrite(Path.Combine(tempPath, "Rechnungsliste.csv"));
+                        csv.WriteHeader<RechnungExportDTO>();
+                        csv.WriteAll(rechnungen);
+                    }
+                    finally
+                    {
+                        csv.Dispose();
+                    }
 
                     var documentFactory = new DocumentFactory(_unitOfWork);
 
