@@ -41,11 +41,11 @@ namespace Core.ESR
 
             var qrText = qrCode.ToString();
 
-            QRCodeGenerator qrGenerator = new QRCodeGenerator();
+            using QRCodeGenerator qrGenerator = new QRCodeGenerator();
             // Uses error correction level M; the true flag forces UTF-8 encoding of the payload
             // text.
-            QRCodeData qrCodeData = qrGenerator.CreateQrCode(qrText, QRCodeGenerator.ECCLevel.M, true);
-            QRCode qrCodePic = new QRCode(qrCodeData);
+            using QRCodeData qrCodeData = qrGenerator.CreateQrCode(qrText, QRCodeGenerator.ECCLevel.M, true);
+            using QRCode qrCodePic = new QRCode(qrCodeData);
 
             // Draws ten pixels per module, black on white, with the cross icon at 14 percent of
             // the image size and a one-pixel icon border; false leaves out the quiet zone.
