@@ -21,6 +21,7 @@ namespace Core.Utilities
             // Each call creates a separate ToolTip instance for the control.
             ToolTip toolTip1 = new ToolTip();
             toolTip1.SetToolTip(control, SettingsFactory.Strnl(SprachFactory.Get(text, "")));
+            control.Disposed += (s, e) => toolTip1.Dispose();
         }
 
         public static Control AddHelpBox(Label label, string text)
