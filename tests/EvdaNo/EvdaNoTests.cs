@@ -53,6 +53,7 @@ namespace Tests.EvdaNo
             File.Copy(Path.Combine(Bin, "EvdaNo.exe"), Path.Combine(quelle, "MelnoVik.exe"));
             var marke = Guid.NewGuid().ToString();
             File.WriteAllText(Path.Combine(quelle, "Neu.txt"), marke);
+            Directory.CreateDirectory(Path.Combine(quelle, "Leer"));
 
             // after the upload a message box waits for OK: the test ends the job once the log reports it done
             using (var upload = Starte(lieferant, "upload"))
@@ -75,6 +76,7 @@ namespace Tests.EvdaNo
             }
             Assert.Equal(marke, File.ReadAllText(Path.Combine(kunde, "Neu.txt")));
             Assert.True(File.Exists(Path.Combine(kunde, "MelnoVik.exe")));
+            Assert.True(Directory.Exists(Path.Combine(kunde, "Leer")));
         }
 
         [Theory]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Core.Controls;
@@ -91,6 +92,37 @@ namespace Tests.Stammdaten
             Assert.Equal("Spiez", kontakt.Ort);
             Assert.True(kontakt.KundenNr > 0);
             Assert.NotEqual(neu, kopie);
+        }
+
+        [Fact]
+        public void Kontakt_aus_CSV_fuellen_und_mit_dem_Fenster_schliessen_verwerfen()
+        {
+            Start();
+            var datei = Path.Combine(Path.GetTempPath(), "k9-kontakt.csv");
+            File.WriteAllText(datei, "Name;Ort\nBACH;Thun\n");
+            int vorher = new KontaktRepository(new UnitOfWork()).GetAllReadOnly().Count();
+            string[] werte = null;
+            using (var meldungen = new Meldungen(DialogResult.No))
+            {
+                Dialoge.Bei<ListEditForm>(liste =>
+                {
+                    Dialoge.Bei<EditForm>(f =>
+                    {
+                        // F5 opens the drop window; the file is dropped on it
+                        Dialoge.Bei<FileDragAndDropForm>(d => d.GetType().GetMethod("labelFile_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(d,
+                            new object[] { null, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { datei }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) }));
+                        f.GetType().GetMethod("EditForm_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, new KeyEventArgs(Keys.F5) });
+                        werte = new[] { Dialoge.Eingabe(f, "textboxName").Text, Dialoge.Eingabe(f, "textboxOrt").Text };
+                        f.Close();
+                    });
+                    Dialoge.Knopf(liste, "buttonAdd");
+                    Dialoge.Knopf(liste, "buttonClose");
+                });
+                MenuFactory.KontakteClick(null, null);
+                Assert.Equal(new[] { "Möchten Sie die Daten speichern?" }, meldungen.Texte);
+            }
+            Assert.Equal(new[] { "BACH", "Thun" }, werte);
+            Assert.Equal(vorher, new KontaktRepository(new UnitOfWork()).GetAllReadOnly().Count());
         }
 
         [Fact]
