@@ -264,7 +264,8 @@ namespace Tests.Zahlungen
 
         /// <summary>
         /// An XML file that is not camt.054 is refused with the reader's message, a V11 file whose
-        /// total record does not match its records ends in the error form; neither books anything.
+        /// total record does not match its records ends in the error form, one without dates in the
+        /// format message; none books anything.
         /// </summary>
         [Fact]
         public void Abgelehnte_Dateien_buchen_nichts()
@@ -274,11 +275,15 @@ namespace Tests.Zahlungen
             var camt053 = Path.Combine(Ordner, "camt053.xml");
             File.WriteAllText(camt053, File.ReadAllText(Camt054("camt053_vorlage.xml", (Referenz(r), 55.00m))).Replace("camt.054", "camt.053"));
 
-            var texte = Importieren(camt053).Concat(Importieren(V11("esr_falsch.v11", 99.00m, (Referenz(r), 55.00m)))).ToList();
+            var ohneDatum = V11("esr_ohne_datum.v11", null, (Referenz(r), 55.00m));
+            File.WriteAllText(ohneDatum, File.ReadAllText(ohneDatum).Replace("260302260302260302", new string('0', 18)));
 
-            Assert.Equal(2, texte.Count);
+            var texte = Importieren(camt053).Concat(Importieren(V11("esr_falsch.v11", 99.00m, (Referenz(r), 55.00m)))).Concat(Importieren(ohneDatum)).ToList();
+
+            Assert.Equal(3, texte.Count);
             Assert.Contains("Bitte verwenden Sie die Camt.054 Datei aus der Onlinebank.", texte[0]);
             Assert.Contains("Beträge entsprechen nicht 99", texte[1]);
+            Assert.Contains("Das V11 File-Format ist nicht korrket.", texte[2]);
             Assert.Equal((100, 0m, 0), (Stand(r).status, Stand(r).erhalten, Stand(r).gutschriften.Count));
         }
     }
