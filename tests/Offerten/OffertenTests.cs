@@ -168,6 +168,21 @@ namespace Tests.Offerten
             Assert.Equal(199.95m, gespeichert.Betrag);
             Assert.Contains(new OfferteRepository(uow).GetListView("all"), d => d.OID == oid && d.Betrag == 199.95m && d.KundenNr == _kunde.KundenNr);
 
+            // closing with Ja while the recipient is missing keeps the form open, as Speichern does
+            var offen = new OffertenForm(false, Guid.Empty);
+            using (var meldungen = new Meldungen(DialogResult.Yes))
+            {
+                offen.Show();
+                Application.DoEvents();
+                Dialoge.Feld<PrimeMultiColumnComboBox>(offen, "primeMultiColumnComboBoxArtikel").SelectedValue = _arbeit.OID;
+                Dialoge.Knopf(offen, "buttonArtikelAdd");
+                offen.Close();
+                Assert.True(offen.Visible);
+                Assert.Contains(meldungen.Texte, t => t.Contains("Das Feld 'Empfänger' ist nicht ausgefüllt"));
+                Dialoge.Knopf(offen, "buttonCancel");
+            }
+            offen.Dispose();
+
             // Abbrechen on a new quote from the main window: no save question, no error, no quote left
             var abgebrochen = Guid.Empty;
             using (var fenster = Dialoge.Hauptfenster())
