@@ -317,6 +317,7 @@ namespace Core.Settings
                 data.Value = value;
                 string strsql = DataAccess.Utilities.SqlFactory.GetUpdateSqlFromEntity(data, setting.OID, _tablename);
                 _unitOfWork.ExecuteSqlCommand(strsql);
+                _unitOfWork.Context.Entry(data).State = System.Data.Entity.EntityState.Unchanged;
 
                 Reload();
                 return true;
@@ -337,6 +338,7 @@ namespace Core.Settings
                 data.Value = value;
                 string strsql = DataAccess.Utilities.SqlFactory.GetUpdateSqlFromEntity(data, setting.OID, _tablename);
                 _unitOfWork.ExecuteSqlCommand(strsql);
+                _unitOfWork.Context.Entry(data).State = System.Data.Entity.EntityState.Unchanged;
             }
             Reload();
         }
