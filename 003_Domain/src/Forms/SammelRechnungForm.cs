@@ -120,12 +120,12 @@ namespace Domain.Forms
                     _unitOfWork.Repository<Rechnung>().Update(Rcopy);
                     _unitOfWork.Repository<Rechnung>().Save();
 
-                    Boolean InfoUnten = ! radioButtonZusatztextKeiner.Checked;
-                    Boolean InfoOben = ! radioButtonZusatztextOben.Checked;
+                    Boolean MitZusatztext = ! radioButtonZusatztextKeiner.Checked;
+                    Boolean ZusatztextUnten = ! radioButtonZusatztextOben.Checked;
                     // The counter runs through all copies: it starts at 1, the call returns an
                     // updated value, and the increment below adds one before the next invoice. For
                     // example, a return of 3 makes the next invoice start at 4.
-                    Zaehler = _rechRep.CopyRechnungArtikel(Rcopy, NewRec, Zaehler, InfoUnten, InfoOben, textBoxZusatztext.Text);
+                    Zaehler = _rechRep.CopyRechnungArtikel(Rcopy, NewRec, Zaehler, MitZusatztext, ZusatztextUnten, textBoxZusatztext.Text);
 
                     Zaehler++;
                 }
