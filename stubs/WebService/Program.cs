@@ -18,7 +18,7 @@
 //                                 (id,email,name,subject,text,from[,file]); its URL is hidden in a
 //                                 ciphertext (MailFactory.cs:129,138)                "OK", recorded in received/webmail
 // GET  /setcloudmigriert.php?key  SettingsFactory.SetExportiertAndMigriert (literal  403 (licence record), recorded in received/lizenz
-//                                 SettingsFactory.2.cs:575)
+//                                 SettingsFactory.cs:575)
 // GET  /createlizenz.php?...      url.dat CreateLizenz, RechnungRepository.MakeLizences (browser)   403, recorded in received/lizenz
 // GET  /wartungskey.php?email...  url.dat WartungsKey, RechnungRepository.MakeLizences (WebClient.Get)  403 (no key), recorded
 // GET  /configcloud.php?...&email&cloud...  url.dat ConfigCloud, CloudForm (browser)  "OK", recorded in received/cloudconfig
