@@ -10,15 +10,15 @@
 // GET  /checklizenz.php?key&id&app&version&pc[&reset=1]                              JSON IsExist=false (licence unknown) -> refused;
 //                                 Core License.CheckLizenzOnline (literal License.cs:22)   recorded in received/lizenz
 // POST /aktivierung.php data,version   License.SendActivationData (setting          403, recorded in received/aktivierung
-//                                 UrlAktivierung, InitialPrimeOffertenRechnungen.cs:1106)
+//                                 UrlAktivierung, InitialPrimeOffertenRechnungen.cs:1107)
 // POST /errorsend.php data,key,app,version,os   ExceptionForm._sendErrorData (setting UrlError,
-//      /produkte-error.php        InitialPrimeOffertenRechnungen.cs:1100; fallback literal ExceptionForm.cs:351)
+//      /produkte-error.php        InitialPrimeOffertenRechnungen.cs:1101; fallback literal ExceptionForm.cs:362)
 //                                                                                    "OK", recorded in received/fehler
 // POST /webmail.php               MailFactory.WebMailFileUpload (multipart file) and SendWebMail
 //                                 (id,email,name,subject,text,from[,file]); its URL is hidden in a
 //                                 ciphertext (MailFactory.cs:129,138)                "OK", recorded in received/webmail
 // GET  /setcloudmigriert.php?key  SettingsFactory.SetExportiertAndMigriert (literal  403 (licence record), recorded in received/lizenz
-//                                 SettingsFactory.cs:575)
+//                                 SettingsFactory.cs:587)
 // GET  /createlizenz.php?...      url.dat CreateLizenz, RechnungRepository.MakeLizences (browser)   403, recorded in received/lizenz
 // GET  /wartungskey.php?email...  url.dat WartungsKey, RechnungRepository.MakeLizences (WebClient.Get)  403 (no key), recorded
 // GET  /configcloud.php?...&email&cloud...  url.dat ConfigCloud, CloudForm (browser)  "OK", recorded in received/cloudconfig
