@@ -823,7 +823,7 @@ namespace Core.Controls
                                 }
                                 if (feld.FieldType == Fields.DataFieldType.ComboboxMulti)
                                 {
-                                    SetDataValueMultiComboBox(feld.Fieldname, Guid.TryParse(val, out Guid gid) ? (object)gid : val);
+                                    SetDataValueMultiComboBox(feld.Fieldname, val);
                                 }
                             }
                         }
@@ -894,7 +894,7 @@ namespace Core.Controls
                             }
                             if (feld.FieldType == Fields.DataFieldType.ComboboxMulti)
                             {
-                                SetDataValueMultiComboBox(feld.Fieldname, Guid.TryParse(value.Trim(), out Guid gid) ? (object)gid : value.Trim());
+                                SetDataValueMultiComboBox(feld.Fieldname, value.Trim());
                             }
                         }
                     }
@@ -1008,6 +1008,8 @@ namespace Core.Controls
         /// </summary>
         public void SetDataValueMultiComboBox(string fieldname, object value)
         {
+            // The combo's values are OIDs, so an imported OID text is matched as a Guid.
+            if (value is string text && Guid.TryParse(text, out Guid oid)) value = oid;
             var ctr = Controls[_cleanName(typeof(PrimeMultiColumnComboBox), fieldname)];
             ((PrimeMultiColumnComboBox)ctr).SelectedValue = value;
         }

@@ -204,23 +204,18 @@ namespace Core.Forms
 						// No restores the snapshot, so edits already written into the entity are
 						// discarded.
 						_repository.SetUndoList(_entity, _undodata);
-						if (!_edit)
-						{
-							_repository.Delete(_entity);
-							if (_dosave)
-								_repository.Save();
-						}
 					}
 				}
 				else
 				{
 					_repository.SetUndoList(_entity, _undodata);
-					if (!_edit)
-					{
-						_repository.Delete(_entity);
-						if (_dosave)
-							_repository.Save();
-					}
+				}
+				// Unless saved or kept open, a new record goes again, as with buttonCancel.
+				if (!_close && !e.Cancel && !_edit)
+				{
+					_repository.Delete(_entity);
+					if (_dosave)
+						_repository.Save();
 				}
 			}
 		}
