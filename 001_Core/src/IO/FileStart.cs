@@ -181,9 +181,9 @@ namespace Core.IO
       using ( Process process = p )
       {
         process.Start();
-        process.WaitForExit();
-
         string result = process.StandardOutput.ReadToEnd();
+
+        process.WaitForExit();
 
         // With -L the code written by -w is that of the last response, so a 301 followed by a 200
         // gives output ending in "200" and returns true; any other final code returns false.
