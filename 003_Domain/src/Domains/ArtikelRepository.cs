@@ -216,7 +216,7 @@ namespace Domain.Domains
 
                 // The existing row is found by trimmed, case-insensitive article number in the
                 // list passed in, not by a database query.
-                var old = list.FirstOrDefault(o => o.ArtikelNr.Trim().ToLower() == data.ArtikelNr.Trim().ToLower());
+                var old = list.FirstOrDefault(o => o.ArtikelNr?.Trim().ToLower() == data.ArtikelNr?.Trim().ToLower());
 
                 if (old != null && (data.ArtikelNr?.Trim() != ""))
                 {
