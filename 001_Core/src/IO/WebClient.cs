@@ -206,7 +206,7 @@ namespace Core.IO
                 string szip = result?.address.swissZipCode.ToString();
                 string stown = result?.address.city.ToString();
 
-                if (saddress?.ToUpper().Trim() != kontakt.Adresse.ToUpper().Trim() || szip?.ToUpper().Trim() != kontakt.Plz.ToUpper().Trim() || stown?.ToUpper().Trim() != kontakt.Ort.ToUpper().Trim())
+                if (saddress?.ToUpper().Trim() != kontakt.Adresse?.ToUpper().Trim() || szip?.ToUpper().Trim() != kontakt.Plz?.ToUpper().Trim() || stown?.ToUpper().Trim() != kontakt.Ort?.ToUpper().Trim())
                 {
                     if (zefixDetailWeb != "")
                     {
