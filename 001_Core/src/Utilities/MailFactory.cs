@@ -74,7 +74,7 @@ namespace Core.Utilities
                 string to = "";
                 if (_to.Count > 0)
                 {
-                    to = string.Join(";", _to) + "?";
+                    to = string.Join(";", _to);
                 }
 
                 string att = "";
@@ -83,7 +83,7 @@ namespace Core.Utilities
                     att = " /a \"" + _att[0] + "\"";
                 }
 
-                string command = "/c ipm.note /m \"" + to + "subject=" +
+                string command = "/c ipm.note /m \"" + to + "?subject=" +
                                  ReplaceOutlookText(subject) +
                                  "&body=" +
                                  ReplaceOutlookText(body) + "\"" + att;
