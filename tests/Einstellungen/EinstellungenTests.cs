@@ -37,14 +37,22 @@ namespace Tests.Einstellungen
         {
             Datenbank.Programmstart();
             var cnf = Path.Combine(Path.GetTempPath(), "d10-Einstellungen-" + Guid.NewGuid().ToString("N") + ".cnf");
+            // a new logo of the same name as an earlier one replaces its copy beside the program
+            var logo = Path.Combine(Directory.CreateDirectory(Path.ChangeExtension(cnf, null)).FullName, "d10-Logo.jpg");
+            var kopie = Path.Combine(Application.StartupPath, "d10-Logo.jpg");
+            var vorher = SettingsFactory.Get(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Logo);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Musterlogo.jpg"), logo);
+            File.WriteAllText(kopie, "alt");
             using (var meldungen = new Meldungen(DialogResult.OK))
             {
                 Bedienen(f =>
                 {
                     Dialoge.Alle(f).OfType<TextBox>().Single(t => t.Name.EndsWith("Mobile")).Text = Mobile;
+                    Dialoge.Alle(f).OfType<Core.Controls.PrimeBrowserFileControl>().Single(t => t.Name.EndsWith("Logo")).Value = logo;
                     Dialoge.Knopf(f, "buttonSave");
                 });
                 Assert.Equal(Mobile, Wert());
+                Assert.Equal(File.ReadAllBytes(logo), File.ReadAllBytes(kopie));
 
                 Bedienen(f =>
                 {
@@ -67,6 +75,9 @@ namespace Tests.Einstellungen
                 Assert.Equal(Mobile, Wert());
                 Assert.DoesNotContain(meldungen.Texte, t => t.StartsWith("Fehler"));
             }
+            SettingsFactory.Set(SettingsFactory.Tops.Allgemein, SettingsFactory.Keys.Logo, vorher);
+            File.Delete(kopie);
+            Directory.Delete(Path.GetDirectoryName(logo), true);
             File.Delete(cnf);
         }
 

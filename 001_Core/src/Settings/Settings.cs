@@ -337,8 +337,9 @@ namespace Core.Settings
         /// <summary>
         /// Blank input is returned unchanged, and a path that does not exist returns "", which
         /// clears the setting. For an existing file, cloud mode uploads it to the blob store under
-        /// the user's company, unless a blob of that name exists, and returns only the file name;
-        /// local mode returns the full path of the copy in the startup folder. Example:
+        /// the user's company, unless it is the copy in the startup folder and a blob of that name
+        /// exists, and returns only the file name; local mode returns the full path of the copy in
+        /// the startup folder. Example:
         /// C:\img\logo.jpg gives "logo.jpg" in cloud mode and StartupPath + "\logo.jpg" locally.
         /// </summary>
         public static string SaveSettingsFile(string file)
@@ -348,22 +349,23 @@ namespace Core.Settings
                 if (File.Exists(file))
                 {
                     var filename = Path.GetFileName(file);
+                    // A file other than the copy in the startup folder replaces the copy (and the
+                    // blob) of the same name; a value that already points at the copy is not
+                    // copied again.
+                    var neu = !string.Equals(Path.GetFullPath(file), Path.GetFullPath(Application.StartupPath + "\\" + filename), StringComparison.OrdinalIgnoreCase);
                     if (UnitOfWork.IsCloud())
                     {
                         var storageFactory = new AzureStorageFactory();
-                        if (!storageFactory.BlobExist(LoginFactory.GetUser().UserGroup.Firma, filename))
+                        if (neu || !storageFactory.BlobExist(LoginFactory.GetUser().UserGroup.Firma, filename))
                         {
                             storageFactory.UploadBlob(LoginFactory.GetUser().UserGroup.Firma, filename, file);
                         }
                         var tempLocalPath = Application.StartupPath + "\\" + filename;
-                        // The copy is made only when the target is missing, so an existing file of
-                        // the same name keeps its content and a value that already points at the
-                        // copy is not copied again.
-                        if (!File.Exists(tempLocalPath)) File.Copy(file, tempLocalPath, true);
+                        if (neu) File.Copy(file, tempLocalPath, true);
                         return filename;
                     }
                     var localPath = Application.StartupPath + "\\" + filename;
-                    if (!File.Exists(localPath)) File.Copy(file, localPath, true);
+                    if (neu) File.Copy(file, localPath, true);
                     return localPath;
                 }
                 else
