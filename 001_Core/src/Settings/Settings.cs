@@ -349,10 +349,11 @@ namespace Core.Settings
                 if (File.Exists(file))
                 {
                     var filename = Path.GetFileName(file);
+                    var localPath = Application.StartupPath + "\\" + filename;
                     // A file other than the copy in the startup folder replaces the copy (and the
                     // blob) of the same name; a value that already points at the copy is not
                     // copied again.
-                    var neu = !string.Equals(Path.GetFullPath(file), Path.GetFullPath(Application.StartupPath + "\\" + filename), StringComparison.OrdinalIgnoreCase);
+                    var neu = !string.Equals(Path.GetFullPath(file), Path.GetFullPath(localPath), StringComparison.OrdinalIgnoreCase);
                     if (UnitOfWork.IsCloud())
                     {
                         var storageFactory = new AzureStorageFactory();
@@ -360,11 +361,9 @@ namespace Core.Settings
                         {
                             storageFactory.UploadBlob(LoginFactory.GetUser().UserGroup.Firma, filename, file);
                         }
-                        var tempLocalPath = Application.StartupPath + "\\" + filename;
-                        if (neu) File.Copy(file, tempLocalPath, true);
+                        if (neu) File.Copy(file, localPath, true);
                         return filename;
                     }
-                    var localPath = Application.StartupPath + "\\" + filename;
                     if (neu) File.Copy(file, localPath, true);
                     return localPath;
                 }
